@@ -130,7 +130,7 @@ public class ActionDef : ConditionalDataDef {
 				if (cs != null) {
 					// add event to add quest if we've already done the dialog once and it's a "about quest" option
 					if (cs.resetAppendIndexDialogOptions()) {
-						cs.appendEvent(EvtQuest.create(questId));
+						cs.appendEvent(EvtQuest.create(questId, null));
 					}
 				} else {
 					// need to add event

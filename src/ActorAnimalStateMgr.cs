@@ -42,7 +42,7 @@ public class ActorAnimalStateMgr : ActorStateMgr
 		{
 			m_actor.actorTarget = actorSource;
 			print ("hit by actor: " + actorSource.name);
-			readyState( StateId.FLEE);	
+			readyState( ActorState.StateId.FLEE);	
 		}		
 	}	
 	//-------------------------------------------------------
@@ -56,7 +56,7 @@ public class ActorAnimalStateMgr : ActorStateMgr
 		if( m_actor.actorTarget != null &&
 		    m_actor.actorTarget.name != this.name)
 		{
-			readyState( StateId.FLEE);
+			readyState( ActorState.StateId.FLEE);
 		}		
 	}
 
@@ -68,7 +68,7 @@ public class ActorAnimalStateMgr : ActorStateMgr
 		{
 			// Self-matches fall back to the default state instead of fleeing.
 			if( m_actor.actorTarget.name != this.name)
-				return StateId.FLEE;
+				return ActorState.StateId.FLEE;
 			else
 				return defaultStateId;	// don't consider self
 		}

@@ -50,10 +50,10 @@ public class ActorMeleeEnemyStateMgr : ActorStateMgr
 			
 			// Weights are added in the order attack, special, dodge, which sets each one's roll
 			// range.
-			meleeStateWeightInfoMgr.addInfo( new StateWeightInfo( StateId.ATTACK_MELEE, meleeStateInfo.attackWeight, null, 0));	
-			meleeStateWeightInfoMgr.addInfo( new StateWeightInfo( StateId.CUSTOM_ACTION1, meleeStateInfo.specialWeight, null, 0));	
+			meleeStateWeightInfoMgr.addInfo( new StateWeightInfo( ActorState.StateId.ATTACK_MELEE, meleeStateInfo.attackWeight, null, 0));	
+			meleeStateWeightInfoMgr.addInfo( new StateWeightInfo( ActorState.StateId.CUSTOM_ACTION1, meleeStateInfo.specialWeight, null, 0));	
 			
-			StateWeightInfo info = new StateWeightInfo( StateId.DODGE, meleeStateInfo.dodgeWeight, null, 0);
+			StateWeightInfo info = new StateWeightInfo( ActorState.StateId.DODGE, meleeStateInfo.dodgeWeight, null, 0);
 			// Dodge alone gets a minimum gap between uses.
 			info.minStateInterval = meleeStateInfo.dodgeMinInterval;
 			meleeStateWeightInfoMgr.addInfo( info);	

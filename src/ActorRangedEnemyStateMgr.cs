@@ -50,10 +50,10 @@ public class ActorRangedEnemyStateMgr : ActorStateMgr
 			actorController.seekPos = m_actor.myTransform.position;
 			
 			meleeStateWeightInfoMgr = new StateWeightInfoMgr();			
-			meleeStateWeightInfoMgr.addInfo( new StateWeightInfo( StateId.ATTACK_MELEE, meleeStateInfo.attackWeight, null, 0));	
-			meleeStateWeightInfoMgr.addInfo( new StateWeightInfo( StateId.CUSTOM_ACTION1, meleeStateInfo.specialWeight, null, 0));	
+			meleeStateWeightInfoMgr.addInfo( new StateWeightInfo( ActorState.StateId.ATTACK_MELEE, meleeStateInfo.attackWeight, null, 0));	
+			meleeStateWeightInfoMgr.addInfo( new StateWeightInfo( ActorState.StateId.CUSTOM_ACTION1, meleeStateInfo.specialWeight, null, 0));	
 			
-			StateWeightInfo info = new StateWeightInfo( StateId.DODGE, meleeStateInfo.dodgeWeight, null, 0);
+			StateWeightInfo info = new StateWeightInfo( ActorState.StateId.DODGE, meleeStateInfo.dodgeWeight, null, 0);
 			info.minStateInterval = meleeStateInfo.dodgeMinInterval;
 			meleeStateWeightInfoMgr.addInfo( info);	
 			
@@ -127,7 +127,7 @@ public class ActorRangedEnemyStateMgr : ActorStateMgr
 		{
 			m_actor.equipMelee();
 			if( !m_actor.hasWeaponEquipped())
-				return StateId.FLEE;
+				return ActorState.StateId.FLEE;
 		}
 
 		// Groups are tried in list order, so earlier ones get the first chance each time.
@@ -147,16 +147,16 @@ public class ActorRangedEnemyStateMgr : ActorStateMgr
 				
 				// Stamped only when the group is actually used.
 				listCombatAbilityInfo[i].timeLastUsed = Time.time;
-				return StateId.USE_ABILITY;
+				return ActorState.StateId.USE_ABILITY;
 			}
 		}
 		
 		// Melee attack when already in position, otherwise close the distance.
 		if( isAttackPos())
 		{			
-			return StateId.ATTACK_MELEE;
+			return ActorState.StateId.ATTACK_MELEE;
 		}
-		return StateId.CLOSE_MELEE;
+		return ActorState.StateId.CLOSE_MELEE;
 	}
 	//-------------------------------------------------------
 	protected override bool isEnemyNearby()

@@ -7,7 +7,7 @@ public class AnimatorGameModel : MonoBehaviour
 	public enum ActionID { None, Dodge, Parry, Block, Bash, Grab, Hit, HitBig, HitForward, HitBigForward, Stun, Knockdown, KnockdownForward, Loot, Pull, Push, PushBig, StepActivate, Look, Hide, SetTrap, Use, Drink,
 		WandShoot, Bite, Pose, Charge, JumpOver, Dig, WalkLoop, PickUp, PutDown, Cry, TalkIdle, TalkActive, TalkProtest, Sleep, Receive,
 		AttackSpecial1, AttackSpecial2, AttackSpecial3, AttackSpecial4, AttackSpecial5, AttackSpecial6, AttackSpecialBow,
-		Ability1, Ability2, Ability3, Ability4, Ability5, Ability6, Ability7, Ability8, };
+		Ability1, Ability2, Ability3, Ability4, Ability5, Ability6, Ability7, Ability8, Instant };
 
 	public static int PARAM_SPEED = Animator.StringToHash("Speed");
 	public static int PARAM_MOVE_X = Animator.StringToHash("MoveX");

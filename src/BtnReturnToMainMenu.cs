@@ -20,7 +20,7 @@ public class BtnReturnToMainMenu : SimpleEventHandler {
 			
 		}
 		else { 
-			GuiConfirmDialog.instance.showConfirmDialog(this, false, "Return to main menu?  Any unsaved data will be lost.", null, "MainMenuReturn", "Cancel");
+			GuiConfirmDialog.instance.showConfirmDialog(this, false, "Return to main menu?  Any unsaved data will be lost.", null, "MainMenuReturn", "Cancel", 1f);
 		}
 	}
 }

@@ -507,7 +507,8 @@ public class TalentDef
 		Self,
 		Enemy,
 		Friendly,
-		World
+		World,
+		NONE
 	}
 
 	public string id;

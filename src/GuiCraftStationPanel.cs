@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Attribute = MyRPG.Attribute;
 
 
 /// <summary>

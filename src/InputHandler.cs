@@ -283,6 +283,7 @@ public class InputHandler
 	public enum ControllerInput
 	{
 		None,
+		NONE = None, Invalid = None, NULL = None,
 		LStickX,
 		LStickY,
 		RStickX,

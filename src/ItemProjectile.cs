@@ -1,5 +1,4 @@
 using UnityEngine;
-using Settings;
 
 public class ItemProjectile : MonoBehaviour
 {

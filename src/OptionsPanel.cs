@@ -15,13 +15,12 @@ public class OptionsPanel : SimpleEventHandler {
     private void Awake() {
         string[] displayVal = new string[] { "Low", "Medium", "High", "Very High" };
         int[] int16Val = new int[] { (int)GraphicsQuality.LOW, (int)GraphicsQuality.MEDIUM, (int)GraphicsQuality.HIGH, (int)GraphicsQuality.VERY_HIGH };
-        // Registered as "GraphicQuality" but cycled as "GraphicsQuality"; the two names differ.
         GameVarMgr.registerOptionInt("GraphicQuality", displayVal, int16Val, (int)GraphicsQuality.VERY_HIGH);
     }
 
     public override void onEvent(SimpleGUIElement elem) {
         if (elem.elemData1 == "NextQuality") {
-            GameVarMgr.cycleOptionVar("GraphicsQuality");
+            GameVarMgr.cycleOptionVar("GraphicQuality");
         }
     }
 }

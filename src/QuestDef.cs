@@ -95,7 +95,7 @@ public class QuestStep : ConditionalDataDef
 
         foreach (ConditionDef condDef in listConditions)
         {
-            if (condDef.type == ConditionDef.ConditionType.ITEM && condDef.sData == itemId)
+            if (condDef.type == ConditionDef.ConditionType.GATHER && condDef.sData == itemId)
             {
                 return true;
             }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class TransformAnimator
 {
-    public enum TransformOp { None, Set, Animate, PingPong, PingPongRepeat, Pulse, Restore }
+    public enum TransformOp { None, NONE = None, Set, Animate, PingPong, PingPongRepeat, Pulse, Restore }
 
     public Transform myTransform;
 

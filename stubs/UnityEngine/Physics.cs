@@ -1,0 +1,162 @@
+// Stand-in for the Unity engine's physics (Collider, BoxCollider, CharacterController, Rigidbody, Physics, ControllerColliderHit): there is no physics world, so casts and overlaps find nothing; a CharacterController moves its transform and stops falling at its last ground height.
+namespace UnityEngine
+{
+	public class Collider : Component
+	{
+		public bool enabled = true;
+		public bool isTrigger;
+
+		// A unit box at the transform, scaled by it.
+		public virtual Bounds bounds
+		{
+			get { return new Bounds(transform.position, transform.lossyScale); }
+		}
+
+		public Vector3 ClosestPointOnBounds(Vector3 position)
+		{
+			Bounds b = bounds;
+			Vector3 min = b.min, max = b.max;
+			return new Vector3(Mathf.Clamp(position.x, min.x, max.x), Mathf.Clamp(position.y, min.y, max.y), Mathf.Clamp(position.z, min.z, max.z));
+		}
+
+		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+		{
+			hitInfo = new RaycastHit();
+			return false;
+		}
+	}
+
+	public class BoxCollider : Collider
+	{
+	}
+
+	public class ControllerColliderHit
+	{
+	}
+
+	public class CharacterController : Collider
+	{
+		bool hasGround;
+		float groundY;
+
+		public Vector3 center;
+		public float height = 2f;
+		public float radius = 0.5f;
+		public float stepOffset = 0.3f;
+		public bool isGrounded { get; private set; }
+
+		// The capsule's box: radius across, height up, around center.
+		public override Bounds bounds
+		{
+			get
+			{
+				Vector3 s = transform.lossyScale;
+				return new Bounds(transform.TransformPoint(center), new Vector3(2f * radius * s.x, height * s.y, 2f * radius * s.z));
+			}
+		}
+
+		// Moves the transform by motion. Downward motion stops at the height where it was last grounded
+		// (the start height for the first move); it is grounded after a move whose fall was stopped or
+		// that had no vertical part.
+		public void Move(Vector3 motion)
+		{
+			Vector3 pos = transform.position;
+			if (!hasGround)
+			{
+				groundY = pos.y;
+				hasGround = true;
+			}
+			Vector3 next = pos + motion;
+			bool stopped = false;
+			if (motion.y < 0f)
+			{
+				float floor = Mathf.Min(pos.y, groundY);
+				if (next.y <= floor)
+				{
+					next.y = floor;
+					stopped = true;
+				}
+			}
+			isGrounded = stopped || motion.y == 0f;
+			if (isGrounded) groundY = next.y;
+			transform.position = next;
+		}
+	}
+
+	public class Rigidbody : Component
+	{
+		bool sleeping;
+
+		public bool isKinematic;
+		public Vector3 velocity;
+
+		public bool IsSleeping() { return sleeping; }
+		public void Sleep() { sleeping = true; }
+		public void WakeUp() { sleeping = false; }
+	}
+
+	public static class Physics
+	{
+		public const int DefaultRaycastLayers = -5;
+
+		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		{
+			return false;
+		}
+
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		{
+			hitInfo = new RaycastHit();
+			return false;
+		}
+
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		{
+			hitInfo = new RaycastHit();
+			return false;
+		}
+
+		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		{
+			return new RaycastHit[0];
+		}
+
+		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		{
+			return new RaycastHit[0];
+		}
+
+		public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers)
+		{
+			return false;
+		}
+
+		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers)
+		{
+			hitInfo = new RaycastHit();
+			return false;
+		}
+
+		public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		{
+			hitInfo = new RaycastHit();
+			return false;
+		}
+
+		public static bool CapsuleCast(Vector3 point1, Vector3 point2, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		{
+			hitInfo = new RaycastHit();
+			return false;
+		}
+
+		public static bool CheckSphere(Vector3 position, float radius, int layerMask = DefaultRaycastLayers)
+		{
+			return false;
+		}
+
+		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = -1)
+		{
+			return new Collider[0];
+		}
+	}
+}

@@ -1,0 +1,24 @@
+// Stand-in for the Unity engine's Touch and TouchPhase (one finger on the screen; the host fills them in).
+namespace UnityEngine
+{
+	public enum TouchPhase
+	{
+		Began = 0,
+		Moved = 1,
+		Stationary = 2,
+		Ended = 3,
+		Canceled = 4
+	}
+
+	public struct Touch
+	{
+		public int fingerId { get; set; }
+		public Vector2 position { get; set; }
+		public Vector2 deltaPosition { get; set; }
+		public float deltaTime { get; set; }
+		public int tapCount { get; set; }
+		public TouchPhase phase { get; set; }
+		public float pressure { get; set; }
+		public float maximumPossiblePressure { get; set; }
+	}
+}
