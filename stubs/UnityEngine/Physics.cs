@@ -38,6 +38,7 @@ namespace UnityEngine
 	{
 		bool hasGround;
 		float groundY;
+		Vector3 lastPos;
 
 		public Vector3 center;
 		public float height = 2f;
@@ -56,12 +57,12 @@ namespace UnityEngine
 		}
 
 		// Moves the transform by motion. Downward motion stops at the height where it was last grounded
-		// (the start height for the first move); it is grounded after a move whose fall was stopped or
-		// that had no vertical part.
+		// (the start height for the first move, or after the transform was placed elsewhere); it is
+		// grounded after a move whose fall was stopped or that had no vertical part.
 		public void Move(Vector3 motion)
 		{
 			Vector3 pos = transform.position;
-			if (!hasGround)
+			if (!hasGround || pos != lastPos)
 			{
 				groundY = pos.y;
 				hasGround = true;
@@ -80,6 +81,7 @@ namespace UnityEngine
 			isGrounded = stopped || motion.y == 0f;
 			if (isGrounded) groundY = next.y;
 			transform.position = next;
+			lastPos = transform.position;
 		}
 	}
 

@@ -1,0 +1,4 @@
+/// <summary>
+/// Receives the results of FileMgr.getFilesAsync and getFileAsync.
+/// </summary>
+public delegate void FileMgrResultHandler(bool success, string msg, FileMgrResult[] results);

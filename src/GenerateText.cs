@@ -1,0 +1,4 @@
+/// <summary>
+/// Builds the text EvtShowTextGenerated shows when it runs.
+/// </summary>
+public delegate string GenerateText();

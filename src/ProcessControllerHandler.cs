@@ -1,0 +1,4 @@
+/// <summary>
+/// Called by InputHandler each frame in controller mode.
+/// </summary>
+public delegate void ProcessControllerHandler();

@@ -1,0 +1,4 @@
+/// <summary>
+/// Called by InputHandler when the global pause input is pressed.
+/// </summary>
+public delegate void ProcessGlobalPause();

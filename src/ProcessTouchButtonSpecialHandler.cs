@@ -1,0 +1,4 @@
+/// <summary>
+/// Called by InputHandler for the special touch buttons.
+/// </summary>
+public delegate void ProcessTouchButtonSpecialHandler();
