@@ -7,7 +7,8 @@ namespace UnityEngine
 {
 	public static class Resources
 	{
-		// Path prefix -> type of the blank placeholder made for a missing asset (longest prefix wins; null: Load returns null).
+		// Path prefix -> type of the blank placeholder made for a missing asset (longest prefix wins; null: Load returns null;
+		// a component type: a prefab GameObject carrying it).
 		public static Dictionary<string, Type> PlaceholderTypes = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase)
 		{
 			{ "Data/", null },
@@ -112,7 +113,16 @@ namespace UnityEngine
 			{
 				GameObject go = new GameObject(name);
 				Engine.MakeAsset(go);
-				return type == typeof(GameObject) ? (Object)go : go.AddComponent(type);
+				// a prefab loads as its GameObject; its component's serialized arrays are empty, not null
+				if (type != typeof(GameObject))
+				{
+					Component c = go.AddComponent(type);
+					foreach (System.Reflection.FieldInfo f in type.GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance))
+					{
+						if (f.FieldType.IsArray && f.GetValue(c) == null) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+					}
+				}
+				return go;
 			}
 			Object asset = (Object)Activator.CreateInstance(type, true);
 			asset.name = name;

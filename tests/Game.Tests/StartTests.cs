@@ -1,0 +1,132 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// J1 J2 J4 J5 Boot, new game, continue, save: the start boots to the main menu; New writes the
+// autosave and plays the new game's scene; Continue loads the latest save; a save made in play is
+// listed by Load and loads from there.
+public class StartTests
+{
+	class Probe : GameBehaviour
+	{
+		public int updates;
+
+		void Awake()
+		{
+			GameMgr.registerGameBehaviour(this);
+		}
+
+		public override void onUpdate()
+		{
+			updates++;
+		}
+	}
+
+	static string dataPath;
+
+	static void boot(bool fresh)
+	{
+		if (fresh) dataPath = Path.Combine(Path.GetTempPath(), "start-" + System.Guid.NewGuid());
+		Engine.PersistentDataPath = dataPath;
+		Engine.Reset();
+		Scenes.boot();
+	}
+
+	static void assertPlaying()
+	{
+		Assert.Equal("PlayerHouse", Application.loadedLevelName);
+		Assert.Equal(MyGameMgr.GlobalState.PLAY, MyGameMgr.globalState);
+		Assert.True(Scenes.isShown(MyGameMgr.TAG_GUI_GAME));
+		Probe probe = new GameObject("Probe").AddComponent<Probe>();
+		Scenes.runFrames(3);
+		Assert.True(probe.updates > 0);
+		Assert.Equal(0, Engine.ErrorCount);
+	}
+
+	[Fact]
+	public void bootShowsTheMainMenuWithoutLoadWhenThereAreNoSaves()
+	{
+		boot(true);
+
+		Assert.True(Scenes.isMainMenuShown());
+		Assert.Equal(MyGameMgr.GlobalState.MAIN_MENU, MyGameMgr.globalState);
+		Assert.Contains("New", Scenes.shownCommands());
+		Assert.Contains("Continue", Scenes.shownCommands());
+		Assert.DoesNotContain("Load", Scenes.shownCommands());
+		Assert.NotNull(ItemDefMgr.getItemDef("Bread"));
+		Assert.NotNull(CoreDataMgr.dataMgr);
+		Assert.Equal(0, Engine.ErrorCount);
+
+		Assert.True(Scenes.press("Options"));
+		Assert.Equal(new List<string> { "NextQuality", "Cancel" }, Scenes.shownCommands());
+		Assert.True(Scenes.press("Cancel"));
+		Assert.True(Scenes.isMainMenuShown());
+		Assert.False(Scenes.press("Load"));
+	}
+
+	[Fact]
+	public void newGameWritesTheAutosaveAndPlaysTheStartScene()
+	{
+		boot(true);
+		Assert.True(Scenes.press("New"));
+
+		Assert.True(File.Exists(Path.Combine(dataPath, "autosave.sav")));
+		Assert.Contains("Day 1, 08:00", GameState.loadGameDesc(FileMgr.instance.getReadStreamLocal("autosave.sav")));
+		assertPlaying();
+
+		// With a save on disk New asks first; the confirm starts the game over.
+		boot(false);
+		Assert.True(Scenes.press("New"));
+		Assert.Equal(new List<string> { "ConfirmNew", "CancelNew" }, Scenes.shownCommands());
+		Assert.True(Scenes.press("ConfirmNew"));
+		assertPlaying();
+	}
+
+	[Fact]
+	public void continueLoadsTheLatestSave()
+	{
+		boot(true);
+		Scenes.press("New");
+		PlayerDataMgr.instance.mainActor.transform.position = new Vector3(5f, 0f, 7f);
+		MyGameMgr.gameTick = 3000;
+		GameState.saveGame(FileMgr.instance.getAutoSaveFilename());
+
+		MyGameMgr.gameTick = 0;
+		boot(false);
+		Assert.True(Scenes.press("Continue"));
+
+		assertPlaying();
+		Assert.InRange(MyGameMgr.gameTick, 3000, 3010);
+		Vector3 pos = PlayerDataMgr.instance.mainActor.transform.position;
+		Assert.Equal(5f, pos.x, 2);
+		Assert.Equal(7f, pos.z, 2);
+	}
+
+	[Fact]
+	public void saveMadeInPlayIsListedByLoadAndLoadsFromThere()
+	{
+		boot(true);
+		Scenes.press("New");
+		MyGameMgr.gameTick = 2 * MyGameMgr.TICKS_PER_DAY + 600;
+		string filename = FileMgr.instance.getNewSaveFilename();
+		GameState.saveGame(filename);
+
+		boot(false);
+		Assert.True(Scenes.press("Load"));
+		Assert.True(Scenes.isShown("GuiLoadGame"));
+		SimpleGUIContainer list = Object.FindObjectOfType<GuiGameList>().GetComponent<SimpleGUIContainer>();
+		List<string> labels = new List<string>();
+		foreach (SimpleGUIElement elem in list.getChildren()) {
+			if (elem.useAutoLayout && elem.isEnabled) labels.Add(elem.getTextElement().text);
+		}
+		Assert.Equal(2, labels.Count);
+		Assert.Contains("Day 3, 10:00", labels[0]);
+		Assert.Contains("(Auto Save)", labels[1]);
+
+		list.setSelection(0);
+		Assert.True(Scenes.press("SelectGame"));
+		assertPlaying();
+		Assert.InRange(MyGameMgr.gameTick, 2 * MyGameMgr.TICKS_PER_DAY + 600, 2 * MyGameMgr.TICKS_PER_DAY + 610);
+	}
+}
