@@ -17,6 +17,10 @@ public static class Scenes
 	public static int MAX_PRESS_FRAMES = 900;
 	public static string TAG_GUI_INVENTORY = "GuiInventory";
 	public static string TAG_GUI_RECIPES = "GuiRecipes";
+	public static string TAG_GUI_CHOOSE_LANGUAGE = "GuiChooseLanguage";
+	public static string TAG_GUI_MAP = "GuiMap";
+	public static string TAG_GUI_GAME_MENU = "GuiGameMenu";
+	public static string TAG_GUI_OPTIONS_GAME = "GuiOptionsGame";
 	public static int ACTION_WHEEL_SLOTS = 4;
 
 	public static GameObject objMgr;		// the manager object StartGame keeps alive
@@ -31,17 +35,27 @@ public static class Scenes
 	/// </summary>
 	public static void boot()
 	{
-		// the host's asset database: the loot container prefab carries its component
+		boot(SCENE_START);
+	}
+
+	/// <summary>
+	/// As boot, from another scene the player was started in (a level run on its own, e.g. with
+	/// a DebugGame, which goes on to StartGame).
+	/// </summary>
+	public static void boot(string firstScene)
+	{
+		// the host's asset database: the loot container and fishing pole prefabs carry their components
 		Resources.PlaceholderTypes["Prefabs/LootContainer"] = typeof(LootContainer);
 		Resources.PlaceholderTypes[ItemDefMgr.RESOURCE_BASE_EQUIP + "FishingPole"] = typeof(ItemModelFishingPole);
 		wireFishingPole(Resources.Load(ItemDefMgr.RESOURCE_BASE_EQUIP + "FishingPole") as GameObject);
 		Resources.PlaceholderTypes["soundPools/CombatSource"] = typeof(SoundPoolCombatSource);
 		Resources.PlaceholderTypes["soundPools/CombatTarget"] = typeof(SoundPoolCombatTarget);
+		wireSoundPools();
 
 		Engine.RegisterScene(SCENE_START, buildStartGame);
 		Engine.RegisterScene(SCENE_MAIN_MENU, buildMainMenu);
 		Engine.RegisterScene(GameConfig.LOADER_SCENE, buildGameLoader);
-		Application.LoadLevel(SCENE_START);
+		Application.LoadLevel(firstScene);
 		runUntil(isMainMenuShown, MAX_BOOT_FRAMES);
 	}
 
@@ -56,6 +70,35 @@ public static class Scenes
 		model.tStringEnd = addChild(pole.transform, "StringEnd").transform;
 		model.tStringStart.localPosition = model.tStringEnd.localPosition = new Vector3(0f, 0f, 2f);
 		model.prefabRipple = Resources.Load("particles/Ripple") as GameObject;
+	}
+
+	/// <summary>
+	/// The combat sound pools' prefabs: their pool id and a clip of a second for each sound.
+	/// </summary>
+	static void wireSoundPools()
+	{
+		foreach (SoundPoolCombatSource.PoolId id in System.Enum.GetValues(typeof(SoundPoolCombatSource.PoolId))) {
+			SoundPoolCombatSource pool = (Resources.Load(SoundPoolCombatSource.getPoolPrefabName(id)) as GameObject).GetComponent<SoundPoolCombatSource>();
+			pool.poolId = id;
+			wireClips(pool);
+		}
+		foreach (SoundPoolCombatTarget.PoolId id in System.Enum.GetValues(typeof(SoundPoolCombatTarget.PoolId))) {
+			SoundPoolCombatTarget pool = (Resources.Load(SoundPoolCombatTarget.getPoolPrefabName(id)) as GameObject).GetComponent<SoundPoolCombatTarget>();
+			pool.poolId = id;
+			wireClips(pool);
+		}
+	}
+
+	static void wireClips(Component c)
+	{
+		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)) {
+			if (f.FieldType == typeof(AudioClip[])) {
+				AudioClip clip = new AudioClip();
+				clip.name = c.name + "_" + f.Name;
+				clip.length = 1f;
+				f.SetValue(c, new AudioClip[] { clip });
+			}
+		}
 	}
 
 	public static void runFrames(int n)
@@ -174,7 +217,7 @@ public static class Scenes
 		add<CoreDataMgr>(objMgr);
 		add<AudioSource>(objMgr);
 		add<MusicMgr>(objMgr);
-		add<MyGameMgr>(objMgr);
+		add<MyGameMgr>(objMgr).worldText = addChild(objMgr.transform, "WorldText").AddComponent<WorldText>();
 		add<SoundPoolMgr>(objMgr);
 		add<GuiFadeMgr>(objMgr);
 		add<FactionMgr>(objMgr).defaultEntries = new FactionEntry[] { new FactionEntry(FactionMgr.FactionId.PLAYER, FactionMgr.FactionId.ENEMY, FactionMgr.MIN_FACTION_RATING) };
@@ -225,7 +268,7 @@ public static class Scenes
 		addPanel<GuiCraftRecipePanel>(t, TAG_GUI_RECIPES, wireCraftRecipes);
 		addPanel<GuiInventoryTradeSpecial>(t, MyGameMgr.TAG_GUI_TRADE_SPECIAL, wireTradeSpecial);
 		addPanel<GuiPanelBuyKarma>(t, "GuiBuyKarma", wireBuyKarma);
-		addPanel<GuiRestPanel>(t, Bed.TAG_GUI_REST, null);
+		addPanel<GuiRestPanel>(t, Bed.TAG_GUI_REST, p => wireRestPanel(p));
 		addPanel<GuiReadPanel>(t, "GuiRead", p => p.GetComponent<SimpleGUIContainer>().enableSelection = true);
 		addPanel<GuiTrainSkillList>(t, MyGameMgr.TAG_GUI_TRAINING, p => {
 			p.GetComponent<SimpleGUIContainer>().enableSelection = true;
@@ -237,13 +280,55 @@ public static class Scenes
 			p.GetComponent<SimpleGUIContainer>().guiPoolPrefab = template<SimplePushButton>();
 			tagButton<BtnManageTaggedElements>(p.transform, "CloseTalents", false, MyGameMgr.TAG_GUI_GAME);
 		});
+		// the talent groups, with the debug item browser's button; the browser's Take shows on a selection
+		addPanel<GuiTalentGroups>(t, "GuiTalentGroups", p => {
+			selectionPanel(p, "BrowseItems");
+			p.GetComponent<SimpleGUIContainer>().guiPoolPrefab = template<SimpleQuad>();
+			p.talentsPanel = Object.FindObjectOfType<GuiTalentsPanel>();
+		});
+		addPanel<GuiBrowseItems>(t, "GuiBrowseItems", p => {
+			selectionPanel(p);
+			p.GetComponent<SimpleGUIContainer>().guiPoolPrefab = template<SimpleQuad>();
+			p.elemBtnTake = addButton(t, "TakeItem", p.gameObject);
+			tagButton<BtnManageTaggedElements>(p.transform, "CloseBrowseItems", false, MyGameMgr.TAG_GUI_GAME);
+		});
 		addPanel<GuiTalentDetailsPanel>(t, "GuiTalentDetails", p => p.elemDone = fixedPart(addButton(p.transform, "Back", null)));
 		addPanel<GuiStatsPanel>(t, "GuiStats", p => {
 			add<TxtLevel>(addChild(p.transform, "Level").AddComponent<SimpleText>().gameObject);
+			GameObject objXP = addChild(p.transform, "XP");
+			fixedPart(objXP.AddComponent<SimpleQuad>());
+			p.statusXP = objXP.AddComponent<StatusBarXP>();
 			tagButton<BtnManageTaggedElements>(p.transform, "CloseStats", false, MyGameMgr.TAG_GUI_GAME);
 		});
 		addPanel<GuiIncreaseAttsPanel>(t, "GuiIncreaseAtts", wireIncreaseAtts);
-		addPanel<GuiMapLocalOverlay>(t, "GuiMap", null);
+		addPanel<GuiMapLocalOverlay>(t, TAG_GUI_MAP, p => {
+			p.GetComponent<SimpleGUIContainer>().guiPoolPrefab = template<SimpleQuad>();
+			// the map image and the markers are quads
+			p.mapElem = fixedPart(addChild(p.transform, "mapElem").AddComponent<SimpleQuad>());
+			p.playerElem = fixedPart(addChild(p.transform, "playerElem").AddComponent<SimpleQuad>());
+			p.questMarkerElem = fixedPart(addChild(p.transform, "questMarkerElem").AddComponent<SimpleQuad>());
+			tagButton<BtnManageTaggedElements>(p.transform, "CloseMap", false, MyGameMgr.TAG_GUI_GAME);
+		});
+		// the minimap takes touches in its corner, upper right
+		addPanel<GuiMinimap>(t, MyGameMgr.TAG_GUI_GAME, p => { p.elemData1 = "Minimap"; p.minRelX = 0.8f; p.minRelY = 0.75f; });
+		// the status bars: health, mana, progress to the next level, the target's health
+		addPanel<SimpleGUIContainer>(t, MyGameMgr.TAG_GUI_GAME, p => {
+			addStatusBar<StatusBarHealth>(p.transform);
+			addStatusBar<StatusBarMana>(p.transform);
+			addStatusBar<StatusBarXP>(p.transform);
+			addStatusBar<StatusBarTargetHealth>(p.transform);
+		});
+		// the game menu under the menu tabs, and its options page, the quality cycled by its own button
+		addPanel<SimpleGUIContainer>(t, GuiCommon.TAG_GUI_MENU_TABS, p => tagButton<BtnManageTaggedElements>(p.transform, "CloseMenu", false, MyGameMgr.TAG_GUI_GAME));
+		addPanel<SimpleGUIContainer>(t, TAG_GUI_GAME_MENU, p => add<BtnGameOptions>(addButton(p.transform, "GameOptions", null).gameObject));
+		addPanel<GuiOptionsPanel>(t, TAG_GUI_OPTIONS_GAME, p => {
+			wireOptions(p);
+			BtnGameOption quality = fixedPart(addChild(p.transform, "BtnQuality").AddComponent<BtnGameOption>());
+			quality.elemData1 = "Quality";
+			quality.gameVarKey = MyGameMgr.OPTION_GRAPHICS_QUALITY;
+		});
+		// the first run's language step: a button per language, its code the command
+		addPanel<SimpleGUIContainer>(t, TAG_GUI_CHOOSE_LANGUAGE, p => System.Array.ForEach(LanguageMgr.Languages, lang => add<BtnLanguageChoose>(addButton(p.transform, lang, null).gameObject)));
 		addPanel<GuiReticule>(t, MyGameMgr.TAG_GUI_GAME, null);
 		addPanel<ItemInfoPanel>(t, "GuiItemInfo", null);
 		addPanel<SwipeLook>(t, MyGameMgr.TAG_GUI_GAME, null);
@@ -338,6 +423,8 @@ public static class Scenes
 		add<BtnShowActionWheel>(addButton(t, "ActionWheel", null).gameObject);
 		add<BtnToggleCamera>(addButton(t, "ToggleCamera", null).gameObject);
 		add<BtnSetCameraMode>(addButton(t, "CameraOverview", null).gameObject).camMode = CameraMgr.Mode.Overview;
+		tagButton<BtnShowWorldMap>(t, "Map", true, TAG_GUI_MAP);
+		tagButton<BtnManageTaggedElements>(t, "Menu", true, GuiCommon.TAG_GUI_MENU_TABS, TAG_GUI_GAME_MENU);
 		// the karma shop's button also shows the shop's two backgrounds
 		BtnIapShop iap = add<BtnIapShop>(addButton(t, "IapShop", null).gameObject);
 		addFieldElements(iap, t.parent);
@@ -424,7 +511,7 @@ public static class Scenes
 	}
 
 	/// <summary>
-	/// A buy button per product of IAPMgr (its index in elemInt) and the karma count.
+	/// A buy button per product of IAPMgr (its index in elemInt), the karma count and Back.
 	/// </summary>
 	static void wireBuyKarma(GuiPanelBuyKarma p)
 	{
@@ -433,6 +520,7 @@ public static class Scenes
 			btn.elemInt = i;
 			btn.elemFloat = IAPMgr.instance.productKarma[i];
 		}
+		tagButton<BtnManageTaggedElements>(p.transform, "BackToShop", false, MyGameMgr.TAG_GUI_TRADE_SPECIAL);
 	}
 
 	/// <summary>
@@ -505,6 +593,19 @@ public static class Scenes
 		return btn;
 	}
 
+	/// <summary>
+	/// The rest panel: the hours slider with its text, OK and Cancel.
+	/// </summary>
+	static void wireRestPanel(GuiRestPanel p)
+	{
+		SimpleSlider slider = addChild(p.transform, "HourSlider").AddComponent<SimpleSlider>();
+		slider.elemData1 = "Hours";
+		p.sliderHour = slider.gameObject.AddComponent<BtnHourSlider>();
+		addFieldElements(p.sliderHour, slider.transform);
+		addButton(p.transform, "OK", null);
+		addButton(p.transform, "Cancel", null);
+	}
+
 	public static void buildMainMenu()
 	{
 		new GameObject("PlayerPosition");
@@ -518,6 +619,7 @@ public static class Scenes
 			menu.btnLoadGame = addButton(menu.transform, "Load", null);
 			addButton(menu.transform, "Options", null);
 			addButton(menu.transform, "Quit", null);
+			addButton(menu.transform, "Quickstart", null);		// a new game with the debug tools
 
 			menu.containerLoadGameDetails = addPanel<GuiGameList>(t, "GuiLoadGame", list => {
 				list.GetComponent<SimpleGUIContainer>().enableSelection = true;
@@ -536,8 +638,27 @@ public static class Scenes
 			addPanel<OptionsPanel>(t, "GuiOptionsMainMenu", options => {
 				addButton(options.transform, "NextQuality", null);
 				addButton(options.transform, "Cancel", menu.gameObject);
+				wireOptions(options);
 			});
 		});
+	}
+
+	/// <summary>
+	/// The options: music volume and look sensitivity sliders, the toggles (their handlers on
+	/// them), Apply; the panel applies the options as it hides.
+	/// </summary>
+	static void wireOptions(Component p)
+	{
+		if (p.GetComponent<GuiOptionsPanel>() == null) {
+			add<GuiOptionsPanel>(p.gameObject);
+		}
+		addSlider<BtnVolumeSlider>(p.transform, "Volume");
+		addSlider<BtnSensitivitySlider>(p.transform, "Sensitivity");
+		add<BtnInvertYToggle>(addButton(p.transform, "InvertY", null).gameObject);
+		add<BtnVirtualButtonsToggle>(addButton(p.transform, "VirtualButtons", null).gameObject);
+		add<BtnActionStyleToggle>(addButton(p.transform, "ActionStyle", null).gameObject);
+		add<BtnLanguageToggle>(addButton(p.transform, "Language", null).gameObject);
+		add<BtnApplyOptions>(addButton(p.transform, "ApplyOptions", null).gameObject);
 	}
 
 	public static void buildGameLoader()
@@ -716,6 +837,18 @@ public static class Scenes
 		slider.elemData1 = command;
 		slider.elemFloat = 0.5f;
 		return slider.gameObject.AddComponent<T>();
+	}
+
+	/// <summary>
+	/// A status bar: the quad it scales, filled from the left.
+	/// </summary>
+	public static T addStatusBar<T>(Transform parent) where T : StatusBar
+	{
+		GameObject obj = addChild(parent, typeof(T).Name);
+		fixedPart(obj.AddComponent<SimpleQuad>());
+		T bar = obj.AddComponent<T>();
+		bar.isLeftToRight = true;
+		return bar;
 	}
 
 	// a part of a panel that keeps its own place in a container's layout

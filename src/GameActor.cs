@@ -695,6 +695,8 @@ public class GameActor : Actor, AttributeModifier
 			string npcId = npc.getNpcDef().id;
 			if (PlayerDataMgr.instance.achievementMgr != null)
 			{
+				// the kill counter that KILL conditions and the slayer achievements read
+				PlayerDataMgr.instance.achievementMgr.incrementAchievement(AchievementMgr.getAchievementUniqueId(AchievementMgr.AchType.KILL, npcId));
 				PlayerDataMgr.instance.achievementMgr.onNpcKilled(npcId);
 			}
 			if (PlayerDataMgr.instance.questMgr != null)

@@ -75,6 +75,20 @@ public class GameActorNpc : GameActor
 		return merchant;
 	}
 
+	/// <summary>
+	/// The player tapped this NPC (SwipeLook.MSG_ACTIVATE): out of combat it greets him, which
+	/// opens its dialog when it has one.
+	/// </summary>
+	public void onActivate()
+	{
+		ActorStateMgr mgr = getStateMgr();
+		if (mgr == null || isDead || isInCombat() || CutScene.cutSceneIsRunning)
+		{
+			return;
+		}
+		mgr.readyState(ActorState.StateId.GREET);
+	}
+
 	public override void onGameInit(InitLevel initLevel)
 	{
 		if (initLevel == InitLevel.ZERO)

@@ -27,6 +27,16 @@ public class GameActorPlayer : GameActor
 		{
 			primaryFaction = FactionMgr.FactionId.PLAYER;
 		}
+		// the base attributes, which creating the character sets by class
+		for (Attribute.AttributeId id = Attribute.AttributeId.STRENGTH; id <= Attribute.AttributeId.SPIRIT; id++)
+		{
+			attMgr.getAttribute(id, true);
+		}
+		// the crafting skills, which trainers raise
+		for (Attribute.AttributeId id = Attribute.AttributeId.ALCHEMY; id <= Attribute.AttributeId.COOKING; id++)
+		{
+			attMgr.getAttribute(id, true);
+		}
 	}
 
 	/// <summary>

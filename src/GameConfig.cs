@@ -67,9 +67,14 @@ public class GameConfig
 
 	protected static void applyDebugData(GameActor player)
 	{
-		if (Util.isValid(DEBUG_GAME_CLASS_ID)) {
+		// the class and its talent groups, as choosing the class in character creation gives them
+		CharClassDef classDef = Util.isValid(DEBUG_GAME_CLASS_ID) ? ClassDefMgr.getCharClassDef(DEBUG_GAME_CLASS_ID) : null;
+		if (classDef != null) {
 			player.classId = DEBUG_GAME_CLASS_ID;
+			player.listTalentGroupIds.Clear();
+			player.listTalentGroupIds.AddRange(classDef.abilityGroups);
 		}
+		player.setLevel(DEBUG_GAME_START_LEVEL);
 		if (Util.isValid(DEBUG_GAME_MODEL_NAME)) {
 			player.modelId = DEBUG_GAME_MODEL_NAME;
 		}

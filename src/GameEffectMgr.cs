@@ -94,6 +94,11 @@ public class GameEffectMgr
 		listGameEffects.Add(eff);
 		if (owner != null && eff.listAttEffects != null)
 		{
+			// an attribute the owner lacks reads 0 whatever modifies it, so the effect's are made
+			foreach (AttEffect ae in eff.listAttEffects)
+			{
+				owner.attMgr.getAttribute(ae.attId, true);
+			}
 			owner.attMgr.addModifier(eff);
 		}
 		startTicking();

@@ -198,6 +198,7 @@ public class GuiTalentDetailsPanel : SimpleEventHandler, ContainerListener
 		TalentDef talentDef = TalentDefMgr.getTalentDef(id);
 		// Bind the chosen slot to this talent's ability, then close the wheel.
 		PlayerInterface.instance.actionWheel.configureElement(elem, PlayerInterface.PlayerCommand.Ability, talentDef.id);
+		PlayerInterface.instance.actionWheel.releaseHandler = null;
 		PlayerInterface.instance.actionWheel.hide(false);
 	}
 

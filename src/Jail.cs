@@ -1,9 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// The jail of a town. Sending the player here takes the stolen goods, locks the cell gate and puts
-/// the player's belongings in the evidence chest; the release (dialog action RELEASE_JAIL) opens the
-/// cell, clears the player's standing with the town's law and hands the belongings back.
+/// The jail of a town. Sending the player here takes the stolen goods, locks the cell gate, puts
+/// the player's belongings in the evidence chest and clears his standing with the town's law (so its
+/// jailer talks to him); the release (dialog action RELEASE_JAIL) opens the cell and hands the
+/// belongings back.
 /// </summary>
 public class Jail : MonoBehaviour
 {
@@ -48,6 +49,11 @@ public class Jail : MonoBehaviour
 		if (cellGate != null && cellGate.isOpen) {
 			cellGate.close(false);
 		}
+
+		// The crime is answered: a negative standing with the law goes back to neutral.
+		if (FactionMgr.instance != null && FactionMgr.instance.getFactionRating(FactionMgr.FactionId.PLAYER, lawFaction) < 0) {
+			FactionMgr.instance.setFactionRating(FactionMgr.FactionId.PLAYER, lawFaction, 0);
+		}
 		if (Util.isValid(msgJailed)) {
 			GameEventLog.instance.onGameEvent(msgJailed);
 		}
@@ -56,11 +62,6 @@ public class Jail : MonoBehaviour
 	public void onReleaseJail()
 	{
 		isJailed = false;
-
-		// The sentence is served: a negative standing with the law goes back to neutral.
-		if (FactionMgr.instance != null && FactionMgr.instance.getFactionRating(FactionMgr.FactionId.PLAYER, lawFaction) < 0) {
-			FactionMgr.instance.setFactionRating(FactionMgr.FactionId.PLAYER, lawFaction, 0);
-		}
 		if (chestBelongings != null) {
 			chestBelongings.getInventory().moveAllTo(PlayerInterface.instance.currentActor.inventory);
 		}

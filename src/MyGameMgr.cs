@@ -463,12 +463,14 @@ public class MyGameMgr : GameMgr
 
 	public GuiFader getGuiFader()
 	{
-		// the fader works on a renderer's colour, so one is made with it when none is set
+		// the fader works on a renderer's colour and shows its element, so both are made with it
+		// when none is set
 		if (guiFader == null) {
 			GameObject obj = new GameObject("GuiFader");
 			obj.layer = LAYER_GUI_TEXTURE;
 			obj.transform.parent = transform;
 			obj.AddComponent<MeshRenderer>();
+			obj.AddComponent<SimpleQuad>().startHidden = true;
 			guiFader = obj.AddComponent<GuiFader>();
 		}
 		return guiFader;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's physics (Collider, BoxCollider, CharacterController, Rigidbody, Physics, ControllerColliderHit): there is no physics world, so casts and overlaps find nothing; a CharacterController moves its transform and stops falling at its last ground height.
+// Stand-in for the Unity engine's physics (Collider, BoxCollider, CharacterController, Rigidbody, Physics, ControllerColliderHit): there is no physics world: colliders are their boxes, a ray hits the nearest one, a sphere overlaps those it reaches, and other casts find nothing; a CharacterController moves its transform and stops falling at its last ground height.
 namespace UnityEngine
 {
 	public class Collider : Component
@@ -103,19 +103,54 @@ namespace UnityEngine
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
 		{
-			return false;
+			RaycastHit hitInfo;
+			return Raycast(origin, direction, out hitInfo, maxDistance, layerMask);
 		}
 
+		// The nearest enabled collider box on the mask's layers that the ray enters within maxDistance; a box the
+		// ray starts in is not hit, as in the engine.
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
 		{
 			hitInfo = new RaycastHit();
-			return false;
+			Vector3 dir = direction.normalized;
+			if (dir == Vector3.zero) return false;
+			float best = maxDistance;
+			foreach (Collider c in Object.FindObjectsOfType<Collider>())
+			{
+				if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
+				Bounds b = c.bounds;
+				if (b.Contains(origin)) continue;
+				float enter = 0f, exit = float.MaxValue;
+				int axis = -1;
+				bool miss = false;
+				for (int i = 0; i < 3 && !miss; i++)
+				{
+					if (Mathf.Abs(dir[i]) < 1e-8f)
+					{
+						miss = origin[i] < b.min[i] || origin[i] > b.max[i];
+						continue;
+					}
+					float t1 = (b.min[i] - origin[i]) / dir[i], t2 = (b.max[i] - origin[i]) / dir[i];
+					if (t1 > t2) { float t = t1; t1 = t2; t2 = t; }
+					if (t1 > enter) { enter = t1; axis = i; }
+					exit = Mathf.Min(exit, t2);
+					miss = enter > exit;
+				}
+				if (miss || axis < 0 || enter > best) continue;
+				best = enter;
+				Vector3 normal = Vector3.zero;
+				normal[axis] = dir[axis] > 0f ? -1f : 1f;
+				hitInfo.point = origin + dir * enter;
+				hitInfo.normal = normal;
+				hitInfo.distance = enter;
+				hitInfo.collider = c;
+			}
+			return hitInfo.collider != null;
 		}
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
 		{
-			hitInfo = new RaycastHit();
-			return false;
+			return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);
 		}
 
 		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
@@ -156,9 +191,16 @@ namespace UnityEngine
 			return false;
 		}
 
+		// The enabled colliders on the mask's layers whose bounds reach into the sphere.
 		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = -1)
 		{
-			return new Collider[0];
+			System.Collections.Generic.List<Collider> found = new System.Collections.Generic.List<Collider>();
+			foreach (Collider c in Object.FindObjectsOfType<Collider>())
+			{
+				if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
+				if ((c.ClosestPointOnBounds(position) - position).sqrMagnitude <= radius * radius) found.Add(c);
+			}
+			return found.ToArray();
 		}
 	}
 }

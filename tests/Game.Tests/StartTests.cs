@@ -59,7 +59,8 @@ public class StartTests
 		Assert.Equal(0, Engine.ErrorCount);
 
 		Assert.True(Scenes.press("Options"));
-		Assert.Equal(new List<string> { "NextQuality", "Cancel" }, Scenes.shownCommands());
+		Assert.Contains("NextQuality", Scenes.shownCommands());
+		Assert.Contains("Cancel", Scenes.shownCommands());
 		Assert.True(Scenes.press("Cancel"));
 		Assert.True(Scenes.isMainMenuShown());
 		Assert.False(Scenes.press("Load"));

@@ -1,0 +1,81 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// J22 Achievements: AchievementMgr counts kills, dialogs, cut scenes and locations and keeps them in
+// the saved game; with no signed-in user nothing is reported to Social.
+public class AchievementTests
+{
+	static void startNewGame()
+	{
+		Engine.Reset();
+		Engine.PersistentDataPath = Path.Combine(Path.GetTempPath(), "achievement-" + Path.GetRandomFileName());
+		Scenes.boot();
+		Scenes.press("New");
+	}
+
+	// each at its own place, as a level's goblins stand (an NPC's saved state is keyed by it)
+	static void killGoblin(int index)
+	{
+		GameActor player = PlayerInterface.instance.currentActor;
+		GameActorNpc goblin = Scenes.addNpc<ActorMeleeEnemyStateMgr>("GoblinGrunt", new Vector3(2f * index, 0f, 30f));
+		Scenes.runFrames(5);
+		goblin.applyHealthChange(-10000f, player);
+	}
+
+	[Fact]
+	public void killsDialogsCutScenesAndLocationsAreCountedAndSaved()
+	{
+		startNewGame();
+		AchievementMgr ach = PlayerDataMgr.instance.achievementMgr;
+		Collider colPlayer = PlayerInterface.instance.currentActor.GetComponent<Collider>();
+		killGoblin(0);
+		killGoblin(1);
+		WorldLocation location = Scenes.add<WorldLocation>(new GameObject("LocHouse"));
+		location.locationId = "PlayerHouse";
+		location.SendMessage("OnTriggerEnter", colPlayer);
+		CutSceneSimple cs = Scenes.add<CutSceneSimple>(new GameObject("CutSceneArrival"));
+		cs.cutSceneID = "Arrival";
+		cs.SendMessage("OnTriggerEnter", colPlayer);
+		Assert.True(Scenes.runUntil(() => !CutScene.cutSceneIsRunning, 300));
+		FactionTests.talkTo(FactionTests.addLawNpc("Jailer"));
+		FactionTests.sayBye();
+
+		Assert.Equal(2, ach.getAchievementQuantity("KILL_GoblinGrunt"));
+		Assert.True(ach.verifyAchievement("LOCATION_PlayerHouse"));
+		Assert.True(ach.verifyAchievement("CutScene_Arrival"));
+		Assert.True(ach.verifyAchievement("DIALOG_JailerTalk"));
+
+		string file = FileMgr.instance.getAutoSaveFilename();
+		GameState.saveGame(file);
+		killGoblin(2);
+		Assert.Equal(3, ach.getAchievementQuantity("KILL_GoblinGrunt"));
+		Assert.True(GameState.loadGame(file));
+		Assert.Equal(2, ach.getAchievementQuantity("KILL_GoblinGrunt"));
+		Assert.True(ach.verifyAchievement("LOCATION_PlayerHouse"));
+		Assert.True(ach.verifyAchievement("CutScene_Arrival"));
+		Assert.True(ach.verifyAchievement("DIALOG_JailerTalk"));
+		Assert.Equal(0, Engine.ErrorCount);
+	}
+
+	[Fact]
+	public void withNoSignedInUserNothingIsReported()
+	{
+		startNewGame();
+		AchievementMgr ach = PlayerDataMgr.instance.achievementMgr;
+		AchievementMgr.isSocialActive = true;
+		try {
+			for (int i = 0; i < 10; i++) {
+				killGoblin(i);
+			}
+		}
+		finally {
+			AchievementMgr.isSocialActive = false;
+		}
+		Assert.Equal(10, ach.getAchievementQuantity("KILL_GoblinGrunt"));
+		Assert.False(ach.verifyAchievement("SOCIAL_KILL_GoblinGrunt"));
+		Assert.DoesNotContain(GameEventLog.instance.elemEvents, e => e.getTextElement() != null && e.getTextElement().text.Contains("NEW ACHIEVEMENT"));
+		Assert.Equal(0, Engine.ErrorCount);
+	}
+}

@@ -1,0 +1,143 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// J3 Create a character: the level's CutSceneCustomizeCharacter shows the customize screens; race,
+// class, face and name chosen there make the player's character, which the next save keeps.
+public class CharacterTests
+{
+	static string dataPath;
+
+	static void boot(bool fresh)
+	{
+		if (fresh) dataPath = Path.Combine(Path.GetTempPath(), "character-" + System.Guid.NewGuid());
+		Engine.PersistentDataPath = dataPath;
+		Engine.Reset();
+		Scenes.boot();
+	}
+
+	// A new game, and the player entering the level's character creation scene.
+	static void startCreation()
+	{
+		boot(true);
+		Scenes.press("New");
+		new GameObject("CustomizeFace");
+		new GameObject("ViewCreateCharacter3");
+		Scenes.addChild(new GameObject("ViewCreateCharacter4").transform, "FaceLight").AddComponent<Light>().enabled = false;
+		GameObject objScene = new GameObject("CutSceneCustomize");
+		objScene.AddComponent<BoxCollider>().isTrigger = true;
+		Scenes.add<CutSceneCustomizeCharacter>(objScene);
+		Scenes.runFrames(1);
+		objScene.SendMessage("OnTriggerEnter", PlayerDataMgr.instance.mainActor.GetComponent<Collider>());
+		Scenes.runUntil(() => Scenes.isShown("GuiCustomize"), 100);
+	}
+
+	// The model's head with its face modifiers, as the model prefab holds it.
+	static MeshModMgr addHead(GameModel model)
+	{
+		GameObject head = Scenes.addChild(model.transform, "Head");
+		head.AddComponent<MeshFilter>().sharedMesh = new Mesh { vertices = new Vector3[1] };
+		foreach (string id in new[] { "Brow", "Nose", "Mouth", "JawWidth", "Cheekbone", "JawLength" }) {
+			MeshModifier mm = Scenes.addChild(head.transform, id).AddComponent<MeshModifier>();
+			mm.modId = id;
+			mm.vertexInfo = new List<VertexInfo> { new VertexInfo { index = 0, weight = 1f, modDir = Vector3.up } };
+		}
+		return head.AddComponent<MeshModMgr>();
+	}
+
+	// A touch on the slider at 0.8 of its length.
+	static void slide(string command)
+	{
+		SimpleGUIElement slider = SimpleGUI.instance.findShownElement(command);
+		slider.calcScreenRect();
+		Vector2 pos = new Vector2(slider.r.left + slider.r.getWidth() * 0.8f, slider.r.getCenter().y);
+		slider.processActivated(pos, SimpleGUI.FINGER_SIMULATED);
+		slider.processReleased(pos, SimpleGUI.FINGER_SIMULATED);
+	}
+
+	static void typeName(string name)
+	{
+		Assert.True(Scenes.press("EnterName"));
+		TouchScreenKeyboard.Last.text = name;
+		TouchScreenKeyboard.Last.done = true;
+		Scenes.runFrames(2);
+	}
+
+	static float baseValue(Attribute.AttributeId id)
+	{
+		return PlayerDataMgr.instance.mainActor.attMgr.getAttribute(id).getBaseValue();
+	}
+
+	[Fact]
+	public void raceClassFaceAndNameMakeTheSavedCharacter()
+	{
+		startCreation();
+		Assert.True(CutScene.cutSceneIsRunning);
+		Assert.True(Scenes.press("Prev"));
+		Assert.True(Scenes.press("Prev"));
+		Assert.True(Scenes.press("Half-Elf Female"));
+		GameActor player = PlayerDataMgr.instance.mainActor;
+		Assert.Equal("elfFemale", player.gameModel.name);
+		MeshModMgr head = addHead(player.gameModel);
+		Assert.True(Scenes.press("Next"));
+		Assert.True(Scenes.press("Mage"));
+		Assert.True(Scenes.press("Next"));
+		slide("Brow");
+		Assert.Equal(0.6f, head.getById("Brow").currentMod, 3);
+		Assert.True(head.GetComponent<MeshFilter>().mesh.vertices[0].y > 0f);
+		Assert.True(Scenes.press("Next"));
+		typeName("Ilsa");
+		Assert.True(Scenes.press("Done"));
+		Scenes.runUntil(() => !CutScene.cutSceneIsRunning, 100);
+		Assert.True(Scenes.isShown(MyGameMgr.TAG_GUI_GAME));
+		Assert.Equal(0, Engine.ErrorCount);
+
+		// the next save keeps the character
+		GameState.saveGame(FileMgr.instance.getAutoSaveFilename());
+		boot(false);
+		Assert.True(Scenes.press("Continue"));
+		player = PlayerDataMgr.instance.mainActor;
+		Assert.Equal("Ilsa", player.name);
+		Assert.Equal("elfFemale", player.modelId);
+		Assert.Equal("elfFemale", player.defaultModelId);
+		Assert.Equal("Mage", player.classId);
+		Assert.Equal(new[] { "Mage" }, player.listTalentGroupIds.ToArray());
+		Assert.Equal(10f, baseValue(Attribute.AttributeId.STRENGTH));
+		Assert.Equal(15f, baseValue(Attribute.AttributeId.INTELLECT));
+		Assert.Equal(13f, baseValue(Attribute.AttributeId.SPIRIT));
+		Assert.Equal(0, Engine.ErrorCount);
+	}
+
+	[Fact]
+	public void professionEmptyNameAndGodmodeFollowThePanelsRules()
+	{
+		startCreation();
+		Assert.True(Scenes.press("Prev"));
+		Assert.True(Scenes.press("Warrior"));
+		Assert.True(Scenes.press("Next"));
+		Assert.Equal(15f, baseValue(Attribute.AttributeId.STRENGTH));
+
+		// the Knight adds 3 strength
+		SimpleText txtProfession = Object.FindObjectOfType<CycleProfession>().textId;
+		for (int i = 0; i < 4 && txtProfession.text != "Knight"; i++) {
+			Assert.True(Scenes.press("ProfessionNext"));
+		}
+		Assert.Equal("Knight", txtProfession.text);
+		Assert.True(Scenes.press("ApplyProfession"));
+		Assert.Equal(18f, baseValue(Attribute.AttributeId.STRENGTH));
+
+		// an empty name is refused for "Player"; "godmode" gives the debug talents, points and gold
+		Assert.True(Scenes.press("Next"));
+		typeName("");
+		Assert.Equal("Player", Object.FindObjectOfType<PanelChooseName>().elemEnterName.getTextElement().text);
+		typeName("godmode");
+		Assert.True(Scenes.press("Done"));
+		GameActor player = PlayerDataMgr.instance.mainActor;
+		Assert.Equal(new[] { "Warrior", "Debug" }, player.listTalentGroupIds.ToArray());
+		Assert.Equal(100, player.talentMgr.talentPointsToSpend);
+		Assert.Equal(30, player.attMgr.attributePointsToSpend);
+		Assert.Equal(20000, player.inventory.getGold());
+		Assert.Equal(0, Engine.ErrorCount);
+	}
+}

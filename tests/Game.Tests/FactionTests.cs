@@ -1,0 +1,137 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// J30 Factions and jail: CutSceneArrest plays the guard's dialog and EvtSendToJail jails the player;
+// the jailer's RELEASE_JAIL frees him; ADD_FACTION changes the rating MIN/MAX_REPUTATION read, and
+// the ratings are saved and loaded.
+public class FactionTests
+{
+	static void startNewGame()
+	{
+		Engine.Reset();
+		Engine.PersistentDataPath = Path.Combine(Path.GetTempPath(), "faction-" + Path.GetRandomFileName());
+		Scenes.boot();
+		Scenes.press("New");
+	}
+
+	internal static GameActorNpc addLawNpc(string npcId)
+	{
+		GameActorNpc npc = Scenes.addNpc<ActorFriendlyStateMgr>(npcId, PlayerInterface.instance.currentActor.myTransform.position + new Vector3(0f, 0f, 2f));
+		npc.primaryFaction = FactionMgr.FactionId.CALLAHEIM_LAW;
+		Scenes.runFrames(5);
+		return npc;
+	}
+
+	static bool isOptionShown(string text)
+	{
+		return findOption(text) != null;
+	}
+
+	static SimplePushButton findOption(string text)
+	{
+		foreach (SimplePushButton btn in GuiDialogOptionPanel.instance.GetComponentsInChildren<SimplePushButton>()) {
+			if (btn.isEnabled && btn.elemData1 == "DialogOption" && btn.getTextElement().text == text) {
+				return btn;
+			}
+		}
+		return null;
+	}
+
+	// Taps through the spoken sections until the options are up or the scene is over.
+	internal static void readSections()
+	{
+		while (Scenes.runUntil(() => Scenes.shownCommands().Contains("TapContinue") || Scenes.shownCommands().Contains("DialogOption") || !CutScene.cutSceneIsRunning, 600)
+			&& Scenes.shownCommands().Contains("TapContinue")) {
+			Scenes.press("TapContinue");
+		}
+	}
+
+	static void choose(string text)
+	{
+		Assert.True(SimpleGUI.instance.pressElement(findOption(text)));
+		Scenes.runUntil(() => !Scenes.shownCommands().Contains("DialogOption"), 300);
+		readSections();
+	}
+
+	internal static void talkTo(GameActorNpc npc)
+	{
+		npc.SendMessage(SwipeLook.MSG_ACTIVATE);
+		Assert.True(Scenes.runUntil(() => CutScene.cutSceneIsRunning, 300));
+		readSections();
+	}
+
+	internal static void sayBye()
+	{
+		Assert.True(Scenes.press("Bye"));
+		Assert.True(Scenes.runUntil(() => !CutScene.cutSceneIsRunning, 600));
+	}
+
+	[Fact]
+	public void arrestSendsThePlayerToJailAndTheJailerLetsHimOut()
+	{
+		startNewGame();
+		GameActor player = PlayerInterface.instance.currentActor;
+		new GameObject("_LocJail").transform.position = new Vector3(20f, 0f, 20f);
+		Jail jail = Scenes.add<Jail>(new GameObject("Jail"));
+		jail.tRelease = new GameObject("JailExit").transform;
+		jail.tRelease.position = new Vector3(26f, 0f, 20f);
+		jail.chestBelongings = Scenes.add<LootChest>(new GameObject("EvidenceChest"));
+		jail.cellGate = Scenes.add<Gate>(new GameObject("CellGate"));
+		jail.cellGate.isOpen = true;
+		CutSceneArrest arrest = Scenes.add<CutSceneArrest>(new GameObject("CutSceneArrest"));
+		player.inventory.addItemInstance(ItemDefMgr.getItemDef("FineNickel")).isStolen = true;
+		player.inventory.addItemInstance(ItemDefMgr.getItemDef("Bread"));
+		GameActorNpc guard = addLawNpc("TownGuard");
+		// the crime has turned the town's law against him
+		FactionMgr.instance.modifyFactionRating(FactionMgr.FactionId.PLAYER, FactionMgr.FactionId.CALLAHEIM_LAW, -40);
+
+		arrest.initArrest(guard);
+		Assert.True(Scenes.runUntil(() => Scenes.shownCommands().Contains("TapContinue"), 300));
+		Assert.Equal("You are under arrest, thief. Come with me.", GuiCutSequence.instance.elemCutText.getTextElement().text);
+		Assert.False(jail.isJailed);
+		readSections();
+		Assert.True(Scenes.runUntil(() => !CutScene.cutSceneIsRunning, 600));
+		Assert.True(jail.isJailed);
+		Assert.Equal(new Vector3(20f, 0f, 20f), player.myTransform.position);
+		Assert.Null(player.inventory.findItembyId("FineNickel"));
+		Assert.Null(player.inventory.findItembyId("Bread"));
+		Assert.NotNull(jail.chestBelongings.getInventory().findItembyId("Bread"));
+		Assert.False(jail.cellGate.isOpen);
+		Assert.Equal(0, FactionMgr.instance.getFactionRating(FactionMgr.FactionId.PLAYER, FactionMgr.FactionId.CALLAHEIM_LAW));
+
+		GameActorNpc jailer = addLawNpc("Jailer");
+		talkTo(jailer);
+		choose("Let me out of here.");
+		sayBye();
+		Assert.False(jail.isJailed);
+		Assert.Equal(new Vector3(26f, 0f, 20f), player.myTransform.position);
+		Assert.NotNull(player.inventory.findItembyId("Bread"));
+		Assert.Null(player.inventory.findItembyId("FineNickel"));
+		Assert.True(jail.cellGate.isOpen);
+		Assert.Equal(0, Engine.ErrorCount);
+	}
+
+	[Fact]
+	public void addFactionRaisesTheRatingTheReputationConditionsReadAndItIsSaved()
+	{
+		startNewGame();
+		GameActorNpc jailer = addLawNpc("Jailer");
+		talkTo(jailer);
+		Assert.True(isOptionShown("I want to help the town watch."));
+		Assert.False(isOptionShown("Put in a good word for me."));
+
+		choose("I want to help the town watch.");
+		Assert.Equal(30, FactionMgr.instance.getFactionRating(FactionMgr.FactionId.PLAYER, FactionMgr.FactionId.CALLAHEIM_LAW));
+		Assert.False(isOptionShown("I want to help the town watch."));
+		Assert.True(isOptionShown("Put in a good word for me."));
+		sayBye();
+
+		string file = FileMgr.instance.getAutoSaveFilename();
+		GameState.saveGame(file);
+		FactionMgr.instance.setFactionRating(FactionMgr.FactionId.PLAYER, FactionMgr.FactionId.CALLAHEIM_LAW, -50);
+		Assert.True(GameState.loadGame(file));
+		Assert.Equal(30, FactionMgr.instance.getFactionRating(FactionMgr.FactionId.PLAYER, FactionMgr.FactionId.CALLAHEIM_LAW));
+		Assert.Equal(0, Engine.ErrorCount);
+	}
+}

@@ -1,0 +1,61 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// J7 Death and game over: the player's death shows the game-over screen; Continue loads the latest
+// save through the loader, and the main menu button, once confirmed, goes back to the main menu.
+public class GameOverTests
+{
+	static GameActor startAndDie()
+	{
+		Engine.PersistentDataPath = Path.Combine(Path.GetTempPath(), "gameover-" + System.Guid.NewGuid());
+		Engine.Reset();
+		Scenes.boot();
+		Scenes.press("New");
+		return die();
+	}
+
+	static GameActor die()
+	{
+		GameActor player = PlayerDataMgr.instance.mainActor;
+		player.applyHealthChange(-10000f, null);
+		Assert.True(player.isDead);
+		Assert.True(Scenes.runUntil(() => Scenes.isShown(MyGameMgr.TAG_GUI_GAME_OVER), 100));
+		Assert.False(Scenes.isShown(MyGameMgr.TAG_GUI_GAME));
+		return player;
+	}
+
+	[Fact]
+	public void deathShowsGameOverAndContinueLoadsTheLatestSave()
+	{
+		GameActor player = startAndDie();
+		Assert.True(Scenes.press("Continue"));
+
+		Assert.Equal("PlayerHouse", Application.loadedLevelName);
+		Assert.Equal(MyGameMgr.GlobalState.PLAY, MyGameMgr.globalState);
+		Assert.False(player.isDead);
+		Assert.Equal((int)player.getMaxHealth(), player.currentHealth);
+		Assert.True(Scenes.isShown(MyGameMgr.TAG_GUI_GAME));
+		Assert.False(Scenes.isShown(MyGameMgr.TAG_GUI_GAME_OVER));
+		Assert.Equal(0, Engine.ErrorCount);
+	}
+
+	[Fact]
+	public void mainMenuReturnsOnlyOnceConfirmed()
+	{
+		startAndDie();
+		Assert.True(Scenes.press("MainMenu"));
+		Assert.Equal(new List<string> { "MainMenuReturn", "Cancel" }, Scenes.shownCommands());
+		Assert.True(Scenes.press("Cancel"));
+		Assert.Equal("PlayerHouse", Application.loadedLevelName);
+		Assert.True(Scenes.isShown(MyGameMgr.TAG_GUI_GAME_OVER));
+
+		Assert.True(Scenes.press("MainMenu"));
+		Assert.True(Scenes.press("MainMenuReturn"));
+		Assert.True(Scenes.runUntil(Scenes.isMainMenuShown, 100));
+		Assert.Equal(MyGameMgr.GlobalState.MAIN_MENU, MyGameMgr.globalState);
+		Assert.False(Scenes.isShown(MyGameMgr.TAG_GUI_GAME_OVER));
+		Assert.Equal(0, Engine.ErrorCount);
+	}
+}

@@ -1,0 +1,112 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// J9 Interact: activating a world item picks it up, a locked doorway refuses until the player has
+// its key and then moves him to its destination, entering a location discovers it and a damage
+// area hurts the player.
+public class InteractTests
+{
+	static GameActor startGame()
+	{
+		Engine.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
+		Engine.Reset();
+		Scenes.boot();
+		Scenes.press("New");
+		return PlayerInterface.instance.currentActor;
+	}
+
+	static List<string> eventLog()
+	{
+		Scenes.runFrames(4);
+		List<string> list = new List<string>();
+		foreach (SimpleGUIElement elem in GameEventLog.instance.elemEvents) {
+			list.Add(elem.getTextElement().text);
+		}
+		return list;
+	}
+
+	// a tap on the screen where the point is seen, as SwipeLook takes it
+	static void tapAt(Vector3 worldPos)
+	{
+		Vector3 p = Camera.main.WorldToScreenPoint(worldPos);
+		Touch t = new Touch();
+		t.fingerId = 1;
+		t.position = new Vector2(p.x, p.y);
+		t.phase = TouchPhase.Began;
+		Input.SetTouches(t);
+		Scenes.runFrames(1);
+		t.phase = TouchPhase.Ended;
+		t.tapCount = 1;
+		Input.SetTouches(t);
+		Scenes.runFrames(1);
+		Input.SetTouches();
+	}
+
+	// an object of the level with a box collider, a trigger or not
+	static GameObject worldObject(string name, Vector3 pos, bool isTrigger)
+	{
+		GameObject obj = new GameObject(name);
+		obj.transform.position = pos;
+		obj.AddComponent<BoxCollider>().isTrigger = isTrigger;
+		return obj;
+	}
+
+	[Fact]
+	public void activatingAnItemPicksItUpAndALockedDoorwayWantsItsKey()
+	{
+		GameActor player = startGame();
+		Vector3 start = player.transform.position;
+		GameObject objItem = worldObject("Key", start + new Vector3(1f, 0.5f, 1.5f), false);
+		objItem.AddComponent<WorldItem>().itemId = "CellarKey";
+
+		GameObject objDoor = worldObject("CellarDoor", start + new Vector3(2f, 0f, 2f), false);
+		objDoor.SetActive(false);
+		objDoor.AddComponent<WorldDoorway>().tDestination = new GameObject("CellarStairs").transform;
+		objDoor.GetComponent<WorldDoorway>().tDestination.position = start + new Vector3(20f, 0f, 5f);
+		objDoor.AddComponent<KeyLock>().keyItemId = "CellarKey";
+		objDoor.SetActive(true);
+		Scenes.runFrames(2);
+
+		// without the key the door stays shut
+		tapAt(objDoor.transform.position);
+		Scenes.runFrames(60);
+		Assert.Equal(start, player.transform.position);
+		Assert.Contains("It's locked.", eventLog());
+
+		tapAt(objItem.transform.position);
+		Assert.NotNull(player.inventory.findItembyId("CellarKey"));
+		Assert.Contains("Item: Cellar Key", eventLog());
+		Assert.True(objItem == null);
+
+		tapAt(objDoor.transform.position);
+		Scenes.runUntil(() => player.transform.position != start, 120);
+		Assert.Equal(start.x + 20f, player.transform.position.x, 2);
+		Assert.Equal(start.z + 5f, player.transform.position.z, 2);
+		Assert.False(objDoor.GetComponent<KeyLock>().isLocked());
+		Assert.Equal(0, Engine.ErrorCount);
+	}
+
+	[Fact]
+	public void enteringALocationDiscoversItAndADamageAreaHurts()
+	{
+		GameActor player = startGame();
+		Collider body = player.GetComponent<CharacterController>();
+		GameObject objLocation = worldObject("Garden", player.transform.position, true);
+		objLocation.AddComponent<WorldLocation>().locationId = "PlayerHouse";
+		objLocation.SendMessage("OnTriggerEnter", body);
+		string achievement = AchievementMgr.getAchievementUniqueId(AchievementMgr.AchType.LOCATION, "PlayerHouse");
+		Assert.True(PlayerDataMgr.instance.achievementMgr.verifyAchievement(achievement));
+		Assert.Contains("Discovered Location:\nYour House", eventLog());
+
+		GameObject objFire = worldObject("Fire", player.transform.position, true);
+		EnvironmentEffectDamage fire = objFire.AddComponent<EnvironmentEffectDamage>();
+		fire.minDamage = 10;
+		fire.maxDamage = 11;
+		int health = player.currentHealth;
+		objFire.SendMessage("OnTriggerEnter", body);
+		Assert.Equal(health - 10, player.currentHealth);
+		Assert.Equal(0, Engine.ErrorCount);
+	}
+}

@@ -1,0 +1,78 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// J26 Map and fast travel: entering a MapLocalRegion sets the map scene and position; the Map
+// button shows the local map with the time, the player's place and the labels of the group's
+// locations and zone exits; a cut scene's travelToLocId loads the location's scene and places the
+// player at its target; the minimap button toggles compass and minimap.
+public class MapTests
+{
+	static List<string> mapLabels()
+	{
+		List<string> labels = new List<string>();
+		foreach (SimpleGUIElement elem in GuiMapLocalOverlay.instance.mapContainer.getChildren()) {
+			if (elem.isEnabled && elem.useAutoLayout) labels.Add(elem.getTextElement().text);
+		}
+		return labels;
+	}
+
+	[Fact]
+	public void regionSetsTheMapWhichShowsTimePlaceAndLabelsAndTravelPlacesThePlayer()
+	{
+		Engine.PersistentDataPath = Path.Combine(Path.GetTempPath(), "map-" + Path.GetRandomFileName());
+		Engine.Reset();
+		Scenes.boot();
+		Scenes.press("New");
+		GameActor player = PlayerInterface.instance.currentActor;
+		player.setWorldPositionAndRotation(new Vector3(5f, 0f, -5f), Quaternion.identity);
+
+		// the level's map region, 20 m square around the origin, and a road out
+		GameObject objRegion = new GameObject("HouseMap");
+		objRegion.AddComponent<BoxCollider>().isTrigger = true;
+		objRegion.transform.localScale = new Vector3(20f, 10f, 20f);
+		objRegion.AddComponent<MapLocalRegion>().groupId = "Home";
+		GameObject objRoad = new GameObject("RoadToTower");
+		objRoad.transform.position = new Vector3(-5f, 0f, 5f);
+		objRoad.AddComponent<ZoneConnection>().locationId = "ArchmageFinal";
+		Scenes.runFrames(2);
+		objRegion.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
+		Assert.Equal("PlayerHouse", PlayerDataMgr.instance.mapScene);
+		Assert.NotNull(GuiMapLocalOverlay.instance.mapElem.GetComponent<Renderer>().material.mainTexture);
+
+		Assert.True(Scenes.press("Map"));
+		Assert.True(Scenes.isShown(Scenes.TAG_GUI_MAP));
+		Assert.True(GameMgr.instance.isGamePaused());
+		Assert.Equal(0.75f, PlayerDataMgr.instance.mapPos.x, 3);
+		Assert.Equal(0.25f, PlayerDataMgr.instance.mapPos.y, 3);
+		Assert.Equal(MyGameMgr.getTimeDesc(MyGameMgr.gameTick), GuiMapLocalOverlay.instance.elemTime.getTextElement().text);
+		Assert.Equal(new List<string> { "Your House", "RoadToTower" }, mapLabels());
+		Assert.True(Scenes.press("CloseMap"));
+		Assert.False(GameMgr.instance.isGamePaused());
+
+		// The minimap button switches from the compass to the minimap and back.
+		KGFMapSystem mapSystem = Object.FindObjectOfType<GuiMinimap>().mapSystem;
+		Assert.False(mapSystem.minimapEnabled);
+		Assert.True(Scenes.press("Minimap"));
+		Assert.True(mapSystem.minimapEnabled);
+		Assert.True(Scenes.press("Minimap"));
+		Assert.False(mapSystem.minimapEnabled);
+
+		// A cut scene that ends in travel: the tower's scene, the player at its start object.
+		GameObject objCut = new GameObject("CutSceneTower");
+		objCut.AddComponent<BoxCollider>().isTrigger = true;
+		CutSceneSimple cs = Scenes.add<CutSceneSimple>(objCut);
+		cs.cutSceneID = "ToTower";
+		cs.travelToLocId = "ArchmageFinal";
+		Scenes.add<EventDelay>(Scenes.addChild(objCut.transform, "Event00")).duration = 0.5f;
+		objCut.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
+		Assert.True(Scenes.runUntil(() => Application.loadedLevelName == "ArchmageFinal" && Scenes.isSettled(), 600));
+		Scenes.runFrames(30);
+		Assert.Equal("ArchmageFinal", PlayerDataMgr.instance.currentScene);
+		Assert.Equal(MyGameMgr.GlobalState.PLAY, MyGameMgr.globalState);
+		Assert.Equal(GameObject.Find("PlayerStart").transform.position, player.transform.position);
+		Assert.True(Scenes.isShown(MyGameMgr.TAG_GUI_GAME));
+		Assert.Equal(0, Engine.ErrorCount);
+	}
+}

@@ -1,0 +1,130 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// J8 Move, look and camera: the virtual stick moves the player along the camera's view through his
+// CharacterController, a swipe turns the view, the camera buttons switch modes, and under water
+// the breath runs out.
+public class MovementTests
+{
+	static GameActor startGame()
+	{
+		Engine.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
+		Engine.Reset();
+		Scenes.boot();
+		Scenes.press("New");
+		return PlayerInterface.instance.currentActor;
+	}
+
+	// one finger held on the screen for frames frames, moving by delta each frame
+	static void drag(Vector2 pos, Vector2 delta, int frames)
+	{
+		Touch t = new Touch();
+		t.fingerId = 1;
+		t.position = pos;
+		t.phase = TouchPhase.Began;
+		Input.SetTouches(t);
+		Scenes.runFrames(1);
+		for (int i = 0; i < frames; i++) {
+			t.phase = TouchPhase.Moved;
+			t.deltaPosition = delta;
+			t.position += delta;
+			Input.SetTouches(t);
+			Scenes.runFrames(1);
+		}
+		t.phase = TouchPhase.Ended;
+		t.deltaPosition = Vector2.zero;
+		Input.SetTouches(t);
+		Scenes.runFrames(1);
+		Input.SetTouches();
+	}
+
+	static Vector3 flat(Vector3 v)
+	{
+		v.y = 0f;
+		return v.normalized;
+	}
+
+	[Fact]
+	public void stickMovesAlongTheViewAndASwipeTurnsIt()
+	{
+		GameActor player = startGame();
+		Scenes.runFrames(10);
+		Vector3 start = player.transform.position;
+		Vector3 view = flat(CameraMgr.instance.tCamMain.forward);
+
+		// the stick pushed up, held for a second
+		drag(new Vector2(150f, 150f), new Vector2(0f, 20f), 30);
+		Vector3 moved = player.transform.position - start;
+		Assert.True(moved.magnitude > 2f);
+		Assert.True(Vector3.Dot(flat(moved), view) > 0.99f);
+		Assert.Equal(start.y, player.transform.position.y, 3);
+
+		// a swipe to the side in the middle of the screen turns the view
+		drag(new Vector2(640f, 360f), new Vector2(10f, 0f), 10);
+		Vector3 view2 = flat(CameraMgr.instance.tCamMain.forward);
+		Assert.True(Vector3.Dot(view, view2) < 0.9f);
+
+		Vector3 start2 = player.transform.position;
+		drag(new Vector2(150f, 150f), new Vector2(0f, 20f), 30);
+		Assert.True(Vector3.Dot(flat(player.transform.position - start2), flat(CameraMgr.instance.tCamMain.forward)) > 0.99f);
+		Assert.Equal(0, Engine.ErrorCount);
+	}
+
+	[Fact]
+	public void cameraButtonsSwitchTheModes()
+	{
+		GameActor player = startGame();
+		Assert.Equal(CameraMgr.Mode.Third, CameraMgr.instance.cameraModeId);
+		Assert.True(Scenes.press("ToggleCamera"));
+		Scenes.runFrames(10);
+		Assert.Equal(CameraMgr.Mode.First, CameraMgr.instance.cameraModeId);
+		Assert.Equal(player.transform.position + Vector3.up * CameraModeFirst.HEAD_HEIGHT_DEFAULT, CameraMgr.instance.tCamMain.position);
+
+		Assert.True(Scenes.press("ToggleCamera"));
+		Scenes.runFrames(10);
+		Assert.Equal(CameraMgr.Mode.Third, CameraMgr.instance.cameraModeId);
+		Assert.Equal(1.5f, Vector3.Distance(player.transform.position + PlayerInterface.instance.cameraOffset, CameraMgr.instance.tCamMain.position), 1);
+
+		Assert.True(Scenes.press("CameraOverview"));
+		Scenes.runFrames(10);
+		Assert.Equal(CameraMgr.Mode.Overview, CameraMgr.instance.cameraModeId);
+		Assert.Equal(player.transform.position.y + 20f, CameraMgr.instance.tCamMain.position.y, 1);
+		Assert.Equal(0, Engine.ErrorCount);
+	}
+
+	[Fact]
+	public void underWaterThePlayerSwimsAndHisBreathRunsOut()
+	{
+		GameActor player = startGame();
+		// a pond whose surface lies 3 m above the player
+		GameObject objWater = new GameObject("Pond");
+		objWater.layer = MyGameMgr.LAYER_WATER;
+		objWater.transform.position = player.transform.position;
+		objWater.transform.localScale = new Vector3(20f, 6f, 20f);
+		objWater.AddComponent<BoxCollider>().isTrigger = true;
+		EnvironmentEffectWater water = objWater.AddComponent<EnvironmentEffectWater>();
+		water.prefabWaterRing = new GameObject("WaterRing", typeof(ParticleEmitter));
+		objWater.SendMessage("OnTriggerEnter", player.GetComponent<CharacterController>());
+		Scenes.runFrames(30);
+		Assert.True(player.isSwimming);
+		Assert.True(player.isUnderwater);
+		Assert.True(PlayerInterface.instance.breathStatus.getQuad().isEnabled);
+
+		// the breath lasts BREATH_SECONDS, then he drowns
+		int health = player.currentHealth;
+		Scenes.runFrames((int)(GameActor.BREATH_SECONDS * 30f));
+		Assert.Equal(0, player.getCurrentBreath());
+		Assert.True(player.currentHealth < health);
+
+		// out on the shore he breathes again
+		player.setWorldPositionAndRotation(player.transform.position + Vector3.right * 15f, player.transform.rotation);
+		Scenes.runFrames(2);
+		objWater.SendMessage("OnTriggerExit", player.GetComponent<CharacterController>());
+		Scenes.runFrames(60);
+		Assert.False(player.isSwimming);
+		Assert.True(player.getCurrentBreath() > 0);
+		Assert.False(PlayerInterface.instance.breathStatus.getQuad().isEnabled);
+		Assert.Equal(0, Engine.ErrorCount);
+	}
+}

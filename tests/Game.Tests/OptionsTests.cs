@@ -1,0 +1,102 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// J23 Options: the sliders and toggles of the options panel store their PlayerPrefs and set the
+// option flags, NextQuality (in game the quality button) cycles the graphics quality, Apply applies
+// them and returns to the menu it came from; a chosen language is the one text defs answer in.
+public class OptionsTests
+{
+	static void boot(string dataPath)
+	{
+		Engine.PersistentDataPath = dataPath;
+		Engine.Reset();
+		Scenes.boot();
+	}
+
+	// a test that resets before it sets its data path reads this test's PlayerPrefs file
+	static void clearOptions()
+	{
+		PlayerPrefs.DeleteAll();
+		PlayerPrefs.Save();
+	}
+
+	static string label(string command)
+	{
+		return SimpleGUI.instance.findShownElement(command).getTextElement().text;
+	}
+
+	[Fact]
+	public void optionsAreStoredAppliedAndKeptForTheNextRun()
+	{
+		string dataPath = Path.Combine(Path.GetTempPath(), "options-" + Path.GetRandomFileName());
+		boot(dataPath);
+		AudioSource music = MusicMgr.instance.GetComponent<AudioSource>();
+		Assert.Equal(0.4f, music.volume, 3);
+
+		Assert.True(Scenes.press("Options"));
+		Assert.Equal("No", label("InvertY"));
+		Assert.Equal("Virtual Stick", label("VirtualButtons"));
+		Assert.Equal("English", label("Language"));
+		Assert.True(Scenes.press("Volume"));			// the middle of the track
+		Assert.Equal(0.5f, music.volume, 3);
+		Assert.True(Scenes.press("Sensitivity"));
+		Assert.True(Scenes.press("InvertY"));
+		Assert.True(Scenes.press("VirtualButtons"));
+		Assert.True(Scenes.press("ActionStyle"));
+		Assert.True(Scenes.press("Language"));
+		Assert.True(Scenes.press("NextQuality"));		// Very High wraps to Low
+		Assert.Equal("Yes", label("InvertY"));
+		Assert.Equal("Tap to Move", label("VirtualButtons"));
+		Assert.Equal("Floating", label("ActionStyle"));
+		Assert.Equal("Deutsch", label("Language"));
+		Assert.Equal("Dein Haus", LocationDefMgr.getLocationDef("PlayerHouse").getText());
+
+		Assert.True(Scenes.press("ApplyOptions"));
+		Assert.True(Scenes.isMainMenuShown());
+		Assert.True(MyGameMgr.optionInvertY);
+		Assert.False(MyGameMgr.optionVirtualButtons);
+		Assert.False(MyGameMgr.optionActionWheelFixed);
+		Assert.Equal(MyGameMgr.DetailLevel.Low, MyGameMgr.detailLevel);
+		Assert.Equal(0, Engine.ErrorCount);
+
+		// The next run starts with them.
+		MyGameMgr.detailLevel = MyGameMgr.DetailLevel.Very_High;
+		LanguageMgr.currentLanguage = LanguageMgr.ENGLISH;
+		boot(dataPath);
+		Assert.Equal(0.5f, MusicMgr.instance.GetComponent<AudioSource>().volume, 3);
+		Assert.Equal(0.5f, PlayerPrefs.GetFloat(MyGameMgr.OPTION_SENSITIVITY, 0f), 3);
+		Assert.True(MyGameMgr.optionInvertY);
+		Assert.Equal(MyGameMgr.DetailLevel.Low, MyGameMgr.detailLevel);
+		Assert.Equal(LanguageMgr.GERMAN, LanguageMgr.currentLanguage);
+		clearOptions();
+	}
+
+	[Fact]
+	public void inGameOptionsReturnToTheGameMenuAndTheLanguageStepSetsTheLanguage()
+	{
+		boot(Path.Combine(Path.GetTempPath(), "options-" + Path.GetRandomFileName()));
+		Scenes.press("New");
+		Assert.True(Scenes.press("Menu"));
+		Assert.True(Scenes.press("GameOptions"));
+		Assert.True(Scenes.isShown(Scenes.TAG_GUI_OPTIONS_GAME));
+		Assert.True(Scenes.press("Quality"));			// Very High wraps to Low
+		Assert.True(Scenes.press("ApplyOptions"));
+		Assert.True(Scenes.isShown(Scenes.TAG_GUI_GAME_MENU));
+		Assert.False(Scenes.isShown(Scenes.TAG_GUI_OPTIONS_GAME));
+		Assert.Equal(MyGameMgr.DetailLevel.Low, MyGameMgr.detailLevel);
+		Assert.True(Scenes.press("CloseMenu"));
+		Assert.False(GameMgr.instance.isGamePaused());
+
+		// the first run's language step ends with the choice
+		EvtWaitForLang.isLangDone = false;
+		SimpleGUI.instance.showOnlyElementsWithTag(Scenes.TAG_GUI_CHOOSE_LANGUAGE);
+		Assert.True(Scenes.press(LanguageMgr.GERMAN));
+		Assert.True(EvtWaitForLang.isLangDone);
+		Assert.Equal("Dein Haus", LocationDefMgr.getLocationDef("PlayerHouse").getText());
+		Assert.True(Scenes.press(LanguageMgr.FRENCH));		// no French name: the English one
+		Assert.Equal("Your House", LocationDefMgr.getLocationDef("PlayerHouse").getText());
+		Assert.Equal(0, Engine.ErrorCount);
+		clearOptions();
+	}
+}

@@ -1,0 +1,59 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// J6 Delete a save: the load list describes each save; DeleteGame, once confirmed, deletes the
+// selected file and the list no longer shows it.
+public class SaveListTests
+{
+	static List<SimpleGUIElement> entries()
+	{
+		List<SimpleGUIElement> list = new List<SimpleGUIElement>();
+		foreach (SimpleGUIElement elem in Object.FindObjectOfType<GuiGameList>().GetComponent<SimpleGUIContainer>().getChildren()) {
+			if (elem.useAutoLayout && elem.isEnabled) list.Add(elem);
+		}
+		return list;
+	}
+
+	[Fact]
+	public void deleteConfirmedRemovesTheSelectedSave()
+	{
+		string dataPath = Path.Combine(Path.GetTempPath(), "savelist-" + System.Guid.NewGuid());
+		Engine.PersistentDataPath = dataPath;
+		Engine.Reset();
+		Scenes.boot();
+		Scenes.press("New");
+		PlayerDataMgr.instance.mainActor.name = "Ilsa";
+		PlayerDataMgr.instance.mainActor.level = 4;
+		MyGameMgr.gameTick = MyGameMgr.TICKS_PER_DAY + 600;
+		string filename = FileMgr.instance.getNewSaveFilename();
+		GameState.saveGame(filename);
+
+		Engine.Reset();
+		Scenes.boot();
+		Assert.True(Scenes.press("Load"));
+		List<SimpleGUIElement> saves = entries();
+		Assert.Equal(2, saves.Count);
+		Assert.Equal("Ilsa\nDay 2, 10:00", saves[0].getTextElement().text);
+		Assert.EndsWith("  (Auto Save)", saves[1].getTextElement().text);
+
+		Assert.True(SimpleGUI.instance.pressElement(saves[0]));
+		Scenes.runFrames(2);
+		Assert.Equal("Level 4\nYour House", Object.FindObjectOfType<GuiGameList>().txtInfo.text);
+
+		// Cancel keeps the file; the confirm deletes it
+		Assert.True(Scenes.press("DeleteGame"));
+		Assert.Equal(new List<string> { "DeleteGameConfirm", "Cancel" }, Scenes.shownCommands());
+		Assert.True(Scenes.press("Cancel"));
+		Assert.True(File.Exists(Path.Combine(dataPath, filename)));
+		Assert.True(Scenes.press("DeleteGame"));
+		Assert.True(Scenes.press("DeleteGameConfirm"));
+
+		Assert.False(File.Exists(Path.Combine(dataPath, filename)));
+		saves = entries();
+		Assert.Single(saves);
+		Assert.EndsWith("  (Auto Save)", saves[0].getTextElement().text);
+		Assert.Equal(0, Engine.ErrorCount);
+	}
+}

@@ -1,0 +1,115 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// J18 Talents: the talent details panel's Train spends a talent point on a rank, Link binds the
+// talent to an action wheel slot, and a touch on that slot activates it.
+public class TalentTests
+{
+	static GameActor startAsWarrior()
+	{
+		Engine.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
+		Engine.Reset();
+		Scenes.boot();
+		Scenes.press("New");
+		GameActor player = PlayerInterface.instance.currentActor;
+		// as the class choice gives them
+		player.classId = "Warrior";
+		player.listTalentGroupIds.AddRange(ClassDefMgr.getCharClassDef("Warrior").abilityGroups);
+		return player;
+	}
+
+	static void touch(Vector2 pos, TouchPhase phase)
+	{
+		Touch t = new Touch();
+		t.fingerId = 1;
+		t.position = pos;
+		t.phase = phase;
+		t.tapCount = (phase == TouchPhase.Ended) ? 1 : 0;
+		Input.SetTouches(t);
+		Scenes.runFrames(1);
+		Input.SetTouches();
+	}
+
+	static void tap(SimpleGUIElement elem)
+	{
+		elem.calcScreenRect();
+		touch(elem.r.getCenter(), TouchPhase.Began);
+		touch(elem.r.getCenter(), TouchPhase.Ended);
+	}
+
+	[Fact]
+	public void trainSpendsAPointAndTheLinkedSlotActivatesTheTalent()
+	{
+		GameActor player = startAsWarrior();
+		player.talentMgr.talentPointsToSpend = 1;
+		Assert.True(Scenes.press("Talents"));
+		Assert.True(Scenes.press("BattleCry"));
+		Assert.True(Scenes.press("Train"));
+		Assert.Equal(0, player.talentMgr.getTalentInstance("BattleCry").rank);
+		Assert.Equal(0, player.talentMgr.talentPointsToSpend);
+
+		Assert.True(Scenes.press("Link"));
+		ActionWheel wheel = PlayerInterface.instance.actionWheel;
+		tap(wheel.actionButtons[1]);
+		Assert.Equal("BattleCry", wheel.actionButtons[1].elemData1);
+		Assert.Equal(PlayerInterface.PlayerCommand.Ability, wheel.actionButtons[1].GetComponent<BtnActorAction>().command);
+		Assert.NotEqual("BattleCry", wheel.actionButtons[0].elemData1);
+		Assert.True(Scenes.press("Back"));
+		Assert.True(Scenes.press("CloseTalents"));
+
+		// back in the game the slot casts the talent: a strength buff for mana, then a cooldown
+		Assert.True(Scenes.press("ActionWheel"));
+		int strength = player.attMgr.getAttributeValueInt(Attribute.AttributeId.STRENGTH);
+		int mana = player.currentMana;
+		tap(wheel.actionButtons[1]);
+		Assert.Equal(strength + 5, player.attMgr.getAttributeValueInt(Attribute.AttributeId.STRENGTH));
+		Assert.Equal(mana - 10, player.currentMana);
+		Assert.False(player.talentMgr.getTalentInstance("BattleCry").isReady());
+		Assert.Equal(0, Engine.ErrorCount);
+	}
+
+	static List<string> eventLog()
+	{
+		Scenes.runFrames(4);
+		List<string> list = new List<string>();
+		foreach (SimpleGUIElement elem in GameEventLog.instance.elemEvents) {
+			list.Add(elem.getTextElement().text);
+		}
+		return list;
+	}
+
+	[Fact]
+	public void trainIsRefusedWithoutPointsBelowTheLevelAndAtTheTopRank()
+	{
+		GameActor player = startAsWarrior();
+		Assert.True(Scenes.press("Talents"));
+		Assert.True(Scenes.press("Toughness"));
+		Assert.True(Scenes.press("Train"));
+		Assert.False(player.talentMgr.hasTalent("Toughness"));
+		Assert.Contains("No talent points to spend", eventLog());
+
+		// Iron Skin wants level 3 and Toughness at its top rank
+		player.talentMgr.talentPointsToSpend = 3;
+		Assert.True(Scenes.press("Back"));
+		Assert.True(Scenes.press("IronSkin"));
+		Assert.DoesNotContain("Train", Scenes.shownCommands());
+
+		Assert.True(Scenes.press("Back"));
+		Assert.True(Scenes.press("Toughness"));
+		Assert.True(Scenes.press("Train"));
+		Assert.True(Scenes.press("Train"));
+		Assert.Equal(1, player.talentMgr.getTalentInstance("Toughness").rank);
+		Assert.DoesNotContain("Train", Scenes.shownCommands());
+
+		// a Train reaching the panel at the top rank is refused and costs nothing
+		GuiTalentDetailsPanel panel = GuiTalentDetailsPanel.instance;
+		panel.elemTrain.elemData1 = "Train";
+		panel.onEvent(panel.elemTrain);
+		Assert.Equal(1, player.talentMgr.getTalentInstance("Toughness").rank);
+		Assert.Equal(1, player.talentMgr.talentPointsToSpend);
+		Assert.Contains("Maximum rank reached.", eventLog());
+		Assert.Equal(0, Engine.ErrorCount);
+	}
+}
