@@ -126,11 +126,13 @@ public class GuiMapLocalOverlay : SimpleEventHandler, ContainerListener
     {
         bool isQuestMarkerVisible = false;
 
-
+        GameObject objMarker = PlayerDataMgr.instance.questMgr.getTrackedQuestMarker();
+        Vector2 markerMapPos = Vector2.zero;
 
         if(currentRegion != null)
         {
             currentRegion.updateMapPos();
+            isQuestMarkerVisible = objMarker != null && currentRegion.calcMapPos(objMarker.transform.position, out markerMapPos);
         }
 
             Vector2 guiMapPos = calcGuiMapPos(PlayerDataMgr.instance.mapPos);
@@ -145,6 +147,16 @@ public class GuiMapLocalOverlay : SimpleEventHandler, ContainerListener
             // Turns the marker around screen Z to follow the actor's yaw, negated because a
             // clockwise turn in the world shows as a clockwise turn on the map.
             playerElem.transform.rotation = Quaternion.Euler(0f, 0f, -PlayerInterface.instance.currentActor.myTransform.rotation.eulerAngles.y);
+
+            if(isQuestMarkerVisible)
+            {
+                questMarkerElem.setPositionGuiRelative(calcGuiMapPos(markerMapPos));
+                questMarkerElem.show(true);
+            }
+            else
+            {
+                questMarkerElem.hide(true);
+            }
     }
 
     /// <summary>

@@ -116,7 +116,7 @@ namespace UnityEngine
 			Time.Reset();
 			Application.loadedLevelName = "";
 			Application.loadedLevel = 0;
-			PlayerPrefs.Load();
+			PlayerPrefs.Clear();
 			Input.Clear();
 			TouchScreenKeyboard.Last = null;
 			QuitRequested = false;

@@ -22,8 +22,14 @@ namespace UnityEngine
 			}
 		}
 
+		// Values load again, from the persistentDataPath then in effect, at their next use.
+		internal static void Clear()
+		{
+			values = null;
+		}
+
 		// One line a key: type letter (i, f, s), tab, escaped key, tab, escaped value.
-		internal static void Load()
+		static void Load()
 		{
 			values = new Dictionary<string, object>();
 			if (!File.Exists(FilePath)) return;

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -7,14 +6,6 @@ using Xunit;
 // the saved game; with no signed-in user nothing is reported to Social.
 public class AchievementTests
 {
-	static void startNewGame()
-	{
-		Engine.Reset();
-		Engine.PersistentDataPath = Path.Combine(Path.GetTempPath(), "achievement-" + Path.GetRandomFileName());
-		Scenes.boot();
-		Scenes.press("New");
-	}
-
 	// each at its own place, as a level's goblins stand (an NPC's saved state is keyed by it)
 	static void killGoblin(int index)
 	{
@@ -27,7 +18,7 @@ public class AchievementTests
 	[Fact]
 	public void killsDialogsCutScenesAndLocationsAreCountedAndSaved()
 	{
-		startNewGame();
+		Play.newGame();
 		AchievementMgr ach = PlayerDataMgr.instance.achievementMgr;
 		Collider colPlayer = PlayerInterface.instance.currentActor.GetComponent<Collider>();
 		killGoblin(0);
@@ -62,7 +53,7 @@ public class AchievementTests
 	[Fact]
 	public void withNoSignedInUserNothingIsReported()
 	{
-		startNewGame();
+		Play.newGame();
 		AchievementMgr ach = PlayerDataMgr.instance.achievementMgr;
 		AchievementMgr.isSocialActive = true;
 		try {

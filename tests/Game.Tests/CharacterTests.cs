@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -11,10 +10,7 @@ public class CharacterTests
 
 	static void boot(bool fresh)
 	{
-		if (fresh) dataPath = Path.Combine(Path.GetTempPath(), "character-" + System.Guid.NewGuid());
-		Engine.PersistentDataPath = dataPath;
-		Engine.Reset();
-		Scenes.boot();
+		dataPath = Play.boot(fresh ? null : dataPath);
 	}
 
 	// A new game, and the player entering the level's character creation scene.

@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -6,19 +5,10 @@ using Xunit;
 // (GameEventMgr.onAttackHit) kill it, which gives XP, counts the kill and leaves its loot.
 public class CombatTests
 {
-	static GameActor startGame()
-	{
-		Engine.Reset();
-		Engine.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
-		Scenes.boot();
-		Scenes.press("New");
-		return PlayerInterface.instance.currentActor;
-	}
-
 	[Fact]
 	public void attackWithSwordKillsGoblinForXpKillCountAndLoot()
 	{
-		GameActor player = startGame();
+		GameActor player = Play.newGame();
 		player.inventory.addItemInstance(ItemDefMgr.getItemDef("GemSword"));
 		PlayerInterface.instance.onPlayerCommand(PlayerInterface.PlayerCommand.Item, "GemSword", null, 0, 0f);
 		GameActorNpc goblin = Scenes.addNpc<ActorMeleeEnemyStateMgr>("GoblinGrunt", player.transform.position + player.transform.forward * 3f);
@@ -51,7 +41,7 @@ public class CombatTests
 	[Fact]
 	public void missParryBlockCriticalAndATalentsTimedEffect()
 	{
-		GameActor player = startGame();
+		GameActor player = Play.newGame();
 		player.inventory.addItemInstance(ItemDefMgr.getItemDef("GemSword"));
 		PlayerInterface.instance.onPlayerCommand(PlayerInterface.PlayerCommand.Item, "GemSword", null, 0, 0f);
 		GameActorNpc goblin = Scenes.addNpc<ActorMeleeEnemyStateMgr>("GoblinGrunt", player.transform.position + player.transform.forward * 3.5f);

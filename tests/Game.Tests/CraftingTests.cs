@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -11,12 +10,7 @@ public class CraftingTests
 	[Fact]
 	public void stationCraftsFromIngredientsAndRefusesWhenOneIsMissing()
 	{
-		Engine.Reset();
-		Engine.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
-		Scenes.boot();
-		Scenes.press("New");
-		Scenes.runFrames(40);
-		Inventory inv = PlayerInterface.instance.currentActor.inventory;
+		Inventory inv = Play.newGame(40).inventory;
 		ItemDef nightshade = ItemDefMgr.getItemDef("Nightshade");
 		inv.addItemInstance(nightshade);
 		inv.addItemInstance(ItemDefMgr.getItemDef("Trout"));

@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -7,14 +6,6 @@ using Xunit;
 // allowSkip is set.
 public class CutSceneTests
 {
-	static void startNewGame()
-	{
-		Engine.Reset();
-		Engine.PersistentDataPath = Path.Combine(Path.GetTempPath(), "cutscene-" + Path.GetRandomFileName());
-		Scenes.boot();
-		Scenes.press("New");
-	}
-
 	// A cut scene as a level holds it: a trigger with the CutSceneSimple and its event children.
 	static CutSceneSimple addCutScene(string id, bool allowSkip)
 	{
@@ -39,7 +30,7 @@ public class CutSceneTests
 	[Fact]
 	public void enteringTheTriggerRunsTheEventsInNameOrderOnce()
 	{
-		startNewGame();
+		Play.newGame();
 		GameObject camPos = new GameObject("CamPosWell");
 		camPos.transform.position = new Vector3(4f, 3f, -2f);
 		AudioClip clipWell = new AudioClip();
@@ -90,7 +81,7 @@ public class CutSceneTests
 	[Fact]
 	public void skipEndsTheSceneOnlyWhereAllowed()
 	{
-		startNewGame();
+		Play.newGame();
 		CutSceneSimple csGate = addCutScene("Gate", false);
 		addEvent<EventDelay>(csGate, "Event01").duration = 10f;
 		csGate.startCondDef = new ConditionDef[] { new ConditionDef(ConditionDef.ConditionType.FLAG, "GateOpen", null, 0) };

@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -28,10 +27,7 @@ public class DayCycleTests
 	[Fact]
 	public void lightFogAndAmbientFollowTheClockAndIndoorsSwitchesTheSunOff()
 	{
-		Engine.PersistentDataPath = Path.Combine(Path.GetTempPath(), "daycycle-" + Path.GetRandomFileName());
-		Engine.Reset();
-		Scenes.boot();
-		Scenes.press("New");
+		Play.newGame();
 
 		GameObject objSun = new GameObject("Sun");
 		Light sun = objSun.AddComponent<Light>();

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -11,8 +10,7 @@ public class DebugTests
 	[Fact]
 	public void quickstartFromADebugLevelStartsThereAndTheBrowserAddsItems()
 	{
-		Engine.PersistentDataPath = Path.Combine(Path.GetTempPath(), "debug-" + Path.GetRandomFileName());
-		Engine.Reset();
+		Play.reset();
 		// the level as its scene holds it: its DebugGame where the player is to start
 		Engine.RegisterScene("DebugArena", () => {
 			GameObject obj = new GameObject("DebugGame");

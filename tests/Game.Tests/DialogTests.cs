@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -18,9 +17,7 @@ public class DialogTests : System.IDisposable
 
 	static void startGame()
 	{
-		Engine.Reset();
-		Engine.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
-		Scenes.boot();
+		Play.boot();
 		Assert.True(Scenes.press("New"));
 		logSeen.Clear();
 	}

@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -7,14 +6,6 @@ using Xunit;
 // the ratings are saved and loaded.
 public class FactionTests
 {
-	static void startNewGame()
-	{
-		Engine.Reset();
-		Engine.PersistentDataPath = Path.Combine(Path.GetTempPath(), "faction-" + Path.GetRandomFileName());
-		Scenes.boot();
-		Scenes.press("New");
-	}
-
 	internal static GameActorNpc addLawNpc(string npcId)
 	{
 		GameActorNpc npc = Scenes.addNpc<ActorFriendlyStateMgr>(npcId, PlayerInterface.instance.currentActor.myTransform.position + new Vector3(0f, 0f, 2f));
@@ -70,8 +61,7 @@ public class FactionTests
 	[Fact]
 	public void arrestSendsThePlayerToJailAndTheJailerLetsHimOut()
 	{
-		startNewGame();
-		GameActor player = PlayerInterface.instance.currentActor;
+		GameActor player = Play.newGame();
 		new GameObject("_LocJail").transform.position = new Vector3(20f, 0f, 20f);
 		Jail jail = Scenes.add<Jail>(new GameObject("Jail"));
 		jail.tRelease = new GameObject("JailExit").transform;
@@ -115,7 +105,7 @@ public class FactionTests
 	[Fact]
 	public void addFactionRaisesTheRatingTheReputationConditionsReadAndItIsSaved()
 	{
-		startNewGame();
+		Play.newGame();
 		GameActorNpc jailer = addLawNpc("Jailer");
 		talkTo(jailer);
 		Assert.True(isOptionShown("I want to help the town watch."));

@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -10,11 +9,7 @@ public class FishingTests
 	[Fact]
 	public void fishDrawnToTheHookIsCaughtWhenLetGoWithinReach()
 	{
-		Engine.Reset();
-		Engine.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
-		Scenes.boot();
-		Scenes.press("New");
-		Scenes.runFrames(40);
+		Play.newGame(40);
 		PlayerInterface pi = PlayerInterface.instance;
 		GameActor player = pi.currentActor;
 

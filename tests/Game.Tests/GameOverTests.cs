@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -9,10 +8,7 @@ public class GameOverTests
 {
 	static GameActor startAndDie()
 	{
-		Engine.PersistentDataPath = Path.Combine(Path.GetTempPath(), "gameover-" + System.Guid.NewGuid());
-		Engine.Reset();
-		Scenes.boot();
-		Scenes.press("New");
+		Play.newGame();
 		return die();
 	}
 

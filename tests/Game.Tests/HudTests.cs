@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -7,15 +6,6 @@ using Xunit;
 // health, mana and progress to the next level and the target's health.
 public class HudTests
 {
-	static GameActor startGame()
-	{
-		Engine.PersistentDataPath = Path.Combine(Path.GetTempPath(), "hud-" + Path.GetRandomFileName());
-		Engine.Reset();
-		Scenes.boot();
-		Scenes.press("New");
-		return PlayerInterface.instance.currentActor;
-	}
-
 	static string logText(int slot)
 	{
 		return GameEventLog.instance.elemEvents[slot].getTextElement().text;
@@ -32,7 +22,7 @@ public class HudTests
 	[Fact]
 	public void messagesStackInTheEventLogAndLeaveAfterTheirTime()
 	{
-		startGame();
+		Play.newGame();
 		float xShown = GameEventLog.instance.elemEvents[0].transform.position.x + 12f;
 
 		MyGameMgr.getInstance().showMessage("The door is locked.");
@@ -61,7 +51,7 @@ public class HudTests
 	[Fact]
 	public void statusBarsShowHealthManaXpAndTheTargetsHealth()
 	{
-		GameActor player = startGame();
+		GameActor player = Play.newGame();
 		GameActorNpc goblin = Scenes.addNpc<ActorMeleeEnemyStateMgr>("GoblinGrunt", new Vector3(0f, 0f, 200f));
 		Scenes.runFrames(40);
 		Assert.Equal(1f, fill<StatusBarHealth>(), 2);

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -8,25 +6,6 @@ using Xunit;
 // area hurts the player.
 public class InteractTests
 {
-	static GameActor startGame()
-	{
-		Engine.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
-		Engine.Reset();
-		Scenes.boot();
-		Scenes.press("New");
-		return PlayerInterface.instance.currentActor;
-	}
-
-	static List<string> eventLog()
-	{
-		Scenes.runFrames(4);
-		List<string> list = new List<string>();
-		foreach (SimpleGUIElement elem in GameEventLog.instance.elemEvents) {
-			list.Add(elem.getTextElement().text);
-		}
-		return list;
-	}
-
 	// a tap on the screen where the point is seen, as SwipeLook takes it
 	static void tapAt(Vector3 worldPos)
 	{
@@ -56,7 +35,7 @@ public class InteractTests
 	[Fact]
 	public void activatingAnItemPicksItUpAndALockedDoorwayWantsItsKey()
 	{
-		GameActor player = startGame();
+		GameActor player = Play.newGame();
 		Vector3 start = player.transform.position;
 		GameObject objItem = worldObject("Key", start + new Vector3(1f, 0.5f, 1.5f), false);
 		objItem.AddComponent<WorldItem>().itemId = "CellarKey";
@@ -73,11 +52,11 @@ public class InteractTests
 		tapAt(objDoor.transform.position);
 		Scenes.runFrames(60);
 		Assert.Equal(start, player.transform.position);
-		Assert.Contains("It's locked.", eventLog());
+		Assert.Contains("It's locked.", Play.eventLog());
 
 		tapAt(objItem.transform.position);
 		Assert.NotNull(player.inventory.findItembyId("CellarKey"));
-		Assert.Contains("Item: Cellar Key", eventLog());
+		Assert.Contains("Item: Cellar Key", Play.eventLog());
 		Assert.True(objItem == null);
 
 		tapAt(objDoor.transform.position);
@@ -91,14 +70,14 @@ public class InteractTests
 	[Fact]
 	public void enteringALocationDiscoversItAndADamageAreaHurts()
 	{
-		GameActor player = startGame();
+		GameActor player = Play.newGame();
 		Collider body = player.GetComponent<CharacterController>();
 		GameObject objLocation = worldObject("Garden", player.transform.position, true);
 		objLocation.AddComponent<WorldLocation>().locationId = "PlayerHouse";
 		objLocation.SendMessage("OnTriggerEnter", body);
 		string achievement = AchievementMgr.getAchievementUniqueId(AchievementMgr.AchType.LOCATION, "PlayerHouse");
 		Assert.True(PlayerDataMgr.instance.achievementMgr.verifyAchievement(achievement));
-		Assert.Contains("Discovered Location:\nYour House", eventLog());
+		Assert.Contains("Discovered Location:\nYour House", Play.eventLog());
 
 		GameObject objFire = worldObject("Fire", player.transform.position, true);
 		EnvironmentEffectDamage fire = objFire.AddComponent<EnvironmentEffectDamage>();

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -73,12 +72,7 @@ public class InventoryTests
 
 	static PlayerInterface newGame()
 	{
-		Engine.Reset();
-		Engine.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
-		Scenes.boot();
-		Scenes.press("New");
-		Scenes.runFrames(40);
-		PlayerInterface.instance.currentActor.inventory.clear();
+		Play.newGame(40).inventory.clear();
 		return PlayerInterface.instance;
 	}
 

@@ -11,12 +11,7 @@ public class KarmaShopTests
 	[Fact]
 	public void shopSellsForKarmaAndOnlyAPaidPurchaseAddsKarma()
 	{
-		Engine.Reset();
-		Engine.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
-		Scenes.boot();
-		Scenes.press("New");
-		Scenes.runFrames(40);
-		Inventory inv = PlayerInterface.instance.currentActor.inventory;
+		Inventory inv = Play.newGame(40).inventory;
 		string autosave = FileMgr.instance.getLocalFilename(FileMgr.instance.getAutoSaveFilename());
 		File.Delete(autosave);
 

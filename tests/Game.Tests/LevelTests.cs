@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -10,11 +9,7 @@ public class LevelTests
 	[Fact]
 	public void killXpRaisesTheLevelAndIncreaseAttSpendsThePoints()
 	{
-		Engine.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
-		Engine.Reset();
-		Scenes.boot();
-		Scenes.press("New");
-		GameActor player = PlayerInterface.instance.currentActor;
+		GameActor player = Play.newGame();
 		player.xp = MyGameMgr.getXpForLevel(2) - 50;
 		GameActorNpc goblin = Scenes.addNpc<ActorMeleeEnemyStateMgr>("GoblinGrunt", player.transform.position + player.transform.forward * 8f);
 		Scenes.runFrames(2);

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -117,12 +116,7 @@ public class LootTests
 
 	static Inventory newGame()
 	{
-		Engine.Reset();
-		Engine.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
-		Scenes.boot();
-		Scenes.press("New");
-		Scenes.runFrames(40);
-		Inventory inv = PlayerInterface.instance.currentActor.inventory;
+		Inventory inv = Play.newGame(40).inventory;
 		inv.clear();
 		return inv;
 	}

@@ -1,11 +1,10 @@
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 // J26 Map and fast travel: entering a MapLocalRegion sets the map scene and position; the Map
-// button shows the local map with the time, the player's place and the labels of the group's
-// locations and zone exits; a cut scene's travelToLocId loads the location's scene and places the
+// button shows the local map with the time, the player's place, the tracked quest's marker and
+// the labels of the group's locations and zone exits; a cut scene's travelToLocId loads the location's scene and places the
 // player at its target; the minimap button toggles compass and minimap.
 public class MapTests
 {
@@ -21,11 +20,7 @@ public class MapTests
 	[Fact]
 	public void regionSetsTheMapWhichShowsTimePlaceAndLabelsAndTravelPlacesThePlayer()
 	{
-		Engine.PersistentDataPath = Path.Combine(Path.GetTempPath(), "map-" + Path.GetRandomFileName());
-		Engine.Reset();
-		Scenes.boot();
-		Scenes.press("New");
-		GameActor player = PlayerInterface.instance.currentActor;
+		GameActor player = Play.newGame();
 		player.setWorldPositionAndRotation(new Vector3(5f, 0f, -5f), Quaternion.identity);
 
 		// the level's map region, 20 m square around the origin, and a road out
@@ -36,6 +31,10 @@ public class MapTests
 		GameObject objRoad = new GameObject("RoadToTower");
 		objRoad.transform.position = new Vector3(-5f, 0f, 5f);
 		objRoad.AddComponent<ZoneConnection>().locationId = "ArchmageFinal";
+		// the tracked quest's current step is marked at the trader, in the map's far corner
+		new GameObject("Trader").transform.position = new Vector3(-10f, 0f, 10f);
+		PlayerDataMgr.instance.questMgr.addQuest("RatProblem");
+		Assert.True(PlayerDataMgr.instance.questMgr.trackQuest("RatProblem"));
 		Scenes.runFrames(2);
 		objRegion.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
 		Assert.Equal("PlayerHouse", PlayerDataMgr.instance.mapScene);
@@ -48,6 +47,8 @@ public class MapTests
 		Assert.Equal(0.25f, PlayerDataMgr.instance.mapPos.y, 3);
 		Assert.Equal(MyGameMgr.getTimeDesc(MyGameMgr.gameTick), GuiMapLocalOverlay.instance.elemTime.getTextElement().text);
 		Assert.Equal(new List<string> { "Your House", "RoadToTower" }, mapLabels());
+		Assert.True(GuiMapLocalOverlay.instance.questMarkerElem.isEnabled);
+		Assert.Equal(GuiMapLocalOverlay.instance.calcGuiMapPos(new Vector2(0f, 1f)), GuiMapLocalOverlay.instance.questMarkerElem.relPos);
 		Assert.True(Scenes.press("CloseMap"));
 		Assert.False(GameMgr.instance.isGamePaused());
 

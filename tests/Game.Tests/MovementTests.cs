@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -7,15 +6,6 @@ using Xunit;
 // the breath runs out.
 public class MovementTests
 {
-	static GameActor startGame()
-	{
-		Engine.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
-		Engine.Reset();
-		Scenes.boot();
-		Scenes.press("New");
-		return PlayerInterface.instance.currentActor;
-	}
-
 	// one finger held on the screen for frames frames, moving by delta each frame
 	static void drag(Vector2 pos, Vector2 delta, int frames)
 	{
@@ -48,7 +38,7 @@ public class MovementTests
 	[Fact]
 	public void stickMovesAlongTheViewAndASwipeTurnsIt()
 	{
-		GameActor player = startGame();
+		GameActor player = Play.newGame();
 		Scenes.runFrames(10);
 		Vector3 start = player.transform.position;
 		Vector3 view = flat(CameraMgr.instance.tCamMain.forward);
@@ -74,7 +64,7 @@ public class MovementTests
 	[Fact]
 	public void cameraButtonsSwitchTheModes()
 	{
-		GameActor player = startGame();
+		GameActor player = Play.newGame();
 		Assert.Equal(CameraMgr.Mode.Third, CameraMgr.instance.cameraModeId);
 		Assert.True(Scenes.press("ToggleCamera"));
 		Scenes.runFrames(10);
@@ -96,7 +86,7 @@ public class MovementTests
 	[Fact]
 	public void underWaterThePlayerSwimsAndHisBreathRunsOut()
 	{
-		GameActor player = startGame();
+		GameActor player = Play.newGame();
 		// a pond whose surface lies 3 m above the player
 		GameObject objWater = new GameObject("Pond");
 		objWater.layer = MyGameMgr.LAYER_WATER;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -13,7 +12,7 @@ public class MusicTests
 	[Fact]
 	public void sceneMusicFadesOutSwapsAndFadesBackIn()
 	{
-		Engine.Reset();
+		Play.reset();
 		AudioClip clipOld = new AudioClip();
 		AudioClip clipNew = new AudioClip();
 		clipNew.length = 60f;
@@ -55,10 +54,7 @@ public class MusicTests
 	[Fact]
 	public void pooledSoundsPlayOnFreeSourcesAndCombatPoolsLoadOnFirstUse()
 	{
-		Engine.PersistentDataPath = Path.Combine(Path.GetTempPath(), "sound-" + Path.GetRandomFileName());
-		Engine.Reset();
-		Scenes.boot();
-		Scenes.press("New");
+		Play.newGame();
 		Assert.Equal(10, pooledSources().Count);
 
 		// more sounds at once than sources: the pool grows; a source is free again once its clip ends

@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -6,19 +5,10 @@ using Xunit;
 // fight him, shoot from afar, flee, or follow him and fight his foes.
 public class NpcAiTests
 {
-	static GameActor startGame()
-	{
-		Engine.Reset();
-		Engine.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
-		Scenes.boot();
-		Scenes.press("New");
-		return PlayerInterface.instance.currentActor;
-	}
-
 	[Fact]
 	public void meleeEnemySeeingThePlayerClosesInAndHitsHim()
 	{
-		GameActor player = startGame();
+		GameActor player = Play.newGame();
 		Vector3 posStart = new Vector3(0f, 0f, 8f);
 		GameActorNpc goblin = Scenes.addNpc<ActorMeleeEnemyStateMgr>("GoblinGrunt", posStart);
 
@@ -38,7 +28,7 @@ public class NpcAiTests
 	[Fact]
 	public void rangedEnemyShootsFromAfar()
 	{
-		GameActor player = startGame();
+		GameActor player = Play.newGame();
 		GameActorNpc archer = Scenes.addNpc<ActorRangedEnemyStateMgr>("GoblinGrunt", new Vector3(0f, 0f, 9f));
 		archer.transform.rotation = Quaternion.LookRotation(-Vector3.forward);
 		archer.inventory.addItemInstance(ItemDefMgr.getItemDef("LightElmBow"));
@@ -52,7 +42,7 @@ public class NpcAiTests
 	[Fact]
 	public void friendlyGreetsAnimalFleesPetFollowsAndPetAndAllyFightThePlayersFoe()
 	{
-		GameActor player = startGame();
+		GameActor player = Play.newGame();
 		// the clock started again with the engine; a greeting of an earlier run holds none back
 		ActorFriendlyStateMgr.timeGlobalNextGreeting = 0f;
 		ActorFriendlyStateMgr friendly = Scenes.addNpc<ActorFriendlyStateMgr>("Guard", new Vector3(2f, 0f, 2f)).GetComponent<ActorFriendlyStateMgr>();

@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -7,13 +6,6 @@ using Xunit;
 // them and returns to the menu it came from; a chosen language is the one text defs answer in.
 public class OptionsTests
 {
-	static void boot(string dataPath)
-	{
-		Engine.PersistentDataPath = dataPath;
-		Engine.Reset();
-		Scenes.boot();
-	}
-
 	// a test that resets before it sets its data path reads this test's PlayerPrefs file
 	static void clearOptions()
 	{
@@ -29,8 +21,7 @@ public class OptionsTests
 	[Fact]
 	public void optionsAreStoredAppliedAndKeptForTheNextRun()
 	{
-		string dataPath = Path.Combine(Path.GetTempPath(), "options-" + Path.GetRandomFileName());
-		boot(dataPath);
+		string dataPath = Play.boot();
 		AudioSource music = MusicMgr.instance.GetComponent<AudioSource>();
 		Assert.Equal(0.4f, music.volume, 3);
 
@@ -63,7 +54,7 @@ public class OptionsTests
 		// The next run starts with them.
 		MyGameMgr.detailLevel = MyGameMgr.DetailLevel.Very_High;
 		LanguageMgr.currentLanguage = LanguageMgr.ENGLISH;
-		boot(dataPath);
+		Play.boot(dataPath);
 		Assert.Equal(0.5f, MusicMgr.instance.GetComponent<AudioSource>().volume, 3);
 		Assert.Equal(0.5f, PlayerPrefs.GetFloat(MyGameMgr.OPTION_SENSITIVITY, 0f), 3);
 		Assert.True(MyGameMgr.optionInvertY);
@@ -75,8 +66,7 @@ public class OptionsTests
 	[Fact]
 	public void inGameOptionsReturnToTheGameMenuAndTheLanguageStepSetsTheLanguage()
 	{
-		boot(Path.Combine(Path.GetTempPath(), "options-" + Path.GetRandomFileName()));
-		Scenes.press("New");
+		Play.newGame();
 		Assert.True(Scenes.press("Menu"));
 		Assert.True(Scenes.press("GameOptions"));
 		Assert.True(Scenes.isShown(Scenes.TAG_GUI_OPTIONS_GAME));

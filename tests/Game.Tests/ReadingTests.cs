@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -9,9 +8,7 @@ public class ReadingTests
 	[Fact]
 	public void readPanelShowsTheJournalEntryPageByPage()
 	{
-		Engine.Reset();
-		Engine.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
-		Scenes.boot();
+		Play.boot();
 		Assert.True(Scenes.press("New"));
 
 		GuiReadPanel.instance.setJournalEntryId("HouseNotes");

@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -9,11 +8,7 @@ public class RestTests
 	[Fact]
 	public void restingInBedHealsPassesTheHoursAndLeavesThePlayerRested()
 	{
-		Engine.Reset();
-		Engine.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
-		Scenes.boot();
-		Scenes.press("New");
-		GameActor player = PlayerInterface.instance.currentActor;
+		GameActor player = Play.newGame();
 		GameObject bed = new GameObject("Bed", typeof(BoxCollider), typeof(Bed));
 
 		// no rest while in combat

@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -9,11 +8,7 @@ public class RidingTests
 {
 	static GameActor startAtHarbour()
 	{
-		Engine.Reset();
-		Engine.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
-		Scenes.boot();
-		Scenes.press("New");
-		GameActor player = PlayerInterface.instance.currentActor;
+		GameActor player = Play.newGame();
 
 		// indoors there is no riding
 		GameObject horse = new GameObject("Horse", typeof(BoxCollider), typeof(Vehicle));

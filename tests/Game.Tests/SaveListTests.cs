@@ -19,10 +19,7 @@ public class SaveListTests
 	[Fact]
 	public void deleteConfirmedRemovesTheSelectedSave()
 	{
-		string dataPath = Path.Combine(Path.GetTempPath(), "savelist-" + System.Guid.NewGuid());
-		Engine.PersistentDataPath = dataPath;
-		Engine.Reset();
-		Scenes.boot();
+		string dataPath = Play.boot();
 		Scenes.press("New");
 		PlayerDataMgr.instance.mainActor.name = "Ilsa";
 		PlayerDataMgr.instance.mainActor.level = 4;
@@ -30,8 +27,7 @@ public class SaveListTests
 		string filename = FileMgr.instance.getNewSaveFilename();
 		GameState.saveGame(filename);
 
-		Engine.Reset();
-		Scenes.boot();
+		Play.boot(dataPath);
 		Assert.True(Scenes.press("Load"));
 		List<SimpleGUIElement> saves = entries();
 		Assert.Equal(2, saves.Count);

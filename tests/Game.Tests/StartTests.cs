@@ -27,10 +27,7 @@ public class StartTests
 
 	static void boot(bool fresh)
 	{
-		if (fresh) dataPath = Path.Combine(Path.GetTempPath(), "start-" + System.Guid.NewGuid());
-		Engine.PersistentDataPath = dataPath;
-		Engine.Reset();
-		Scenes.boot();
+		dataPath = Play.boot(fresh ? null : dataPath);
 	}
 
 	static void assertPlaying()

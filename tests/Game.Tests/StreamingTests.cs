@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -8,15 +7,6 @@ using Xunit;
 // QuadTreeStream and fades them in; ObjectPoolMgr hands out pooled copies and takes them back.
 public class StreamingTests
 {
-	static GameActor startGame()
-	{
-		Engine.PersistentDataPath = Path.Combine(Path.GetTempPath(), "streaming-" + Path.GetRandomFileName());
-		Engine.Reset();
-		Scenes.boot();
-		Scenes.press("New");
-		return PlayerInterface.instance.currentActor;
-	}
-
 	static GameObject levelObject(string name, Vector3 pos)
 	{
 		GameObject obj = new GameObject(name);
@@ -45,7 +35,7 @@ public class StreamingTests
 	[Fact]
 	public void levelObjectsAndDetailMeshesFollowThePlayer()
 	{
-		GameActor player = startGame();
+		GameActor player = Play.newGame();
 		GameObject campfire = levelObject("Campfire", new Vector3(50f, 0f, 0f));
 		GameObject well = levelObject("Well", new Vector3(5f, 0f, 0f));
 		well.SetActive(false);
@@ -86,7 +76,7 @@ public class StreamingTests
 	[Fact]
 	public void poolsHandOutCopiesAndTakeThemBack()
 	{
-		startGame();
+		Play.newGame();
 		Vector3 pos = new Vector3(1f, 2f, 3f);
 		GameObject spark = ObjectPoolMgr.instance.retrieveStandaloneObject("particles/Sparks", pos, Quaternion.identity);
 		GameObject spark2 = ObjectPoolMgr.instance.retrieveStandaloneObject("particles/Sparks");

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -9,11 +7,7 @@ public class TalentTests
 {
 	static GameActor startAsWarrior()
 	{
-		Engine.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
-		Engine.Reset();
-		Scenes.boot();
-		Scenes.press("New");
-		GameActor player = PlayerInterface.instance.currentActor;
+		GameActor player = Play.newGame();
 		// as the class choice gives them
 		player.classId = "Warrior";
 		player.listTalentGroupIds.AddRange(ClassDefMgr.getCharClassDef("Warrior").abilityGroups);
@@ -70,16 +64,6 @@ public class TalentTests
 		Assert.Equal(0, Engine.ErrorCount);
 	}
 
-	static List<string> eventLog()
-	{
-		Scenes.runFrames(4);
-		List<string> list = new List<string>();
-		foreach (SimpleGUIElement elem in GameEventLog.instance.elemEvents) {
-			list.Add(elem.getTextElement().text);
-		}
-		return list;
-	}
-
 	[Fact]
 	public void trainIsRefusedWithoutPointsBelowTheLevelAndAtTheTopRank()
 	{
@@ -88,7 +72,7 @@ public class TalentTests
 		Assert.True(Scenes.press("Toughness"));
 		Assert.True(Scenes.press("Train"));
 		Assert.False(player.talentMgr.hasTalent("Toughness"));
-		Assert.Contains("No talent points to spend", eventLog());
+		Assert.Contains("No talent points to spend", Play.eventLog());
 
 		// Iron Skin wants level 3 and Toughness at its top rank
 		player.talentMgr.talentPointsToSpend = 3;
@@ -109,7 +93,7 @@ public class TalentTests
 		panel.onEvent(panel.elemTrain);
 		Assert.Equal(1, player.talentMgr.getTalentInstance("Toughness").rank);
 		Assert.Equal(1, player.talentMgr.talentPointsToSpend);
-		Assert.Contains("Maximum rank reached.", eventLog());
+		Assert.Contains("Maximum rank reached.", Play.eventLog());
 		Assert.Equal(0, Engine.ErrorCount);
 	}
 }

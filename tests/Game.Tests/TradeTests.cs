@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -10,12 +9,7 @@ public class TradeTests
 	[Fact]
 	public void talkingToMerchantOpensTradeAndBuyingAndSellingMoveGoldAndItems()
 	{
-		Engine.Reset();
-		Engine.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
-		Scenes.boot();
-		Scenes.press("New");
-		Scenes.runFrames(40);
-		Inventory player = PlayerInterface.instance.currentActor.inventory;
+		Inventory player = Play.newGame(40).inventory;
 		player.clear();
 		player.setGold(30);
 		player.addItemInstance(ItemDefMgr.getItemDef("GemSword"));

@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -6,14 +5,6 @@ using Xunit;
 // hints through InfoPanel in order, each after the player closed the one before; once per game.
 public class TutorialTests
 {
-	static void startNewGame()
-	{
-		Engine.Reset();
-		Engine.PersistentDataPath = Path.Combine(Path.GetTempPath(), "tutorial-" + Path.GetRandomFileName());
-		Scenes.boot();
-		Scenes.press("New");
-	}
-
 	static string nextHint()
 	{
 		Assert.True(Scenes.runUntil(() => Scenes.isShown("GuiInfo"), 120));
@@ -29,7 +20,7 @@ public class TutorialTests
 	[Fact]
 	public void inventoryTutorialShowsItsHintsInOrderOnce()
 	{
-		startNewGame();
+		Play.newGame();
 		TutorialInventory tutorial = Scenes.add<TutorialInventory>(new GameObject("TutorialInventory"));
 		Assert.Equal("Your portrait shows your health and mana levels.", nextHint());
 		Assert.Equal(TutorialStep.TITLE, InfoPanel.instance.elemTitle.getTextElement().text);
@@ -49,8 +40,7 @@ public class TutorialTests
 	[Fact]
 	public void tutorialsWaitForTheirConditions()
 	{
-		startNewGame();
-		GameActor player = PlayerInterface.instance.currentActor;
+		GameActor player = Play.newGame();
 		TutorialTalking talking = Scenes.add<TutorialTalking>(new GameObject("TutorialTalking"));
 		for (int i = 0; i < 2; i++) {
 			Scenes.runFrames(60);

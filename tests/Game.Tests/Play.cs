@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+
+// Play: the start-up the tests share (a data folder, a reset engine, the boot to the main menu, a new game) and the event log's lines.
+public static class Play
+{
+	// the data path set, a fresh empty folder when none is given, then the engine reset (the path
+	// first: Reset clears PlayerPrefs, which load again from the path in effect at their next use)
+	public static string reset(string dataPath = null)
+	{
+		if (dataPath == null) dataPath = Directory.CreateTempSubdirectory().FullName;
+		Engine.PersistentDataPath = dataPath;
+		Engine.Reset();
+		return dataPath;
+	}
+
+	// as reset, then the boot to the main menu
+	public static string boot(string dataPath = null)
+	{
+		dataPath = reset(dataPath);
+		Scenes.boot();
+		return dataPath;
+	}
+
+	// a boot with a fresh data folder, New pressed and frames more frames run: the player's actor
+	public static GameActor newGame(int frames = 0)
+	{
+		boot();
+		Scenes.press("New");
+		Scenes.runFrames(frames);
+		return PlayerInterface.instance.currentActor;
+	}
+
+	// the event log's lines, after the few frames it takes to show the latest
+	public static List<string> eventLog()
+	{
+		Scenes.runFrames(4);
+		List<string> list = new List<string>();
+		foreach (SimpleGUIElement elem in GameEventLog.instance.elemEvents) {
+			list.Add(elem.getTextElement().text);
+		}
+		return list;
+	}
+}
