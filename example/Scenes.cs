@@ -51,12 +51,32 @@ public static class Scenes
 		Resources.PlaceholderTypes["soundPools/CombatSource"] = typeof(SoundPoolCombatSource);
 		Resources.PlaceholderTypes["soundPools/CombatTarget"] = typeof(SoundPoolCombatTarget);
 		wireSoundPools();
+		Animator.DefaultController = animatorController();
 
 		Engine.RegisterScene(SCENE_START, buildStartGame);
 		Engine.RegisterScene(SCENE_MAIN_MENU, buildMainMenu);
 		Engine.RegisterScene(GameConfig.LOADER_SCENE, buildGameLoader);
 		Application.LoadLevel(firstScene);
 		runUntil(isMainMenuShown, MAX_BOOT_FRAMES);
+	}
+
+	/// <summary>
+	/// The models' animator controller: the locomotion states are ready for an action, an action
+	/// plays for a second and goes back to Idle, Dead stays.
+	/// </summary>
+	static RuntimeAnimatorController animatorController()
+	{
+		RuntimeAnimatorController controller = new RuntimeAnimatorController();
+		controller.entryState = "Idle";
+		controller.defaultTag = "Action";
+		controller.defaultLength = 1f;
+		foreach (string state in new string[] { "Idle", "Walk", "Run", "Swim", "SwimIdle" }) {
+			controller.tags[state] = "ActionReady";
+			controller.lengths[state] = 0f;
+		}
+		controller.tags["Dead"] = "";
+		controller.lengths["Dead"] = 0f;
+		return controller;
 	}
 
 	/// <summary>

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Animator (with AnimatorStateInfo, AnimatorClipInfo, AvatarIKGoal, HumanBodyBones): parameters, current states and IK goals are kept; no controller asset is run, so every state exists and no root motion is made.
+// Stand-in for the Unity engine's Animator (with AnimatorStateInfo, AnimatorClipInfo, AvatarIKGoal, HumanBodyBones): parameters, current states and IK goals are kept; its controller (or the host's DefaultController) gives the states' tags and which end after their length; every state exists and no root motion is made.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -47,6 +47,7 @@ namespace UnityEngine
 		Dictionary<int, int> ints = new Dictionary<int, int>();
 		Dictionary<int, bool> bools = new Dictionary<int, bool>();
 		Dictionary<int, string> currentStates = new Dictionary<int, string>();
+		Dictionary<int, float> stateTimes = new Dictionary<int, float>();
 		Vector3[] ikPositions = new Vector3[4];
 		Quaternion[] ikRotations = { Quaternion.identity, Quaternion.identity, Quaternion.identity, Quaternion.identity };
 		float[] ikPositionWeights = new float[4];
@@ -54,6 +55,10 @@ namespace UnityEngine
 
 		public float speed = 1f;
 		public bool stabilizeFeet;
+		public RuntimeAnimatorController runtimeAnimatorController;
+
+		// The controller of animators that have none, as the host's assets would give them.
+		public static RuntimeAnimatorController DefaultController;
 
 		// Balanced between the feet: there is no animation to shift the weight.
 		public float pivotWeight { get { return 0.5f; } }
@@ -110,7 +115,7 @@ namespace UnityEngine
 		public void ResetTrigger(string name) { SetBool(name, false); }
 		public void ResetTrigger(int id) { SetBool(id, false); }
 
-		public void Play(string stateName) { currentStates[0] = stateName; }
+		public void Play(string stateName) { CrossFade(stateName, 0f); }
 
 		public void CrossFade(string stateName, float transitionDuration) { CrossFade(stateName, transitionDuration, 0, 0f); }
 
@@ -118,6 +123,24 @@ namespace UnityEngine
 		public void CrossFade(string stateName, float transitionDuration, int layer, float normalizedTime)
 		{
 			currentStates[layer < 0 ? 0 : layer] = stateName;
+			stateTimes[layer < 0 ? 0 : layer] = Time.time;
+		}
+
+		RuntimeAnimatorController controller { get { return runtimeAnimatorController != null ? runtimeAnimatorController : DefaultController; } }
+
+		// The layer's state: the entry state until one is set, and again once a state with a length has run it.
+		string getState(int layerIndex)
+		{
+			string s;
+			currentStates.TryGetValue(layerIndex, out s);
+			if (controller == null) return s;
+			if (s == null) return controller.entryState;
+			float length = controller.getLength(s);
+			if (length > 0f && Time.time - stateTimes[layerIndex] >= length / Mathf.Max(speed, 0.01f))
+			{
+				currentStates[layerIndex] = s = controller.entryState;
+			}
+			return s;
 		}
 
 		public bool HasState(int layerIndex, int stateID)
@@ -133,8 +156,12 @@ namespace UnityEngine
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
 			AnimatorStateInfo info = new AnimatorStateInfo();
-			string s;
-			if (currentStates.TryGetValue(layerIndex, out s)) info.stateName = s;
+			info.stateName = getState(layerIndex);
+			if (controller != null && info.stateName != null)
+			{
+				info.tagHash = StringToHash(controller.getTag(info.stateName));
+				info.length = controller.getLength(info.stateName);
+			}
 			return info;
 		}
 
@@ -149,8 +176,7 @@ namespace UnityEngine
 		{
 			AnimatorClipInfo info = new AnimatorClipInfo();
 			info.clip = new AnimationClip();
-			string s;
-			info.clip.name = currentStates.TryGetValue(layerIndex, out s) ? s : "";
+			info.clip.name = getState(layerIndex) ?? "";
 			info.weight = 1f;
 			return new AnimatorClipInfo[] { info };
 		}

@@ -2,8 +2,8 @@ using UnityEngine;
 using Xunit;
 
 // J8 Move, look and camera: the virtual stick moves the player along the camera's view through his
-// CharacterController, a swipe turns the view, the camera buttons switch modes, and under water
-// the breath runs out.
+// CharacterController, a swipe turns the view, Dodge steps back, the camera buttons switch modes,
+// and under water the breath runs out.
 public class MovementTests
 {
 	// one finger held on the screen for frames frames, moving by delta each frame
@@ -58,6 +58,34 @@ public class MovementTests
 		Vector3 start2 = player.transform.position;
 		drag(new Vector2(150f, 150f), new Vector2(0f, 20f), 30);
 		Assert.True(Vector3.Dot(flat(player.transform.position - start2), flat(CameraMgr.instance.tCamMain.forward)) > 0.99f);
+		Assert.Equal(0, Engine.ErrorCount);
+	}
+
+	[Fact]
+	public void dodgeStepsBackOnlyFromAStateReadyForIt()
+	{
+		GameActor player = Play.newGame();
+		Scenes.runFrames(10);
+		Vector3 start = player.transform.position;
+		Vector3 back = -flat(player.transform.forward);
+		Assert.True(Scenes.press("Dodge"));
+		Scenes.runFrames(40);
+		Vector3 dodged = player.transform.position;
+		Assert.True(Vector3.Distance(start, dodged) > 0.5f);
+		Assert.True(Vector3.Dot(flat(dodged - start), back) > 0.99f);
+
+		// a dodge while the last one's animation still plays waits for it to end
+		PlayerInterface.instance.onPlayerCommand(PlayerInterface.PlayerCommand.Dodge, null, null, 0, 0f);
+		Scenes.runFrames(15);
+		Vector3 dodgedAgain = player.transform.position;
+		Assert.True(Vector3.Distance(dodged, dodgedAgain) > 0.5f);
+		PlayerInterface.instance.onPlayerCommand(PlayerInterface.PlayerCommand.Dodge, null, null, 0, 0f);
+		Scenes.runFrames(15);
+		Assert.Equal(dodgedAgain, player.transform.position);
+		Scenes.runFrames(15);
+		PlayerInterface.instance.onPlayerCommand(PlayerInterface.PlayerCommand.Dodge, null, null, 0, 0f);
+		Scenes.runFrames(15);
+		Assert.True(Vector3.Distance(dodgedAgain, player.transform.position) > 0.5f);
 		Assert.Equal(0, Engine.ErrorCount);
 	}
 
