@@ -236,7 +236,7 @@ public static class Scenes
 		add<FileMgr>(objMgr);
 		add<CoreDataMgr>(objMgr);
 		add<AudioSource>(objMgr);
-		add<MusicMgr>(objMgr);
+		add<MusicMgr>(objMgr).clipCombatMusic = Resources.Load("audio/CombatMusic") as AudioClip;
 		add<MyGameMgr>(objMgr).worldText = addChild(objMgr.transform, "WorldText").AddComponent<WorldText>();
 		add<SoundPoolMgr>(objMgr);
 		add<GuiFadeMgr>(objMgr);

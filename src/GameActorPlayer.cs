@@ -20,6 +20,8 @@ public class GameActorPlayer : GameActor
 	/// </summary>
 	public float timeGuiReady;
 
+	protected bool combatMusicOn;
+
 	protected override void Awake()
 	{
 		base.Awake();
@@ -71,6 +73,19 @@ public class GameActorPlayer : GameActor
 		if (MyGameMgr.globalState != MyGameMgr.GlobalState.PLAY)
 		{
 			return;
+		}
+		// the combat music plays while the player fights
+		if (isInCombat() != combatMusicOn && MusicMgr.instance != null)
+		{
+			combatMusicOn = !combatMusicOn;
+			if (combatMusicOn)
+			{
+				MusicMgr.instance.playCombatMusic();
+			}
+			else
+			{
+				MusicMgr.instance.stopCombatMusic();
+			}
 		}
 		CameraMgr.instance.cameraMode.update();
 	}

@@ -217,6 +217,47 @@ public class DialogTests : System.IDisposable
 	}
 
 	[Fact]
+	public void ferrymanOptionsPayStartTheQuestThenTakeTheFareAndTravel()
+	{
+		startGame();
+		GameActor player = PlayerInterface.instance.currentActor;
+		QuestMgr quests = PlayerDataMgr.instance.questMgr;
+		GameActorNpc ferryman = spawnNpc("Ferryman");
+		int xp = player.xp;
+
+		// the first option's actions give gold and XP and start the quest, whose start shows the second
+		talkTo(ferryman);
+		Assert.Equal(new List<string> { "Any work for me?" }, options());
+		Assert.True(choose("Any work for me?"));
+		Assert.Equal(new List<string> { "Mend my nets. Here is something for your trouble." }, readSections());
+		Assert.Equal(10, player.inventory.getGold());
+		Assert.True(player.xp > xp);
+		Assert.Equal("Fare", quests.getQuestInstance("FerryFare").getCurrentStep().stepName);
+		Assert.Equal(new List<string> { "Take me across. (Pay 15 gold)" }, options());
+
+		// the fare is 15: with 10 gold the option stops at the warning, nothing paid or advanced
+		Assert.True(choose("Take me across. (Pay 15 gold)"));
+		Assert.Equal("Not enough gold", GuiCutSequence.instance.elemCutText.getTextElement().text);
+		Assert.True(Scenes.runUntil(() => !shows("TapContinue") && !CutScene.cutSceneIsRunning, 600));
+		Assert.Contains("[New Quest]\nFerry Fare", logSeen);
+		Assert.Equal(10, player.inventory.getGold());
+		Assert.Equal("Fare", quests.getQuestInstance("FerryFare").getCurrentStep().stepName);
+
+		// with the fare the option pays it, sets the quest's step and travels when the dialog ends
+		player.inventory.modifyGold(5);
+		talkTo(ferryman);
+		Assert.True(choose("Take me across. (Pay 15 gold)"));
+		Assert.Equal(new List<string> { "Hold on tight." }, readSections());
+		Assert.Equal(0, player.inventory.getGold());
+		Assert.Equal("Cross", quests.getQuestInstance("FerryFare").getCurrentStep().stepName);
+		bye();
+		Assert.True(Scenes.runUntil(() => Application.loadedLevelName == "ArchmageFinal" && Scenes.isSettled(), 600));
+		Scenes.runFrames(30);
+		Assert.Equal(GameObject.Find("PlayerStart").transform.position, player.transform.position);
+		Assert.Equal(0, Engine.ErrorCount);
+	}
+
+	[Fact]
 	public void abandoningAQuestAsksForConfirmationThenDropsIt()
 	{
 		startGame();

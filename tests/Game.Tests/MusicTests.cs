@@ -5,45 +5,38 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // J35 Music and sound: a scene's MusicConfig hands its clip to MusicMgr, which fades the playing
-// music out, swaps the clip and fades back in over the frames the engine runs; SoundPoolMgr plays
-// one-shots on pooled sources and loads a combat pool on its first use.
+// music out, swaps the clip and fades back in over the frames the engine runs; the combat music
+// plays while the player fights; SoundPoolMgr plays one-shots on pooled sources and loads a combat
+// pool on its first use.
 public class MusicTests
 {
 	[Fact]
-	public void sceneMusicFadesOutSwapsAndFadesBackIn()
+	public void sceneMusicFadesInAndCombatMusicPlaysWhileThePlayerFights()
 	{
-		Play.reset();
-		AudioClip clipOld = new AudioClip();
-		AudioClip clipNew = new AudioClip();
-		clipNew.length = 60f;
-		GameObject objMusic = new GameObject("Music");
-		AudioSource source = objMusic.AddComponent<AudioSource>();
-		source.clip = clipOld;
-		source.volume = 0.8f;
-		source.Play();
-		objMusic.AddComponent<MusicMgr>();
-		new GameObject("SceneMusic").AddComponent<MusicConfig>().musicClip = clipNew;
+		Play.newGame();
+		AudioSource source = MusicMgr.instance.GetComponent<AudioSource>();
+		AudioClip clipBefore = source.clip;
+		float volume = source.volume;
+		AudioClip clipScene = new AudioClip();
+		clipScene.length = 600f;
+		new GameObject("SceneMusic").AddComponent<MusicConfig>().musicClip = clipScene;
 
-		Engine.RunFrames(15);
-		Assert.Same(clipOld, source.clip);
-		Assert.InRange(source.volume, 0.05f, 0.75f);
-
-		Engine.RunFrames(20);
-		Assert.Same(clipNew, source.clip);
+		Scenes.runFrames(15);
+		Assert.Same(clipBefore, source.clip);
+		Assert.InRange(source.volume, 0.05f * volume, 0.95f * volume);
+		Scenes.runFrames(20);
+		Assert.Same(clipScene, source.clip);
 		Assert.True(source.isPlaying);
-		Assert.True(source.volume < 0.8f);
+		Scenes.runFrames(40);
+		Assert.Equal(volume, source.volume, 3);
 
-		Engine.RunFrames(40);
-		Assert.Equal(0.8f, source.volume, 3);
-
-		// Combat music comes and goes; the scene's clip then plays again.
-		MusicMgr.instance.clipCombatMusic = new AudioClip();
-		MusicMgr.instance.playCombatMusic();
-		Engine.RunFrames(75);
+		// the player swings: combat music while he fights, then the scene's music again
+		Assert.True(Scenes.press("Attack"));
+		Scenes.runFrames(75);
+		Assert.NotNull(MusicMgr.instance.clipCombatMusic);
 		Assert.Same(MusicMgr.instance.clipCombatMusic, source.clip);
-		MusicMgr.instance.stopCombatMusic();
-		Engine.RunFrames(75);
-		Assert.Same(clipNew, source.clip);
+		Assert.True(Scenes.runUntil(() => source.clip == clipScene, 900));
+		Assert.Equal(0, Engine.ErrorCount);
 	}
 
 	static List<AudioSource> pooledSources()

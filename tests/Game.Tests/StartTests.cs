@@ -106,9 +106,16 @@ public class StartTests
 	{
 		boot(true);
 		Scenes.press("New");
-		MyGameMgr.gameTick = 2 * MyGameMgr.TICKS_PER_DAY + 600;
-		string filename = FileMgr.instance.getNewSaveFilename();
-		GameState.saveGame(filename);
+		MyGameMgr.getInstance().wait(26);
+		Scenes.runFrames(100);
+
+		// entering a cut scene's trigger in play saves the game first
+		GameObject objCut = new GameObject("CutSceneSave");
+		objCut.AddComponent<BoxCollider>().isTrigger = true;
+		Scenes.add<CutSceneSimple>(objCut).cutSceneID = "Save";
+		Scenes.add<EventDelay>(Scenes.addChild(objCut.transform, "Event00")).duration = 0.5f;
+		objCut.SendMessage("OnTriggerEnter", PlayerInterface.instance.currentActor.GetComponent<Collider>());
+		Scenes.runFrames(30);
 
 		boot(false);
 		Assert.True(Scenes.press("Load"));
@@ -118,13 +125,13 @@ public class StartTests
 		foreach (SimpleGUIElement elem in list.getChildren()) {
 			if (elem.useAutoLayout && elem.isEnabled) labels.Add(elem.getTextElement().text);
 		}
-		Assert.Equal(2, labels.Count);
-		Assert.Contains("Day 3, 10:00", labels[0]);
-		Assert.Contains("(Auto Save)", labels[1]);
+		Assert.Equal(1, labels.Count);
+		Assert.Contains("Day 2, 10:0", labels[0]);
+		Assert.Contains("(Auto Save)", labels[0]);
 
 		list.setSelection(0);
 		Assert.True(Scenes.press("SelectGame"));
 		assertPlaying();
-		Assert.InRange(MyGameMgr.gameTick, 2 * MyGameMgr.TICKS_PER_DAY + 600, 2 * MyGameMgr.TICKS_PER_DAY + 610);
+		Assert.InRange(MyGameMgr.gameTick, MyGameMgr.TICKS_PER_DAY + 600, MyGameMgr.TICKS_PER_DAY + 620);
 	}
 }
