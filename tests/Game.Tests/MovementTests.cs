@@ -6,29 +6,6 @@ using Xunit;
 // and under water the breath runs out.
 public class MovementTests
 {
-	// one finger held on the screen for frames frames, moving by delta each frame
-	static void drag(Vector2 pos, Vector2 delta, int frames)
-	{
-		Touch t = new Touch();
-		t.fingerId = 1;
-		t.position = pos;
-		t.phase = TouchPhase.Began;
-		Input.SetTouches(t);
-		Scenes.runFrames(1);
-		for (int i = 0; i < frames; i++) {
-			t.phase = TouchPhase.Moved;
-			t.deltaPosition = delta;
-			t.position += delta;
-			Input.SetTouches(t);
-			Scenes.runFrames(1);
-		}
-		t.phase = TouchPhase.Ended;
-		t.deltaPosition = Vector2.zero;
-		Input.SetTouches(t);
-		Scenes.runFrames(1);
-		Input.SetTouches();
-	}
-
 	static Vector3 flat(Vector3 v)
 	{
 		v.y = 0f;
@@ -44,19 +21,19 @@ public class MovementTests
 		Vector3 view = flat(CameraMgr.instance.tCamMain.forward);
 
 		// the stick pushed up, held for a second
-		drag(new Vector2(150f, 150f), new Vector2(0f, 20f), 30);
+		Play.drag(new Vector2(150f, 150f), new Vector2(0f, 20f), 30);
 		Vector3 moved = player.transform.position - start;
 		Assert.True(moved.magnitude > 2f);
 		Assert.True(Vector3.Dot(flat(moved), view) > 0.99f);
 		Assert.Equal(start.y, player.transform.position.y, 3);
 
 		// a swipe to the side in the middle of the screen turns the view
-		drag(new Vector2(640f, 360f), new Vector2(10f, 0f), 10);
+		Play.drag(new Vector2(640f, 360f), new Vector2(10f, 0f), 10);
 		Vector3 view2 = flat(CameraMgr.instance.tCamMain.forward);
 		Assert.True(Vector3.Dot(view, view2) < 0.9f);
 
 		Vector3 start2 = player.transform.position;
-		drag(new Vector2(150f, 150f), new Vector2(0f, 20f), 30);
+		Play.drag(new Vector2(150f, 150f), new Vector2(0f, 20f), 30);
 		Assert.True(Vector3.Dot(flat(player.transform.position - start2), flat(CameraMgr.instance.tCamMain.forward)) > 0.99f);
 		Assert.Equal(0, Engine.ErrorCount);
 	}

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 
-// Play: the start-up the tests share (a data folder, a reset engine, the boot to the main menu, a new game) and the event log's lines.
+// Play: the start-up the tests share (a data folder, a reset engine, the boot to the main menu, a new game), the event log's lines and a finger dragged on the screen.
 public static class Play
 {
 	// the data path set, a fresh empty folder when none is given, then the engine reset (the path
@@ -41,5 +41,28 @@ public static class Play
 			list.Add(elem.getTextElement().text);
 		}
 		return list;
+	}
+
+	// one finger held on the screen for frames frames, moving by delta each frame
+	public static void drag(Vector2 pos, Vector2 delta, int frames)
+	{
+		Touch t = new Touch();
+		t.fingerId = 1;
+		t.position = pos;
+		t.phase = TouchPhase.Began;
+		Input.SetTouches(t);
+		Scenes.runFrames(1);
+		for (int i = 0; i < frames; i++) {
+			t.phase = TouchPhase.Moved;
+			t.deltaPosition = delta;
+			t.position += delta;
+			Input.SetTouches(t);
+			Scenes.runFrames(1);
+		}
+		t.phase = TouchPhase.Ended;
+		t.deltaPosition = Vector2.zero;
+		Input.SetTouches(t);
+		Scenes.runFrames(1);
+		Input.SetTouches();
 	}
 }

@@ -62,8 +62,7 @@ public class RidingTests
 		Assert.True(Galleon.isSailing);
 		Assert.Equal(CameraMgr.Mode.Sail, CameraMgr.instance.cameraModeId);
 		Vector3 posPlayer = player.transform.position;
-		PlayerInterface.instance.processAutoMove(Vector2.right);
-		Scenes.runFrames(90);
+		Play.drag(new Vector2(150f, 150f), new Vector2(20f, 0f), 90);
 		Assert.InRange(galleon.transform.eulerAngles.y, 5f, 10f);
 		Assert.True(galleon.transform.position.magnitude > 1f);
 		// the stick steers the ship, not the player
