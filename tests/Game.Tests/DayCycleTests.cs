@@ -1,8 +1,8 @@
 using UnityEngine;
 using Xunit;
 
-// J25 Day and night: the game clock runs with play; a level's DayCycleLight and
-// DayCycleRenderSettings set the sun, fog and ambient light from the time of day; an
+// J25 Day and night: the game clock runs with play; a level's DayCycleLight, DayCycleRenderSettings
+// and DayCycleMaterial set the sun, fog, ambient light and a material's colour from the time of day; an
 // IndoorLightingArea switches WorldLightMgr to indoor lighting while the player is inside it.
 public class DayCycleTests
 {
@@ -47,6 +47,13 @@ public class DayCycleTests
 			d.ambientColors = new Color[] { Color.red, Color.red, Color.black };
 		});
 
+		Material matWater = new Material();
+		addDayCycle<DayCycleMaterial>(new GameObject("Water"), d => {
+			d.mats = new Material[] { matWater };
+			d.startColor = Color.black;
+			d.matColors = new Color[] { Color.grey, Color.white, Color.grey };
+		});
+
 		int tick = MyGameMgr.gameTick;
 		Scenes.runFrames(90);		// three seconds, a game minute each
 		Assert.InRange(MyGameMgr.gameTick, tick + 2, tick + 4);
@@ -55,6 +62,7 @@ public class DayCycleTests
 		Assert.True(sun.enabled);
 		Assert.Equal(Color.red, RenderSettings.ambientLight);
 		assertColor(Color.Lerp(Color.grey, Color.white, (MyGameMgr.getPercentDay() - 0.25f) * 4f), RenderSettings.fogColor);
+		assertColor(Color.Lerp(Color.grey, Color.white, (MyGameMgr.getPercentDay() - 0.25f) * 4f), matWater.color);
 
 		// Resting until night: the sun goes blue, dims and goes out.
 		MyGameMgr.getInstance().wait(12);
