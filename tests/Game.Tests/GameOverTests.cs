@@ -25,9 +25,14 @@ public class GameOverTests
 	[Fact]
 	public void deathShowsGameOverAndContinueLoadsTheLatestSave()
 	{
-		GameActor player = startAndDie();
+		Play.newGame();
+		int tickSaved = MyGameMgr.gameTick;
+		MyGameMgr.getInstance().wait(5);
+		GameActor player = die();
 		Assert.True(Scenes.press("Continue"));
 
+		// the new game's autosave is back: its time of day, not the hour of death
+		Assert.InRange(MyGameMgr.gameTick, tickSaved, tickSaved + 20);
 		Assert.Equal("PlayerHouse", Application.loadedLevelName);
 		Assert.Equal(MyGameMgr.GlobalState.PLAY, MyGameMgr.globalState);
 		Assert.False(player.isDead);
