@@ -12,6 +12,8 @@ public static class Play
 		if (dataPath == null) dataPath = Directory.CreateTempSubdirectory().FullName;
 		Engine.PersistentDataPath = dataPath;
 		Engine.Reset();
+		// the same rolls (loot, hits, criticals) on every run
+		UnityEngine.Random.InitState(1);
 		return dataPath;
 	}
 
