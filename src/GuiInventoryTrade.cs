@@ -211,13 +211,7 @@ public class GuiInventoryTrade : GuiInventory
 
 			playerInventory.consumeGold(price);
 			inventoryToDisplay.modifyGold(price);
-			// One instance per unit of quantity, each keeping the enchantments.
-			for (int i = 0; i < item.currentQuantity; i++)
-			{
-				ItemInstance itemNew = playerInventory.addItemInstance(item.def);
-				itemNew.cloneEnchantments(item);
-			}
-			inventoryToDisplay.removeItemInstance(item);
+			moveItem(item, inventoryToDisplay, playerInventory);
 			playCoinsSound();
 			MyGameMgr.getInstance().showMessage("You bought: " + item.def.name);
 
@@ -240,12 +234,7 @@ public class GuiInventoryTrade : GuiInventory
 			int price = getSellPrice(item);
 			playerInventory.modifyGold(price);
 			inventoryToDisplay.modifyGold(-Mathf.Min(price, inventoryToDisplay.getGold()));
-			for (int i = 0; i < item.currentQuantity; i++)
-			{
-				ItemInstance itemNew = inventoryToDisplay.addItemInstance(item.def);
-				itemNew.cloneEnchantments(item);
-			}
-			playerInventory.removeItemInstance(item);
+			moveItem(item, playerInventory, inventoryToDisplay);
 			playCoinsSound();
 			MyGameMgr.getInstance().showMessage("You sold: " + item.def.name);
 
@@ -381,5 +370,18 @@ public class GuiInventoryTrade : GuiInventory
 			}
 		}
 		return ret;
+	}
+
+	/// <summary>
+	/// One instance per unit of quantity, each keeping the enchantments.
+	/// </summary>
+	protected void moveItem(ItemInstance item, Inventory from, Inventory to)
+	{
+		for (int i = 0; i < item.currentQuantity; i++)
+		{
+			ItemInstance itemNew = to.addItemInstance(item.def);
+			itemNew.cloneEnchantments(item);
+		}
+		from.removeItemInstance(item);
 	}
 }
