@@ -1,9 +1,10 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// The start: boots the game as the Unity player would, then hands each line typed on standard
-/// input to the GUI as a press of the shown button with that command. Ends at the end of input or
-/// when the game quits.
+/// input to the GUI as a press of the shown button with that command, or a touch on the shown
+/// entry with that label. Ends at the end of input or when the game quits.
 /// </summary>
 public class Program
 {
@@ -29,5 +30,9 @@ public class Program
 	static void printCommands()
 	{
 		System.Console.WriteLine("[" + Application.loadedLevelName + "] > " + string.Join(" ", Scenes.shownCommands()));
+		List<string> entries = Scenes.shownEntries().ConvertAll(Scenes.entryLabel);
+		if (entries.Count > 0) {
+			System.Console.WriteLine("  entries: " + string.Join(" | ", entries));
+		}
 	}
 }

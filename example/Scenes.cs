@@ -22,6 +22,11 @@ public static class Scenes
 	public static string TAG_GUI_GAME_MENU = "GuiGameMenu";
 	public static string TAG_GUI_OPTIONS_GAME = "GuiOptionsGame";
 	public static int ACTION_WHEEL_SLOTS = 4;
+	public static int LAYER_IGNORE_RAYCAST = 2;
+	// a panel's list takes touches over its area, clear of the buttons in the upper left corner;
+	// a second list (the backpack) lies to its right
+	public static Rect LIST_AREA = new Rect(0.3f, 0.1f, 0.38f, 0.8f);
+	public static Rect SECOND_LIST_AREA = new Rect(0.7f, 0.1f, 0.28f, 0.8f);
 
 	public static GameObject objMgr;		// the manager object StartGame keeps alive
 
@@ -48,6 +53,10 @@ public static class Scenes
 		Resources.PlaceholderTypes["Prefabs/LootContainer"] = typeof(LootContainer);
 		Resources.PlaceholderTypes[ItemDefMgr.RESOURCE_BASE_EQUIP + "FishingPole"] = typeof(ItemModelFishingPole);
 		wireFishingPole(Resources.Load(ItemDefMgr.RESOURCE_BASE_EQUIP + "FishingPole") as GameObject);
+		// the player models carry the portrait camera's target
+		foreach (RaceInfo race in RaceInfo.getAvailablePlayerRaces()) {
+			addChild((Resources.Load(GameModel.RESOURCE_BASE + race.modelName) as GameObject).transform, "CaptureCamTarget");
+		}
 		Resources.PlaceholderTypes["soundPools/CombatSource"] = typeof(SoundPoolCombatSource);
 		Resources.PlaceholderTypes["soundPools/CombatTarget"] = typeof(SoundPoolCombatTarget);
 		wireSoundPools();
@@ -135,15 +144,27 @@ public static class Scenes
 	}
 
 	/// <summary>
-	/// Presses the shown button whose command is given, then runs frames until the fades and scene
-	/// loads it started are over. False when no shown button has that command.
+	/// Presses the shown button whose command is given, or taps the shown entry with that label,
+	/// then runs frames until the fades and scene loads it started are over and a cut scene it
+	/// started is over or waits on a shown button. While the on-screen keyboard is open, the line
+	/// is its text. False, running no frame, when nothing on show takes the line.
 	/// </summary>
 	public static bool press(string command)
 	{
-		bool taken = SimpleGUI.instance != null && SimpleGUI.instance.pressElement(command);
+		TouchScreenKeyboard keyboard = TouchScreenKeyboard.Last;
+		if (keyboard != null && !keyboard.done) {
+			keyboard.text = command;
+			keyboard.done = true;
+			Engine.RunFrames(2);
+			return true;
+		}
+		CutScene running = CutScene.cutSceneIsRunning ? CutScene.currentCutScene : null;
+		if (SimpleGUI.instance == null || !(SimpleGUI.instance.pressElement(command) || touchEntry(command))) {
+			return false;
+		}
 		Engine.RunFrames(MIN_PRESS_FRAMES);
-		runUntil(isSettled, MAX_PRESS_FRAMES);
-		return taken;
+		runUntil(() => isSettled() && (!CutScene.cutSceneIsRunning || CutScene.currentCutScene == running || shownCommands().Count > 0), MAX_PRESS_FRAMES);
+		return true;
 	}
 
 	/// <summary>
@@ -184,6 +205,76 @@ public static class Scenes
 		return list;
 	}
 
+	/// <summary>
+	/// The shown entries with a label that a touch at their centre selects or presses: the entries
+	/// of lists, and buttons that share their command. Labels of several lines are one line, the
+	/// lines split by " / ".
+	/// </summary>
+	public static List<SimpleGUIElement> shownEntries()
+	{
+		List<SimpleGUIElement> list = new List<SimpleGUIElement>();
+		foreach (SimpleGUIElement elem in Object.FindObjectsOfType<SimpleGUIElement>()) {
+			bool isListEntry = elem.useAutoLayout && elem.getParent() != null && elem.getParent().isContainer();
+			if (!elem.isEnabled || !elem.hasText() || !Util.isValid(elem.textLabel.text) || !(isListEntry || countShown(elem.elemData1) > 1)) {
+				continue;
+			}
+			elem.calcScreenRect();
+			SimpleGUIElement touched = SimpleGUI.instance.findTouchedElement(elem.r.getCenter());
+			if (touched != null && (touched == elem || (touched == elem.getParent() && elem.useAutoLayout))) {
+				list.Add(elem);
+			}
+		}
+		return list;
+	}
+
+	/// <summary>
+	/// A tap on the shown entry with that label; false when none has it.
+	/// </summary>
+	public static bool touchEntry(string label)
+	{
+		foreach (SimpleGUIElement elem in shownEntries()) {
+			if (entryLabel(elem) == label) {
+				tap(elem.r.getCenter());
+				return true;
+			}
+		}
+		return false;
+	}
+
+	public static string entryLabel(SimpleGUIElement elem)
+	{
+		return elem.textLabel.text.Trim().Replace("\n", " / ");
+	}
+
+	static int countShown(string command)
+	{
+		int n = 0;
+		foreach (SimpleGUIElement elem in Object.FindObjectsOfType<SimpleGUIElement>()) {
+			if (elem.isEnabled && Util.isValid(command) && elem.elemData1 == command) {
+				n++;
+			}
+		}
+		return n;
+	}
+
+	/// <summary>
+	/// A finger's tap at a screen position: down for a frame, then up.
+	/// </summary>
+	public static void tap(Vector2 pos)
+	{
+		Touch t = new Touch();
+		t.fingerId = 1;
+		t.position = pos;
+		t.phase = TouchPhase.Began;
+		Input.SetTouches(t);
+		Engine.RunFrame();
+		t.phase = TouchPhase.Ended;
+		t.tapCount = 1;
+		Input.SetTouches(t);
+		Engine.RunFrame();
+		Input.SetTouches();
+	}
+
 	//---------------------------------------------------------------------------------------------
 	// scenes
 
@@ -199,7 +290,8 @@ public static class Scenes
 		objPlayer.tag = "Player";
 		objPlayer.layer = MyGameMgr.LAYER_ACTOR;
 		objPlayer.AddComponent<CharacterController>().radius = 0.3f;
-		add<GameActorPlayer>(objPlayer);
+		// the player's model, which creating the character changes
+		add<GameActorPlayer>(objPlayer).modelId = RaceInfo.getAvailablePlayerRaces()[0].modelName;
 		add<PlayerInterface>(objPlayer);
 		objPlayer.SetActive(true);
 
@@ -208,7 +300,10 @@ public static class Scenes
 		GameObject objCapture = new GameObject("CaptureCam");
 		objCapture.SetActive(false);
 		objCapture.AddComponent<Camera>();
-		objCapture.AddComponent<CaptureRenderTex>().objFrameRoot = addChild(objCapture.transform, "FrameRoot");
+		objCapture.AddComponent<Light>().enabled = false;
+		CaptureRenderTex capture = objCapture.AddComponent<CaptureRenderTex>();
+		capture.objFrameRoot = addChild(objCapture.transform, "FrameRoot");
+		capture.texCapture = new Texture2D(128, 128);
 		objCapture.SetActive(true);
 
 		new GameObject("StartGame", typeof(StartGame));
@@ -589,7 +684,14 @@ public static class Scenes
 		panel.GetComponent<SimpleGUIContainer>().enableSelection = true;
 		SimpleGUIContainer backpack = fixedPart(addChild(panel.transform, "Backpack").AddComponent<SimpleGUIContainer>());
 		backpack.enableSelection = true;
+		place(backpack, SECOND_LIST_AREA);
 		return backpack;
+	}
+
+	static void place(SimpleGUIContainer list, Rect area)
+	{
+		list.relPos = area.position;
+		list.relSize = area.size;
 	}
 
 	/// <summary>
@@ -697,6 +799,45 @@ public static class Scenes
 				new GameObject(def.targetObjectName);
 			}
 		}
+		LocationDef newGame = LocationDefMgr.getLocationDef(GameConfig.NEW_GAME_LOCATION);
+		if (newGame.sceneName == Application.loadedLevelName) {
+			buildCharacterCreation(GameObject.Find(newGame.targetObjectName).transform.position);
+		}
+	}
+
+	/// <summary>
+	/// The new game's level: the views character creation looks up, its scene entered where the
+	/// player arrives, and the house start (the portrait, the starting inventory, health and energy
+	/// in full), which waits there for the creation scene's end.
+	/// </summary>
+	static void buildCharacterCreation(Vector3 pos)
+	{
+		new GameObject("CustomizeFace");
+		new GameObject("ViewCreateCharacter3");
+		addChild(new GameObject("ViewCreateCharacter4").transform, "FaceLight").AddComponent<Light>().enabled = false;
+		add<CutSceneCustomizeCharacter>(triggerBox("CutSceneCustomizeCharacter", pos)).cutSceneID = "CustomizeCharacter";
+
+		CutSceneSimpleContinuous houseStart = add<CutSceneSimpleContinuous>(triggerBox("CutSceneHouseStart", pos));
+		houseStart.cutSceneID = "HouseStart";
+		houseStart.startCondDef = new ConditionDef[] { new ConditionDef(ConditionDef.ConditionType.FLAG, "CutScene_CustomizeCharacter", null, 0) };
+		add<EventCreateByName>(addChild(houseStart.transform, "Event00")).evtTypeName = "EvtCapturePortrait";
+		add<EventCreateByName>(addChild(houseStart.transform, "Event01")).evtTypeName = "EvtHouseStart";
+		EventSetActorHealthAndEnergy rested = add<EventSetActorHealthAndEnergy>(addChild(houseStart.transform, "Event02"));
+		rested.setHealth = rested.setEnergy = true;
+		rested.percentHealth = rested.percentEnergy = 100f;
+	}
+
+	/// <summary>
+	/// A level object with a trigger box around pos, 4 m across, on the layer rays pass through.
+	/// </summary>
+	public static GameObject triggerBox(string name, Vector3 pos)
+	{
+		GameObject obj = new GameObject(name);
+		obj.layer = LAYER_IGNORE_RAYCAST;
+		obj.transform.position = pos;
+		obj.transform.localScale = new Vector3(4f, 4f, 4f);
+		obj.AddComponent<BoxCollider>().isTrigger = true;
+		return obj;
 	}
 
 	//---------------------------------------------------------------------------------------------
@@ -721,6 +862,10 @@ public static class Scenes
 		obj.GetComponent<SimpleGUIElement>().startHidden = true;
 		if (wire != null) {
 			wire(panel);
+		}
+		SimpleGUIContainer container = obj.GetComponent<SimpleGUIContainer>();
+		if (container != null && container.enableSelection && container.relSize == Vector2.zero) {
+			place(container, LIST_AREA);
 		}
 		addFieldElements(panel, obj.transform);
 		obj.SetActive(true);

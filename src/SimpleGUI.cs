@@ -414,6 +414,20 @@ public class SimpleGUI : MonoBehaviour
 		return true;
 	}
 
+	/// <summary>
+	/// The element a touch beginning at pos goes to first: the shown input element on the highest
+	/// layer whose bounds hold pos.
+	/// </summary>
+	public SimpleGUIElement findTouchedElement(Vector2 pos)
+	{
+		foreach (SimpleGUIElement elem in getInputElements())
+		{
+			if (elem.isInBounds(pos, FINGER_SIMULATED))
+				return elem;
+		}
+		return null;
+	}
+
 	#endregion
 
 	#region input

@@ -80,6 +80,7 @@ namespace UnityEngine
 				IEnumerator routine = Call(start, b) as IEnumerator;
 				if (routine != null) StartCoroutine(b, routine, "Start");
 			}
+			Physics.Step();
 			RunUpdates(false);
 			RunInvokes();
 			RunCoroutines();
@@ -118,6 +119,7 @@ namespace UnityEngine
 			Application.loadedLevel = 0;
 			PlayerPrefs.Clear();
 			Input.Clear();
+			Physics.Reset();
 			TouchScreenKeyboard.Last = null;
 			QuitRequested = false;
 			ErrorCount = 0;

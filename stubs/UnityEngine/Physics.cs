@@ -1,4 +1,6 @@
-// Stand-in for the Unity engine's physics (Collider, BoxCollider, CharacterController, Rigidbody, Physics, ControllerColliderHit): there is no physics world: colliders are their boxes, a ray hits the nearest one, a sphere overlaps those it reaches, and other casts find nothing; a CharacterController moves its transform and stops falling at its last ground height.
+// Stand-in for the Unity engine's physics (Collider, BoxCollider, CharacterController, Rigidbody, Physics, ControllerColliderHit): there is no physics world: colliders are their boxes, a ray hits the nearest one, a sphere overlaps those it reaches, a moving collider's box entering, staying in and leaving a trigger's box sends the trigger messages, and other casts find nothing; a CharacterController moves its transform and stops falling at its last ground height.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
 	public class Collider : Component
@@ -100,6 +102,42 @@ namespace UnityEngine
 	public static class Physics
 	{
 		public const int DefaultRaycastLayers = -5;
+
+		// The moving colliders (a CharacterController, or a collider on a Rigidbody's object) and the triggers their boxes overlapped at the last step.
+		static readonly List<KeyValuePair<Collider, Collider>> overlaps = new List<KeyValuePair<Collider, Collider>>();
+
+		// The frame's physics step: OnTriggerEnter, OnTriggerStay and OnTriggerExit to both objects of each pair that begins, goes on or ends.
+		internal static void Step()
+		{
+			Collider[] all = Object.FindObjectsOfType<Collider>();
+			List<KeyValuePair<Collider, Collider>> now = new List<KeyValuePair<Collider, Collider>>();
+			foreach (Collider mover in all)
+			{
+				if (!mover.enabled || !(mover is CharacterController || mover.GetComponent<Rigidbody>() != null)) continue;
+				foreach (Collider trigger in all)
+				{
+					if (trigger.enabled && trigger.isTrigger && trigger.gameObject != mover.gameObject && mover.bounds.Intersects(trigger.bounds)) now.Add(new KeyValuePair<Collider, Collider>(mover, trigger));
+				}
+			}
+			foreach (KeyValuePair<Collider, Collider> p in overlaps)
+			{
+				if (!now.Contains(p) && p.Key && p.Value) Send(p, "OnTriggerExit");
+			}
+			foreach (KeyValuePair<Collider, Collider> p in now) Send(p, overlaps.Contains(p) ? "OnTriggerStay" : "OnTriggerEnter");
+			overlaps.Clear();
+			overlaps.AddRange(now);
+		}
+
+		internal static void Reset()
+		{
+			overlaps.Clear();
+		}
+
+		static void Send(KeyValuePair<Collider, Collider> p, string message)
+		{
+			p.Value.gameObject.SendMessage(message, p.Key, SendMessageOptions.DontRequireReceiver);
+			p.Key.gameObject.SendMessage(message, p.Value, SendMessageOptions.DontRequireReceiver);
+		}
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
 		{

@@ -20,15 +20,13 @@ public class AchievementTests
 	{
 		Play.newGame();
 		AchievementMgr ach = PlayerDataMgr.instance.achievementMgr;
-		Collider colPlayer = PlayerInterface.instance.currentActor.GetComponent<Collider>();
+		Vector3 pos = PlayerInterface.instance.currentActor.transform.position;
 		killGoblin(0);
 		killGoblin(1);
-		WorldLocation location = Scenes.add<WorldLocation>(new GameObject("LocHouse"));
-		location.locationId = "PlayerHouse";
-		location.SendMessage("OnTriggerEnter", colPlayer);
-		CutSceneSimple cs = Scenes.add<CutSceneSimple>(new GameObject("CutSceneArrival"));
-		cs.cutSceneID = "Arrival";
-		cs.SendMessage("OnTriggerEnter", colPlayer);
+		// the player stands in the location's and the cut scene's triggers
+		Scenes.add<WorldLocation>(Scenes.triggerBox("LocHouse", pos)).locationId = "PlayerHouse";
+		Scenes.add<CutSceneSimple>(Scenes.triggerBox("CutSceneArrival", pos)).cutSceneID = "Arrival";
+		Scenes.runFrames(1);
 		Assert.True(Scenes.runUntil(() => !CutScene.cutSceneIsRunning, 300));
 		FactionTests.talkTo(FactionTests.addLawNpc("Jailer"));
 		FactionTests.sayBye();

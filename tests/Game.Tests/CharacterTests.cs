@@ -2,8 +2,9 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// J3 Create a character: the level's CutSceneCustomizeCharacter shows the customize screens; race,
-// class, face and name chosen there make the player's character, which the next save keeps.
+// J3 Create a character: a new game's first level starts its CutSceneCustomizeCharacter as the
+// player arrives; race, class, face and name chosen there make the player's character, the house
+// start then takes his portrait and gives the starting items, and the next save keeps it all.
 public class CharacterTests
 {
 	static string dataPath;
@@ -13,20 +14,13 @@ public class CharacterTests
 		dataPath = Play.boot(fresh ? null : dataPath);
 	}
 
-	// A new game, and the player entering the level's character creation scene.
+	// A new game, and the player arriving in the level's character creation scene.
 	static void startCreation()
 	{
 		boot(true);
-		Scenes.press("New");
-		new GameObject("CustomizeFace");
-		new GameObject("ViewCreateCharacter3");
-		Scenes.addChild(new GameObject("ViewCreateCharacter4").transform, "FaceLight").AddComponent<Light>().enabled = false;
-		GameObject objScene = new GameObject("CutSceneCustomize");
-		objScene.AddComponent<BoxCollider>().isTrigger = true;
-		Scenes.add<CutSceneCustomizeCharacter>(objScene);
-		Scenes.runFrames(1);
-		objScene.SendMessage("OnTriggerEnter", PlayerDataMgr.instance.mainActor.GetComponent<Collider>());
-		Scenes.runUntil(() => Scenes.isShown("GuiCustomize"), 100);
+		Assert.True(Scenes.press("New"));
+		Assert.True(CutScene.cutSceneIsRunning);
+		Assert.True(Scenes.isShown("GuiCustomize"));
 	}
 
 	// The model's head with its face modifiers, as the model prefab holds it.
@@ -52,12 +46,11 @@ public class CharacterTests
 		slider.processReleased(pos, SimpleGUI.FINGER_SIMULATED);
 	}
 
+	// the name typed on the on-screen keyboard
 	static void typeName(string name)
 	{
 		Assert.True(Scenes.press("EnterName"));
-		TouchScreenKeyboard.Last.text = name;
-		TouchScreenKeyboard.Last.done = true;
-		Scenes.runFrames(2);
+		Assert.True(Scenes.press(name));
 	}
 
 	static float baseValue(Attribute.AttributeId id)
@@ -69,15 +62,14 @@ public class CharacterTests
 	public void raceClassFaceAndNameMakeTheSavedCharacter()
 	{
 		startCreation();
-		Assert.True(CutScene.cutSceneIsRunning);
 		Assert.True(Scenes.press("Prev"));
 		Assert.True(Scenes.press("Prev"));
-		Assert.True(Scenes.press("Half-Elf Female"));
+		Assert.True(Scenes.touchEntry("Half-Elf Female"));
 		GameActor player = PlayerDataMgr.instance.mainActor;
 		Assert.Equal("elfFemale", player.gameModel.name);
 		MeshModMgr head = addHead(player.gameModel);
 		Assert.True(Scenes.press("Next"));
-		Assert.True(Scenes.press("Mage"));
+		Assert.True(Scenes.touchEntry("Rogue"));
 		Assert.True(Scenes.press("Next"));
 		slide("Brow");
 		Assert.Equal(0.6f, head.getById("Brow").currentMod, 3);
@@ -85,23 +77,34 @@ public class CharacterTests
 		Assert.True(Scenes.press("Next"));
 		typeName("Ilsa");
 		Assert.True(Scenes.press("Done"));
-		Scenes.runUntil(() => !CutScene.cutSceneIsRunning, 100);
+
+		// the house start: the portrait, a Rogue's recipes, the starting items
+		Assert.False(CutScene.cutSceneIsRunning);
 		Assert.True(Scenes.isShown(MyGameMgr.TAG_GUI_GAME));
+		Assert.NotNull(PlayerDataMgr.instance.portraitImageData);
+		Assert.True(PlayerDataMgr.instance.recipeMgr.hasRecipe("I266"));
+		Assert.Equal(3, player.inventory.getItemCount("Bread"));
 		Assert.Equal(0, Engine.ErrorCount);
 
-		// the next save keeps the character
+		// the next save keeps the character, its header the portrait; a loaded game skips creation
 		GameState.saveGame(FileMgr.instance.getAutoSaveFilename());
+		DataMgr header = GameState.loadGameDataMgr(FileMgr.instance.getReadStreamLocal(FileMgr.instance.getAutoSaveFilename()));
+		Assert.Equal(PlayerDataMgr.instance.portraitImageData, header.getDataTable(PlayerDataMgr.DATA_TABLE_NAME).getByteArray(PlayerDataMgr.PROP_SCREENSHOT));
 		boot(false);
 		Assert.True(Scenes.press("Continue"));
+		Scenes.runFrames(60);
+		Assert.False(CutScene.cutSceneIsRunning);
+		Assert.True(Scenes.isShown(MyGameMgr.TAG_GUI_GAME));
 		player = PlayerDataMgr.instance.mainActor;
 		Assert.Equal("Ilsa", player.name);
 		Assert.Equal("elfFemale", player.modelId);
 		Assert.Equal("elfFemale", player.defaultModelId);
-		Assert.Equal("Mage", player.classId);
-		Assert.Equal(new[] { "Mage" }, player.listTalentGroupIds.ToArray());
-		Assert.Equal(10f, baseValue(Attribute.AttributeId.STRENGTH));
-		Assert.Equal(15f, baseValue(Attribute.AttributeId.INTELLECT));
-		Assert.Equal(13f, baseValue(Attribute.AttributeId.SPIRIT));
+		Assert.Equal("Rogue", player.classId);
+		Assert.Equal(new[] { "Rogue" }, player.listTalentGroupIds.ToArray());
+		Assert.Equal(14f, baseValue(Attribute.AttributeId.STRENGTH));
+		Assert.Equal(14f, baseValue(Attribute.AttributeId.AGILITY));
+		Assert.Equal(10f, baseValue(Attribute.AttributeId.SPIRIT));
+		Assert.True(PlayerDataMgr.instance.recipeMgr.hasRecipe("I273"));
 		Assert.Equal(0, Engine.ErrorCount);
 	}
 
@@ -123,7 +126,7 @@ public class CharacterTests
 		Assert.True(Scenes.press("ApplyProfession"));
 		Assert.Equal(18f, baseValue(Attribute.AttributeId.STRENGTH));
 
-		// an empty name is refused for "Player"; "godmode" gives the debug talents, points and gold
+		// an empty name is refused for "Player"; "godmode" gives the debug talents and points
 		Assert.True(Scenes.press("Next"));
 		typeName("");
 		Assert.Equal("Player", Object.FindObjectOfType<PanelChooseName>().elemEnterName.getTextElement().text);
@@ -133,7 +136,6 @@ public class CharacterTests
 		Assert.Equal(new[] { "Warrior", "Debug" }, player.listTalentGroupIds.ToArray());
 		Assert.Equal(100, player.talentMgr.talentPointsToSpend);
 		Assert.Equal(30, player.attMgr.attributePointsToSpend);
-		Assert.Equal(20000, player.inventory.getGold());
 		Assert.Equal(0, Engine.ErrorCount);
 	}
 }

@@ -6,12 +6,11 @@ using Xunit;
 // allowSkip is set.
 public class CutSceneTests
 {
-	// A cut scene as a level holds it: a trigger with the CutSceneSimple and its event children.
+	// A cut scene as a level holds it: a trigger ahead of the player with the CutSceneSimple and its
+	// event children.
 	static CutSceneSimple addCutScene(string id, bool allowSkip)
 	{
-		GameObject obj = new GameObject("CutScene" + id);
-		obj.AddComponent<BoxCollider>().isTrigger = true;
-		CutSceneSimple cs = Scenes.add<CutSceneSimple>(obj);
+		CutSceneSimple cs = Scenes.add<CutSceneSimple>(Scenes.triggerBox("CutScene" + id, new Vector3(0f, 0f, 20f)));
 		cs.cutSceneID = id;
 		cs.allowSkip = allowSkip;
 		return cs;
@@ -22,9 +21,14 @@ public class CutSceneTests
 		return Scenes.add<T>(Scenes.addChild(cs.transform, name));
 	}
 
+	// the player steps into the scene's trigger from outside it
 	static void enter(CutScene cs)
 	{
-		cs.SendMessage("OnTriggerEnter", PlayerInterface.instance.currentActor.GetComponent<Collider>());
+		GameActor player = PlayerInterface.instance.currentActor;
+		player.setWorldPositionAndRotation(cs.transform.position + new Vector3(10f, 0f, 0f), player.transform.rotation);
+		Scenes.runFrames(1);
+		player.setWorldPositionAndRotation(cs.transform.position, player.transform.rotation);
+		Scenes.runFrames(1);
 	}
 
 	[Fact]

@@ -17,8 +17,7 @@ public class DialogTests : System.IDisposable
 
 	static void startGame()
 	{
-		Play.boot();
-		Assert.True(Scenes.press("New"));
+		Play.newGame();
 		logSeen.Clear();
 	}
 

@@ -22,7 +22,8 @@ public class HudTests
 	[Fact]
 	public void messagesStackInTheEventLogAndLeaveAfterTheirTime()
 	{
-		Play.newGame();
+		// once the house start's messages have left
+		Play.newGame(30 * 10);
 		float xShown = GameEventLog.instance.elemEvents[0].transform.position.x + 12f;
 
 		MyGameMgr.getInstance().showMessage("The door is locked.");

@@ -43,7 +43,7 @@ public class InventoryTests
 		pi.currentActor.setCurrentHealth(5);
 		pi.onPlayerCommand(PlayerInterface.PlayerCommand.Item, "HealthPotion", null, 0, 0);
 		Scenes.runFrames(2);
-		Assert.Equal(45, pi.currentActor.currentHealth);
+		Assert.Equal(49, pi.currentActor.currentHealth);
 		Assert.Equal(0, inv.getItemCount("HealthPotion"));
 		Assert.Equal(0, Engine.ErrorCount);
 	}

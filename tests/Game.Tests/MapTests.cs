@@ -36,7 +36,6 @@ public class MapTests
 		PlayerDataMgr.instance.questMgr.addQuest("RatProblem");
 		Assert.True(PlayerDataMgr.instance.questMgr.trackQuest("RatProblem"));
 		Scenes.runFrames(2);
-		objRegion.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
 		Assert.Equal("PlayerHouse", PlayerDataMgr.instance.mapScene);
 		Assert.NotNull(GuiMapLocalOverlay.instance.mapElem.GetComponent<Renderer>().material.mainTexture);
 
@@ -61,13 +60,11 @@ public class MapTests
 		Assert.False(mapSystem.minimapEnabled);
 
 		// A cut scene that ends in travel: the tower's scene, the player at its start object.
-		GameObject objCut = new GameObject("CutSceneTower");
-		objCut.AddComponent<BoxCollider>().isTrigger = true;
+		GameObject objCut = Scenes.triggerBox("CutSceneTower", player.transform.position);
 		CutSceneSimple cs = Scenes.add<CutSceneSimple>(objCut);
 		cs.cutSceneID = "ToTower";
 		cs.travelToLocId = "ArchmageFinal";
 		Scenes.add<EventDelay>(Scenes.addChild(objCut.transform, "Event00")).duration = 0.5f;
-		objCut.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
 		Assert.True(Scenes.runUntil(() => Application.loadedLevelName == "ArchmageFinal" && Scenes.isSettled(), 600));
 		Scenes.runFrames(30);
 		Assert.Equal("ArchmageFinal", PlayerDataMgr.instance.currentScene);

@@ -100,7 +100,6 @@ public class MovementTests
 		objWater.AddComponent<BoxCollider>().isTrigger = true;
 		EnvironmentEffectWater water = objWater.AddComponent<EnvironmentEffectWater>();
 		water.prefabWaterRing = new GameObject("WaterRing", typeof(ParticleEmitter));
-		objWater.SendMessage("OnTriggerEnter", player.GetComponent<CharacterController>());
 		Scenes.runFrames(30);
 		Assert.True(player.isSwimming);
 		Assert.True(player.isUnderwater);
@@ -112,10 +111,15 @@ public class MovementTests
 		Assert.Equal(0, player.getCurrentBreath());
 		Assert.True(player.currentHealth < health);
 
-		// out on the shore he breathes again
-		player.setWorldPositionAndRotation(player.transform.position + Vector3.right * 15f, player.transform.rotation);
-		Scenes.runFrames(2);
-		objWater.SendMessage("OnTriggerExit", player.GetComponent<CharacterController>());
+		// on the shore, where the ground rises under the surface, he wades, then walks out and breathes again
+		GameObject objShore = new GameObject("Shore");
+		objShore.layer = MyGameMgr.LAYER_WORLD;
+		objShore.transform.position = objWater.transform.position + new Vector3(10f, 1.25f, 0f);
+		objShore.transform.localScale = new Vector3(4f, 2f, 20f);
+		objShore.AddComponent<BoxCollider>();
+		player.setWorldPositionAndRotation(objShore.transform.position + new Vector3(-1f, -1.25f, 0f), player.transform.rotation);
+		Scenes.runFrames(5);
+		player.setWorldPositionAndRotation(player.transform.position + Vector3.right * 6f, player.transform.rotation);
 		Scenes.runFrames(60);
 		Assert.False(player.isSwimming);
 		Assert.True(player.getCurrentBreath() > 0);

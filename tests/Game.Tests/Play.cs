@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 
-// Play: the start-up the tests share (a data folder, a reset engine, the boot to the main menu, a new game), the event log's lines and a finger dragged on the screen.
+// Play: the start-up the tests share (a data folder, a reset engine, the boot to the main menu, a new game through character creation), the event log's lines and a finger dragged on the screen.
 public static class Play
 {
 	// the data path set, a fresh empty folder when none is given, then the engine reset (the path
@@ -25,13 +25,28 @@ public static class Play
 		return dataPath;
 	}
 
-	// a boot with a fresh data folder, New pressed and frames more frames run: the player's actor
-	public static GameActor newGame(int frames = 0)
+	// a boot with a fresh data folder, New pressed, the character made and frames more frames run:
+	// the player's actor
+	public static GameActor newGame(int frames = 0, string classLabel = "Warrior")
 	{
 		boot();
 		Scenes.press("New");
+		createCharacter(classLabel);
 		Scenes.runFrames(frames);
 		return PlayerInterface.instance.currentActor;
+	}
+
+	// the first level's character creation, from its first screen (the body) back to the class,
+	// then on to the name, typed on the keyboard; then the house start
+	public static void createCharacter(string classLabel = "Warrior", string name = "Player")
+	{
+		Scenes.press("Prev");
+		Scenes.press(classLabel);
+		Scenes.press("Next");
+		Scenes.press("Next");
+		Scenes.press("EnterName");
+		Scenes.press(name);
+		Scenes.press("Done");
 	}
 
 	// the event log's lines, after the few frames it takes to show the latest

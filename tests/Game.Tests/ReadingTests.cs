@@ -8,8 +8,7 @@ public class ReadingTests
 	[Fact]
 	public void readPanelShowsTheJournalEntryPageByPage()
 	{
-		Play.boot();
-		Assert.True(Scenes.press("New"));
+		Play.newGame();
 
 		GuiReadPanel.instance.setJournalEntryId("HouseNotes");
 		SimpleGUI.instance.showOnlyElementsWithTag("GuiRead");

@@ -21,6 +21,7 @@ public class SaveListTests
 	{
 		string dataPath = Play.boot();
 		Scenes.press("New");
+		Play.createCharacter();
 		PlayerDataMgr.instance.mainActor.name = "Ilsa";
 		PlayerDataMgr.instance.mainActor.level = 4;
 		MyGameMgr.gameTick = MyGameMgr.TICKS_PER_DAY + 600;

@@ -71,6 +71,7 @@ public class StartTests
 
 		Assert.True(File.Exists(Path.Combine(dataPath, "autosave.sav")));
 		Assert.Contains("Day 1, 08:00", GameState.loadGameDesc(FileMgr.instance.getReadStreamLocal("autosave.sav")));
+		Play.createCharacter();
 		assertPlaying();
 
 		// With a save on disk New asks first; the confirm starts the game over.
@@ -78,6 +79,7 @@ public class StartTests
 		Assert.True(Scenes.press("New"));
 		Assert.Equal(new List<string> { "ConfirmNew", "CancelNew" }, Scenes.shownCommands());
 		Assert.True(Scenes.press("ConfirmNew"));
+		Play.createCharacter();
 		assertPlaying();
 	}
 
@@ -86,6 +88,7 @@ public class StartTests
 	{
 		boot(true);
 		Scenes.press("New");
+		Play.createCharacter();
 		PlayerDataMgr.instance.mainActor.transform.position = new Vector3(5f, 0f, 7f);
 		MyGameMgr.gameTick = 3000;
 		GameState.saveGame(FileMgr.instance.getAutoSaveFilename());
@@ -106,15 +109,17 @@ public class StartTests
 	{
 		boot(true);
 		Scenes.press("New");
+		Play.createCharacter();
 		MyGameMgr.getInstance().wait(26);
 		Scenes.runFrames(100);
 
 		// entering a cut scene's trigger in play saves the game first
 		GameObject objCut = new GameObject("CutSceneSave");
+		objCut.SetActive(false);
 		objCut.AddComponent<BoxCollider>().isTrigger = true;
 		Scenes.add<CutSceneSimple>(objCut).cutSceneID = "Save";
 		Scenes.add<EventDelay>(Scenes.addChild(objCut.transform, "Event00")).duration = 0.5f;
-		objCut.SendMessage("OnTriggerEnter", PlayerInterface.instance.currentActor.GetComponent<Collider>());
+		objCut.SetActive(true);
 		Scenes.runFrames(30);
 
 		boot(false);

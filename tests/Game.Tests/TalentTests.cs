@@ -5,15 +5,6 @@ using Xunit;
 // talent to an action wheel slot, and a touch on that slot activates it.
 public class TalentTests
 {
-	static GameActor startAsWarrior()
-	{
-		GameActor player = Play.newGame();
-		// as the class choice gives them
-		player.classId = "Warrior";
-		player.listTalentGroupIds.AddRange(ClassDefMgr.getCharClassDef("Warrior").abilityGroups);
-		return player;
-	}
-
 	static void touch(Vector2 pos, TouchPhase phase)
 	{
 		Touch t = new Touch();
@@ -36,7 +27,7 @@ public class TalentTests
 	[Fact]
 	public void trainSpendsAPointAndTheLinkedSlotActivatesTheTalent()
 	{
-		GameActor player = startAsWarrior();
+		GameActor player = Play.newGame();
 		player.talentMgr.talentPointsToSpend = 1;
 		Assert.True(Scenes.press("Talents"));
 		Assert.True(Scenes.press("BattleCry"));
@@ -67,7 +58,7 @@ public class TalentTests
 	[Fact]
 	public void trainIsRefusedWithoutPointsBelowTheLevelAndAtTheTopRank()
 	{
-		GameActor player = startAsWarrior();
+		GameActor player = Play.newGame();
 		Assert.True(Scenes.press("Talents"));
 		Assert.True(Scenes.press("Toughness"));
 		Assert.True(Scenes.press("Train"));

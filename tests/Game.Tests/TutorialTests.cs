@@ -53,16 +53,17 @@ public class TutorialTests
 		closeHint();
 
 		// a tutorial entered through its trigger waits for the player, and for a running cut scene
-		TutorialSwimAndClimb swim = Scenes.add<TutorialSwimAndClimb>(new GameObject("TutorialSwimAndClimb"));
+		TutorialSwimAndClimb swim = Scenes.add<TutorialSwimAndClimb>(Scenes.triggerBox("TutorialSwimAndClimb", player.transform.position + new Vector3(0f, 0f, 20f)));
 		swim.startOnEnter = true;
 		Scenes.runFrames(60);
 		Assert.False(swim.isStarted);
-		swim.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
+		player.setWorldPositionAndRotation(swim.transform.position, player.transform.rotation);
+		Scenes.runFrames(1);
 		Assert.Equal("Use the arrows to swim up and down.", nextHint());
-		GameObject objScene = new GameObject("CutSceneLedge");
+		GameObject objScene = Scenes.triggerBox("CutSceneLedge", player.transform.position);
 		Scenes.add<CutSceneSimple>(objScene);
 		Scenes.add<EventDelay>(Scenes.addChild(objScene.transform, "Event01")).duration = 3f;
-		objScene.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
+		Scenes.runFrames(1);
 		closeHint();
 		Scenes.runFrames(60);
 		Assert.False(Scenes.isShown("GuiInfo"));
