@@ -29,13 +29,9 @@ public class GameActorPlayer : GameActor
 		{
 			primaryFaction = FactionMgr.FactionId.PLAYER;
 		}
-		// the base attributes, which creating the character sets by class
-		for (Attribute.AttributeId id = Attribute.AttributeId.STRENGTH; id <= Attribute.AttributeId.SPIRIT; id++)
-		{
-			attMgr.getAttribute(id, true);
-		}
-		// the crafting skills, which trainers raise
-		for (Attribute.AttributeId id = Attribute.AttributeId.ALCHEMY; id <= Attribute.AttributeId.COOKING; id++)
+		// every attribute, as a missing one reads 0 whatever modifies it: the base ones the class
+		// sets, the bonuses talents and effects add, and the crafting skills trainers raise
+		for (Attribute.AttributeId id = Attribute.AttributeId.STRENGTH; id < Attribute.AttributeId.LAST; id++)
 		{
 			attMgr.getAttribute(id, true);
 		}

@@ -110,7 +110,7 @@ public class GameConfig
 	}
 
 	/// <summary>
-	/// Loads a save; without a file name the most recent save.
+	/// Loads a save; without a file name the most recent save, and without a save a new game.
 	/// </summary>
 	public static void loadGame(string filename)
 	{
@@ -118,8 +118,8 @@ public class GameConfig
 			filename = FileMgr.instance.getMostRecentFileLocal();
 		}
 		if (filename == null) {
-			Debug.LogWarning("loadGame: no saved game");
-			return;
+			createNewGame();
+			filename = FileMgr.instance.getAutoSaveFilename();
 		}
 		MyGameMgr.globalState = MyGameMgr.GlobalState.LOADING;
 		if (!GameState.loadGame(filename)) {

@@ -148,14 +148,13 @@ public class GuiTrainSkillList : SimpleEventHandler, ContainerListener {
 
         } else if (elem.elemData1 == DialogOption.CMD_TRAIN_CONFIRM) {
             Attribute.AttributeId attId = Attribute.convertAttributeId(myContainer.getSelection().elemData1);
+            int cost = getTrainingCost(attId);
 
             // Gold is checked before the increment, but is only consumed when the increment
             // succeeds.
-            if (PlayerInterface.instance.currentActor.inventory.hasGold(getTrainingCost(attId))) {
+            if (PlayerInterface.instance.currentActor.inventory.hasGold(cost)) {
                 if (PlayerInterface.instance.currentActor.attMgr.getAttribute(attId).increment()) {
-                    // Cost is read again after the increment, so the gold taken is the price at
-                    // the new level, e.g. 25 rather than 20 when going from 4 to 5.
-                    PlayerInterface.instance.currentActor.inventory.consumeGold(getTrainingCost(attId));
+                    PlayerInterface.instance.currentActor.inventory.consumeGold(cost);
                     MyGameMgr.getInstance().showMessage("Your skill increased: " + attId);
                     // Refreshes the summary, cost and gold labels to show the new values.
                     onSelect();

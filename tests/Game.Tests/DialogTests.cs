@@ -148,12 +148,13 @@ public class DialogTests : System.IDisposable
 		Assert.Equal(0, player.attMgr.getAttributeValueInt(Attribute.AttributeId.ALCHEMY));
 		Assert.True(shows("Train") && logSeen.Contains("Not enough gold."));
 
-		player.inventory.modifyGold(10);
+		// the price shown before the raise is the one taken
+		player.inventory.modifyGold(7);
 		Assert.True(Scenes.press("COOKING"));
 		Assert.True(Scenes.press("Train"));
 		Assert.True(Scenes.press(DialogOption.CMD_TRAIN_CONFIRM));
 		Assert.Equal(1, player.attMgr.getAttributeValueInt(Attribute.AttributeId.COOKING));
-		Assert.Equal(5, player.inventory.getGold());
+		Assert.Equal(6, player.inventory.getGold());
 		Assert.True(shows("Train") && logSeen.Contains("Your skill increased: COOKING"));
 
 		Assert.True(Scenes.press("trainDone"));

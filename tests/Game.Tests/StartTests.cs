@@ -4,8 +4,8 @@ using UnityEngine;
 using Xunit;
 
 // J1 J2 J4 J5 Boot, new game, continue, save: the start boots to the main menu; New writes the
-// autosave and plays the new game's scene; Continue loads the latest save; a save made in play is
-// listed by Load and loads from there.
+// autosave and plays the new game's scene; Continue loads the latest save, or without one starts a
+// new game; a save made in play is listed by Load and loads from there.
 public class StartTests
 {
 	class Probe : GameBehaviour
@@ -84,8 +84,12 @@ public class StartTests
 	[Fact]
 	public void continueLoadsTheLatestSave()
 	{
+		// with no save Continue starts a new game as New does
 		boot(true);
-		Scenes.press("New");
+		Assert.True(Scenes.press("Continue"));
+		Assert.True(File.Exists(Path.Combine(dataPath, "autosave.sav")));
+		assertPlaying();
+
 		PlayerDataMgr.instance.mainActor.transform.position = new Vector3(5f, 0f, 7f);
 		MyGameMgr.gameTick = 3000;
 		GameState.saveGame(FileMgr.instance.getAutoSaveFilename());

@@ -1,8 +1,9 @@
 using UnityEngine;
 using Xunit;
 
-// J18 Talents: the talent details panel's Train spends a talent point on a rank, Link binds the
-// talent to an action wheel slot, and a touch on that slot activates it.
+// J18 Talents: the talent details panel's Train spends a talent point on a rank, a passive talent
+// adds its bonus, Link binds the talent to an action wheel slot, and a touch on that slot
+// activates it.
 public class TalentTests
 {
 	static GameActor startAsWarrior()
@@ -82,10 +83,20 @@ public class TalentTests
 
 		Assert.True(Scenes.press("Back"));
 		Assert.True(Scenes.press("Toughness"));
+		float maxHealth = player.getMaxHealth();
 		Assert.True(Scenes.press("Train"));
 		Assert.True(Scenes.press("Train"));
 		Assert.Equal(1, player.talentMgr.getTalentInstance("Toughness").rank);
 		Assert.DoesNotContain("Train", Scenes.shownCommands());
+		// a passive talent adds its bonus: Toughness's top rank 20 health; the others theirs
+		Assert.Equal(20, player.attMgr.getAttributeValueInt(Attribute.AttributeId.MAX_HEALTH_BONUS));
+		Assert.Equal(maxHealth + 20f, player.getMaxHealth());
+		var others = new[] { ("Focus", Attribute.AttributeId.MAX_MANA_BONUS, 10),
+			("KeenEye", Attribute.AttributeId.CRITICAL_CHANCE, 5), ("IronSkin", Attribute.AttributeId.BLOCK_CHANCE, 5) };
+		foreach ((string id, Attribute.AttributeId attId, int bonus) in others) {
+			player.talentMgr.increaseTalentRank(id);
+			Assert.Equal(bonus, player.attMgr.getAttributeValueInt(attId));
+		}
 
 		// a Train reaching the panel at the top rank is refused and costs nothing
 		GuiTalentDetailsPanel panel = GuiTalentDetailsPanel.instance;
