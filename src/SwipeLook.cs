@@ -165,7 +165,8 @@ public class SwipeLook : SimpleGUIElement
 	}
 
 	/// <summary>
-	/// A tap sends MSG_ACTIVATE to the object it hits within activateRange of the player.
+	/// A tap sends MSG_ACTIVATE to the object it hits within activateRange of the player; a tap
+	/// that hits nothing in reach lets the player look around (PlayerInterface.onLook).
 	/// </summary>
 	public override bool processSingleTap(Vector2 pos, int fingerId)
 	{
@@ -173,13 +174,21 @@ public class SwipeLook : SimpleGUIElement
 		if (cam == null) return false;
 
 		ray = cam.ScreenPointToRay(new Vector3(pos.x, pos.y, cam.nearClipPlane));
-		if (!Physics.Raycast(ray, out hitInfo, 50f)) return false;
+		if (!Physics.Raycast(ray, out hitInfo, 50f))
+		{
+			PlayerInterface.instance.onLook();
+			return false;
+		}
 
 		GameObject obj = hitInfo.collider.gameObject;
 		if (PlayerInterface.instance != null && PlayerInterface.instance.currentActor != null)
 		{
 			float dist = Vector3.Distance(PlayerInterface.instance.currentActor.myTransform.position, hitInfo.point);
-			if (dist > activateRange) return false;
+			if (dist > activateRange)
+			{
+				PlayerInterface.instance.onLook();
+				return false;
+			}
 		}
 
 		obj.SendMessage(MSG_ACTIVATE, SendMessageOptions.DontRequireReceiver);

@@ -1,9 +1,10 @@
 using UnityEngine;
 using Xunit;
 
-// J30 Factions and jail: CutSceneArrest plays the guard's dialog and EvtSendToJail jails the player;
-// the jailer's RELEASE_JAIL frees him; ADD_FACTION changes the rating MIN/MAX_REPUTATION read, and
-// the ratings are saved and loaded.
+// J30 Factions and jail: the player hurting a friendly NPC unseen goes unpunished; in sight of a
+// town guard it lowers his rating with the town's law and CutSceneArrest plays the guard's dialog,
+// then EvtSendToJail jails him; the jailer's RELEASE_JAIL frees him; ADD_FACTION changes the rating
+// MIN/MAX_REPUTATION read, and the ratings are saved and loaded.
 public class FactionTests
 {
 	internal static GameActorNpc addLawNpc(string npcId)
@@ -59,7 +60,7 @@ public class FactionTests
 	}
 
 	[Fact]
-	public void arrestSendsThePlayerToJailAndTheJailerLetsHimOut()
+	public void aSeenCrimeSendsThePlayerToJailAndTheJailerLetsHimOut()
 	{
 		GameActor player = Play.newGame();
 		new GameObject("_LocJail").transform.position = new Vector3(20f, 0f, 20f);
@@ -72,12 +73,22 @@ public class FactionTests
 		CutSceneArrest arrest = Scenes.add<CutSceneArrest>(new GameObject("CutSceneArrest"));
 		player.inventory.addItemInstance(ItemDefMgr.getItemDef("FineNickel")).isStolen = true;
 		player.inventory.addItemInstance(ItemDefMgr.getItemDef("Bread"));
-		GameActorNpc guard = addLawNpc("TownGuard");
-		// the crime has turned the town's law against him
-		FactionMgr.instance.modifyFactionRating(FactionMgr.FactionId.PLAYER, FactionMgr.FactionId.CALLAHEIM_LAW, -40);
+		GameActorNpc merchant = Scenes.addNpc<ActorFriendlyStateMgr>("Merchant", player.myTransform.position + new Vector3(1f, 0f, 0f));
+		Scenes.runFrames(5);
 
-		arrest.initArrest(guard);
+		// hurting the merchant with no guard about is seen by nobody
+		GameEventMgr.onAttackHit(new CombatEvent(player, merchant, null), merchant);
+		Assert.True(merchant.currentHealth < merchant.getMaxHealth());
+		Scenes.runFrames(5);
+		Assert.False(CutScene.cutSceneIsRunning);
+		Assert.Equal(0, FactionMgr.instance.getFactionRating(FactionMgr.FactionId.PLAYER, FactionMgr.FactionId.CALLAHEIM_LAW));
+
+		// in sight of a town guard it turns the town's law against him and the guard arrests him
+		GameActorNpc guard = addLawNpc("TownGuard");
+		GameEventMgr.onAttackHit(new CombatEvent(player, merchant, null), merchant);
+		Assert.Equal(FactionMgr.RATING_FACTION_HOSTILE, FactionMgr.instance.getFactionRating(FactionMgr.FactionId.PLAYER, FactionMgr.FactionId.CALLAHEIM_LAW));
 		Assert.True(Scenes.runUntil(() => Scenes.shownCommands().Contains("TapContinue"), 300));
+		Assert.Same(guard, arrest.currentNpc);
 		Assert.Equal("You are under arrest, thief. Come with me.", GuiCutSequence.instance.elemCutText.getTextElement().text);
 		Assert.False(jail.isJailed);
 		readSections();

@@ -1,11 +1,19 @@
 using UnityEngine;
 using Xunit;
 
-// J9 Interact: activating a world item picks it up, a locked doorway refuses until the player has
-// its key and then moves him to its destination, entering a location discovers it and a damage
-// area hurts the player.
+// J9 Interact: a tap that activates nothing looks around (nearby activatables get onLook),
+// activating a world item picks it up, a locked doorway refuses until the player has its key and
+// then moves him to its destination, entering a location discovers it and a damage area hurts the
+// player.
 public class InteractTests
 {
+	// what a highlighted object hears when the player looks around
+	class LookSeen : MonoBehaviour
+	{
+		public int looks;
+		void onLook() { looks++; }
+	}
+
 	// a tap on the screen where the point is seen, as SwipeLook takes it
 	static void tapAt(Vector3 worldPos)
 	{
@@ -45,8 +53,15 @@ public class InteractTests
 		objDoor.AddComponent<WorldDoorway>().tDestination = new GameObject("CellarStairs").transform;
 		objDoor.GetComponent<WorldDoorway>().tDestination.position = start + new Vector3(20f, 0f, 5f);
 		objDoor.AddComponent<KeyLock>().keyItemId = "CellarKey";
+		objDoor.layer = MyGameMgr.LAYER_WORLD_OBJECT;
+		LookSeen seen = objDoor.AddComponent<LookSeen>();
 		objDoor.SetActive(true);
 		Scenes.runFrames(2);
+
+		// a tap at the sky activates nothing: the player looks around and the door is shown
+		tapAt(Camera.main.transform.position + Camera.main.transform.forward * 60f);
+		Scenes.runFrames(5);
+		Assert.Equal(1, seen.looks);
 
 		// without the key the door stays shut
 		tapAt(objDoor.transform.position);
