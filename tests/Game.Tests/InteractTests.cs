@@ -86,10 +86,9 @@ public class InteractTests
 	public void enteringALocationDiscoversItAndADamageAreaHurts()
 	{
 		GameActor player = Play.newGame();
-		Collider body = player.GetComponent<CharacterController>();
 		GameObject objLocation = worldObject("Garden", player.transform.position, true);
 		objLocation.AddComponent<WorldLocation>().locationId = "PlayerHouse";
-		objLocation.SendMessage("OnTriggerEnter", body);
+		Scenes.runFrames(1);
 		string achievement = AchievementMgr.getAchievementUniqueId(AchievementMgr.AchType.LOCATION, "PlayerHouse");
 		Assert.True(PlayerDataMgr.instance.achievementMgr.verifyAchievement(achievement));
 		Assert.Contains("Discovered Location:\nYour House", Play.eventLog());
@@ -99,7 +98,7 @@ public class InteractTests
 		fire.minDamage = 10;
 		fire.maxDamage = 11;
 		int health = player.currentHealth;
-		objFire.SendMessage("OnTriggerEnter", body);
+		Scenes.runFrames(1);
 		Assert.Equal(health - 10, player.currentHealth);
 		Assert.Equal(0, Engine.ErrorCount);
 	}
