@@ -29,6 +29,7 @@ public static class Scenes
 	public static Rect SECOND_LIST_AREA = new Rect(0.7f, 0.1f, 0.28f, 0.8f);
 
 	public static GameObject objMgr;		// the manager object StartGame keeps alive
+	static GuiOptionsPanel gameOptions;		// the in-game options under it
 
 	static Transform tTemplates;			// inactive holder of the templates GUI lists copy
 
@@ -51,6 +52,7 @@ public static class Scenes
 	{
 		// the host's asset database: the loot container and fishing pole prefabs carry their components
 		Resources.PlaceholderTypes["Prefabs/LootContainer"] = typeof(LootContainer);
+		(Resources.Load("Prefabs/LootContainer") as GameObject).AddComponent<BoxCollider>();
 		Resources.PlaceholderTypes[ItemDefMgr.RESOURCE_BASE_EQUIP + "FishingPole"] = typeof(ItemModelFishingPole);
 		wireFishingPole(Resources.Load(ItemDefMgr.RESOURCE_BASE_EQUIP + "FishingPole") as GameObject);
 		// the player models carry the portrait camera's target
@@ -214,7 +216,8 @@ public static class Scenes
 	{
 		List<SimpleGUIElement> list = new List<SimpleGUIElement>();
 		foreach (SimpleGUIElement elem in Object.FindObjectsOfType<SimpleGUIElement>()) {
-			bool isListEntry = elem.useAutoLayout && elem.getParent() != null && elem.getParent().isContainer();
+			SimpleGUIContainer container = elem.getParent() as SimpleGUIContainer;
+			bool isListEntry = elem.useAutoLayout && container != null && (container.enableSelection || container.guiPoolPrefab != null);
 			if (!elem.isEnabled || !elem.hasText() || !Util.isValid(elem.textLabel.text) || !(isListEntry || countShown(elem.elemData1) > 1)) {
 				continue;
 			}
@@ -384,7 +387,10 @@ public static class Scenes
 		addPanel<GuiInventoryTradeSpecial>(t, MyGameMgr.TAG_GUI_TRADE_SPECIAL, wireTradeSpecial);
 		addPanel<GuiPanelBuyKarma>(t, "GuiBuyKarma", wireBuyKarma);
 		addPanel<GuiRestPanel>(t, Bed.TAG_GUI_REST, p => wireRestPanel(p));
-		addPanel<GuiReadPanel>(t, "GuiRead", p => p.GetComponent<SimpleGUIContainer>().enableSelection = true);
+		addPanel<GuiReadPanel>(t, "GuiRead", p => {
+			p.GetComponent<SimpleGUIContainer>().enableSelection = true;
+			tagButton<BtnManageTaggedElements>(p.transform, "CloseRead", true, TAG_GUI_INVENTORY);
+		});
 		addPanel<GuiTrainSkillList>(t, MyGameMgr.TAG_GUI_TRAINING, p => {
 			p.GetComponent<SimpleGUIContainer>().enableSelection = true;
 			fixedPart(addButton(p.transform, "Train", null));
@@ -433,15 +439,14 @@ public static class Scenes
 			addStatusBar<StatusBarXP>(p.transform);
 			addStatusBar<StatusBarTargetHealth>(p.transform);
 		});
-		// the game menu under the menu tabs, and its options page, the quality cycled by its own button
+		// the game menu under the menu tabs, and its options page (its quality button comes with the
+		// main menu, whose options register the quality)
 		addPanel<SimpleGUIContainer>(t, GuiCommon.TAG_GUI_MENU_TABS, p => tagButton<BtnManageTaggedElements>(p.transform, "CloseMenu", false, MyGameMgr.TAG_GUI_GAME));
-		addPanel<SimpleGUIContainer>(t, TAG_GUI_GAME_MENU, p => add<BtnGameOptions>(addButton(p.transform, "GameOptions", null).gameObject));
-		addPanel<GuiOptionsPanel>(t, TAG_GUI_OPTIONS_GAME, p => {
-			wireOptions(p);
-			BtnGameOption quality = fixedPart(addChild(p.transform, "BtnQuality").AddComponent<BtnGameOption>());
-			quality.elemData1 = "Quality";
-			quality.gameVarKey = MyGameMgr.OPTION_GRAPHICS_QUALITY;
+		addPanel<SimpleGUIContainer>(t, TAG_GUI_GAME_MENU, p => {
+			add<BtnGameOptions>(addButton(p.transform, "GameOptions", null).gameObject);
+			add<BtnReturnToMainMenu>(addButton(p.transform, "MainMenu", null).gameObject);
 		});
+		gameOptions = addPanel<GuiOptionsPanel>(t, TAG_GUI_OPTIONS_GAME, wireOptions);
 		// the first run's language step: a button per language, its code the command
 		addPanel<SimpleGUIContainer>(t, TAG_GUI_CHOOSE_LANGUAGE, p => System.Array.ForEach(LanguageMgr.Languages, lang => add<BtnLanguageChoose>(addButton(p.transform, lang, null).gameObject)));
 		addPanel<GuiReticule>(t, MyGameMgr.TAG_GUI_GAME, null);
@@ -538,6 +543,7 @@ public static class Scenes
 		add<BtnShowActionWheel>(addButton(t, "ActionWheel", null).gameObject);
 		add<BtnToggleCamera>(addButton(t, "ToggleCamera", null).gameObject);
 		add<BtnSetCameraMode>(addButton(t, "CameraOverview", null).gameObject).camMode = CameraMgr.Mode.Overview;
+		add<BtnSetCameraMode>(addButton(t, "CameraThird", null).gameObject).camMode = CameraMgr.Mode.Third;
 		tagButton<BtnShowWorldMap>(t, "Map", true, TAG_GUI_MAP);
 		tagButton<BtnManageTaggedElements>(t, "Menu", true, GuiCommon.TAG_GUI_MENU_TABS, TAG_GUI_GAME_MENU);
 		// the karma shop's button also shows the shop's two backgrounds
@@ -626,14 +632,17 @@ public static class Scenes
 	}
 
 	/// <summary>
-	/// A buy button per product of IAPMgr (its index in elemInt), the karma count and Back.
+	/// A buy button per product of IAPMgr (its index in elemInt), labelled with its karma, in the
+	/// list area; the karma count and Back.
 	/// </summary>
 	static void wireBuyKarma(GuiPanelBuyKarma p)
 	{
+		place(p.GetComponent<SimpleGUIContainer>(), LIST_AREA);
 		for (int i = 0; i < IAPMgr.instance.productIds.Length; i++) {
 			SimplePushButton btn = addButton(p.transform, "BuyKarma", null);
 			btn.elemInt = i;
 			btn.elemFloat = IAPMgr.instance.productKarma[i];
+			btn.setLabelText(IAPMgr.instance.productKarma[i] + " Karma");
 		}
 		tagButton<BtnManageTaggedElements>(p.transform, "BackToShop", false, MyGameMgr.TAG_GUI_TRADE_SPECIAL);
 	}
@@ -650,11 +659,13 @@ public static class Scenes
 	}
 
 	/// <summary>
-	/// The dialog's options: a pooled button per option that hands its option to the panel; Bye,
-	/// Trade and Train beside the panel, shown by their tag, their presses going to the panel.
+	/// The dialog's options: a pooled button per option that hands its option to the panel, in the
+	/// list area; Bye, Trade and Train beside the panel, shown by their tag, their presses going to
+	/// the panel.
 	/// </summary>
 	static void wireDialogOptions(GuiDialogOptionPanel p)
 	{
+		place(p.GetComponent<SimpleGUIContainer>(), LIST_AREA);
 		p.GetComponent<SimpleGUIContainer>().guiPoolPrefab = template<SimplePushButton>();
 		p.GetComponent<SimpleGUIContainer>().guiPoolPrefab.AddComponent<GuiDialogOptionButton>();
 		p.elemBye = addButton(p.transform.parent, "Bye", p.gameObject);
@@ -763,6 +774,14 @@ public static class Scenes
 				wireOptions(options);
 			});
 		});
+
+		// the in-game options' quality button, on the first main menu, once its option is registered
+		if (gameOptions.GetComponentInChildren<BtnGameOption>() == null) {
+			BtnGameOption quality = fixedPart(addChild(gameOptions.transform, "BtnQuality").AddComponent<BtnGameOption>());
+			quality.elemData1 = "Quality";
+			quality.gameVarKey = MyGameMgr.OPTION_GRAPHICS_QUALITY;
+			gameOptions.GetComponent<SimpleGUIContainer>().addChildElement(quality);
+		}
 	}
 
 	/// <summary>

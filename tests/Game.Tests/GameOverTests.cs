@@ -2,16 +2,11 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// J7 Death and game over: the player's death shows the game-over screen; Continue loads the latest
-// save through the loader, and the main menu button, once confirmed, goes back to the main menu.
+// J7 Death and game over: the player's death shows the game-over screen, whose Continue loads the
+// latest save through the loader; the game menu's main menu button, once confirmed, goes back to
+// the main menu.
 public class GameOverTests
 {
-	static GameActor startAndDie()
-	{
-		Play.newGame();
-		return die();
-	}
-
 	static GameActor die()
 	{
 		GameActor player = PlayerDataMgr.instance.mainActor;
@@ -43,20 +38,21 @@ public class GameOverTests
 	}
 
 	[Fact]
-	public void mainMenuReturnsOnlyOnceConfirmed()
+	public void gameMenusMainMenuReturnsOnlyOnceConfirmed()
 	{
-		startAndDie();
+		Play.newGame();
+		Assert.True(Scenes.press("Menu"));
 		Assert.True(Scenes.press("MainMenu"));
 		Assert.Equal(new List<string> { "MainMenuReturn", "Cancel" }, Scenes.shownCommands());
 		Assert.True(Scenes.press("Cancel"));
 		Assert.Equal("PlayerHouse", Application.loadedLevelName);
-		Assert.True(Scenes.isShown(MyGameMgr.TAG_GUI_GAME_OVER));
+		Assert.Equal(MyGameMgr.GlobalState.PLAY, MyGameMgr.globalState);
 
 		Assert.True(Scenes.press("MainMenu"));
 		Assert.True(Scenes.press("MainMenuReturn"));
 		Assert.True(Scenes.runUntil(Scenes.isMainMenuShown, 100));
 		Assert.Equal(MyGameMgr.GlobalState.MAIN_MENU, MyGameMgr.globalState);
-		Assert.False(Scenes.isShown(MyGameMgr.TAG_GUI_GAME_OVER));
+		Assert.False(Scenes.isShown(Scenes.TAG_GUI_GAME_MENU));
 		Assert.Equal(0, Engine.ErrorCount);
 	}
 }

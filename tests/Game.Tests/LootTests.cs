@@ -13,6 +13,7 @@ public class LootTests
 		Inventory player = newGame();
 		GameObject objRat = new GameObject("Rat");
 		objRat.SetActive(false);
+		objRat.transform.position = PlayerInterface.instance.currentActor.transform.position + new Vector3(0f, 0f, 2f);
 		objRat.AddComponent<CharacterController>();
 		GameActorNpc rat = Scenes.add<GameActorNpc>(objRat);
 		Scenes.add<ActorControllerDefault>(objRat);
@@ -32,7 +33,9 @@ public class LootTests
 		Assert.Equal(new[] { "I289", "Bread" }, rat.inventory.getAllItems().ConvertAll(i => i.def.id));
 		Assert.Equal(21, rat.inventory.getGold());
 
-		container.gameObject.SendMessage("onActivate");
+		// a tap on the corpse's container
+		Vector3 p = Camera.main.WorldToScreenPoint(container.transform.position);
+		Scenes.tap(new Vector2(p.x, p.y));
 		GuiInventoryLoot gui = GuiInventoryLoot.instanceLoot;
 		Assert.True(Scenes.isShown(LootChest.TAG_GUI_LOOT));
 		Assert.Equal("Rat\n(dead)", gui.txtTitle.text);
@@ -40,12 +43,12 @@ public class LootTests
 		// put a backpack item in, then take everything: the gold entry first
 		player.addItemInstance(ItemDefMgr.getItemDef("Lockpick"));
 		gui.refreshContents();
-		SimpleGUI.instance.pressElement(firstEntry(gui.containerBackpack));
+		Assert.True(Scenes.press("Lockpick"));
 		Assert.True(Scenes.press("PutItem"));
 		Assert.Equal(0, player.getItemCount("Lockpick"));
 		Assert.Equal(1, rat.inventory.getItemCount("Lockpick"));
 		while (rat.inventory.getGold() > 0 || rat.inventory.getItemCount() > 0) {
-			SimpleGUI.instance.pressElement(firstEntry(gui.GetComponent<SimpleGUIContainer>()));
+			Assert.True(Scenes.touchEntry(Scenes.entryLabel(firstEntry(gui.GetComponent<SimpleGUIContainer>()))));
 			Assert.True(Scenes.press("TakeItem"));
 		}
 		Assert.Equal(21, player.getGold());
@@ -101,13 +104,13 @@ public class LootTests
 		Assert.Equal(0, Engine.ErrorCount);
 	}
 
-	// the first entry a list shows (the pooled, laid out ones)
+	// the first entry a list shows (the pooled, laid out ones; a taken one goes back to the pool)
 	static SimpleGUIElement firstEntry(SimpleGUIContainer list)
 	{
 		SimpleGUIElement first = null;
 		foreach (ObjectPoolEntry entry in list.getGuiObjectPool()) {
 			SimpleGUIElement elem = entry.obj.GetComponent<SimpleGUIElement>();
-			if (elem.isEnabled && (first == null || elem.containerOrder < first.containerOrder)) {
+			if (elem.isEnabled && elem.gameObject.activeSelf && (first == null || elem.containerOrder < first.containerOrder)) {
 				first = elem;
 			}
 		}

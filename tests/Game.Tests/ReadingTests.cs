@@ -17,10 +17,10 @@ public class ReadingTests
 		Assert.Equal(Color.black, GuiReadPanel.instance.txt.color);
 		Assert.True(PlayerDataMgr.instance.achievementMgr.verifyAchievement("Read_HouseNotes"));
 
-		SimpleGUIElement page2 = GuiReadPanel.instance.GetComponent<SimpleGUIContainer>().getChildren().Find(e => e.getTextElement() != null && e.getTextElement().text == "Page 2");
-		Assert.True(SimpleGUI.instance.pressElement(page2));
-		Scenes.runFrames(5);
+		Assert.True(Scenes.press("Page 2"));
 		Assert.Equal("Something scratches in the storeroom at night.", GuiReadPanel.instance.txt.text);
+		Assert.True(Scenes.press("CloseRead"));
+		Assert.True(Scenes.isShown(Scenes.TAG_GUI_INVENTORY));
 		Assert.Equal(0, Engine.ErrorCount);
 	}
 }

@@ -7,13 +7,10 @@ using Xunit;
 // selected file and the list no longer shows it.
 public class SaveListTests
 {
-	static List<SimpleGUIElement> entries()
+	// the labels of the saves a touch selects
+	static List<string> entries()
 	{
-		List<SimpleGUIElement> list = new List<SimpleGUIElement>();
-		foreach (SimpleGUIElement elem in Object.FindObjectOfType<GuiGameList>().GetComponent<SimpleGUIContainer>().getChildren()) {
-			if (elem.useAutoLayout && elem.isEnabled) list.Add(elem);
-		}
-		return list;
+		return Scenes.shownEntries().ConvertAll(Scenes.entryLabel);
 	}
 
 	[Fact]
@@ -30,13 +27,12 @@ public class SaveListTests
 
 		Play.boot(dataPath);
 		Assert.True(Scenes.press("Load"));
-		List<SimpleGUIElement> saves = entries();
+		List<string> saves = entries();
 		Assert.Equal(2, saves.Count);
-		Assert.Equal("Ilsa\nDay 2, 10:00", saves[0].getTextElement().text);
-		Assert.EndsWith("  (Auto Save)", saves[1].getTextElement().text);
+		Assert.Equal("Ilsa / Day 2, 10:00", saves[0]);
+		Assert.EndsWith("  (Auto Save)", saves[1]);
 
-		Assert.True(SimpleGUI.instance.pressElement(saves[0]));
-		Scenes.runFrames(2);
+		Assert.True(Scenes.press(saves[0]));
 		Assert.Equal("Level 4\nYour House", Object.FindObjectOfType<GuiGameList>().txtInfo.text);
 
 		// Cancel keeps the file; the confirm deletes it
@@ -50,7 +46,7 @@ public class SaveListTests
 		Assert.False(File.Exists(Path.Combine(dataPath, filename)));
 		saves = entries();
 		Assert.Single(saves);
-		Assert.EndsWith("  (Auto Save)", saves[0].getTextElement().text);
+		Assert.EndsWith("  (Auto Save)", saves[0]);
 		Assert.Equal(0, Engine.ErrorCount);
 	}
 }

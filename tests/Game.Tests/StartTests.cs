@@ -125,20 +125,20 @@ public class StartTests
 		Scenes.add<EventDelay>(Scenes.addChild(objCut.transform, "Event00")).duration = 0.5f;
 		objCut.SetActive(true);
 		Scenes.runFrames(30);
+		// and a later save in a slot of its own
+		MyGameMgr.getInstance().wait(2);
+		GameState.saveGame(FileMgr.instance.getNewSaveFilename());
 
+		// the list's entries are laid out where a touch selects them: the autosave's, then SelectGame
 		boot(false);
 		Assert.True(Scenes.press("Load"));
 		Assert.True(Scenes.isShown("GuiLoadGame"));
-		SimpleGUIContainer list = Object.FindObjectOfType<GuiGameList>().GetComponent<SimpleGUIContainer>();
-		List<string> labels = new List<string>();
-		foreach (SimpleGUIElement elem in list.getChildren()) {
-			if (elem.useAutoLayout && elem.isEnabled) labels.Add(elem.getTextElement().text);
-		}
-		Assert.Equal(1, labels.Count);
-		Assert.Contains("Day 2, 10:0", labels[0]);
-		Assert.Contains("(Auto Save)", labels[0]);
-
-		list.setSelection(0);
+		List<string> labels = Scenes.shownEntries().ConvertAll(Scenes.entryLabel);
+		Assert.Equal(2, labels.Count);
+		Assert.StartsWith("Player / Day 2, 12:", labels[0]);
+		Assert.StartsWith("Player / Day 2, 10:0", labels[1]);
+		Assert.EndsWith("(Auto Save)", labels[1]);
+		Assert.True(Scenes.press(labels[1]));
 		Assert.True(Scenes.press("SelectGame"));
 		assertPlaying();
 		Assert.InRange(MyGameMgr.gameTick, MyGameMgr.TICKS_PER_DAY + 600, MyGameMgr.TICKS_PER_DAY + 620);
