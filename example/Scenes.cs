@@ -161,7 +161,16 @@ public static class Scenes
 			return true;
 		}
 		CutScene running = CutScene.cutSceneIsRunning ? CutScene.currentCutScene : null;
-		if (SimpleGUI.instance == null || !(SimpleGUI.instance.pressElement(command) || touchEntry(command))) {
+		bool taken;
+		// as in the player, an exception in a handler is logged and the game goes on
+		try {
+			taken = SimpleGUI.instance != null && (SimpleGUI.instance.pressElement(command) || touchEntry(command));
+		}
+		catch (System.Exception e) {
+			Debug.LogException(e);
+			taken = true;
+		}
+		if (!taken) {
 			return false;
 		}
 		Engine.RunFrames(MIN_PRESS_FRAMES);
