@@ -555,7 +555,7 @@ public static class Scenes
 
 	/// <summary>
 	/// The player's inventory: the item list, a filter button per item category (and All), one
-	/// per equip slot, and Close.
+	/// per equip slot, the selected item's Link and Read, and Close.
 	/// </summary>
 	static void wireInventory(GuiInventoryPlayer inv)
 	{
@@ -575,6 +575,8 @@ public static class Scenes
 			filter.slot = slot;
 			filter.guiInventoryToFilter = inv;
 		}
+		inv.btnLink = actionButton(inv, "Link");
+		inv.btnRead = actionButton(inv, "Read");
 		tagButton<BtnManageTaggedElements>(inv.transform, "CloseInventory", false, MyGameMgr.TAG_GUI_GAME);
 	}
 

@@ -3,12 +3,12 @@ using UnityEngine;
 using Xunit;
 
 // J10 Inventory: the portrait button opens the player's item list (equipped first, then by name,
-// with gold, weight and armour), the filter buttons narrow it, and item commands equip, unequip
-// and use an item's talent, consuming a charge.
+// with gold, weight and armour), the filter buttons narrow it, and a selected item's Link binds it
+// to an action wheel slot, whose tap equips, unequips or uses the item's talent, consuming a charge.
 public class InventoryTests
 {
 	[Fact]
-	public void portraitShowsItemsFiltersAndItemCommandsEquipAndUse()
+	public void portraitShowsItemsFiltersAndLinkedSlotsEquipAndUse()
 	{
 		PlayerInterface pi = newGame();
 		Inventory inv = pi.currentActor.inventory;
@@ -16,11 +16,22 @@ public class InventoryTests
 		foreach (string id in new string[] { "GemSword", "LeatherTunic", "Bread", "Bread", "HealthPotion" }) {
 			inv.addItemInstance(ItemDefMgr.getItemDef(id));
 		}
-		pi.onPlayerCommand(PlayerInterface.PlayerCommand.Item, "LeatherTunic", null, 0, 0);
 
 		Assert.True(Scenes.press("Inventory"));
 		GuiInventoryPlayer gui = Object.FindObjectOfType<GuiInventoryPlayer>();
 		Assert.True(GameMgr.instance.isGamePaused());
+		Assert.True(Scenes.press("Bread (2)"));
+		Assert.DoesNotContain("Link", Scenes.shownCommands());
+		link("Leather Tunic", 0);
+		link("Gem Sword", 1);
+		link("Health Potion", 2);
+		Assert.Equal(PlayerInterface.PlayerCommand.Item, pi.actionWheel.actionButtons[1].GetComponent<BtnActorAction>().command);
+		Assert.True(Scenes.press("CloseInventory"));
+		Assert.False(GameMgr.instance.isGamePaused());
+
+		Assert.True(Scenes.press("ActionWheel"));
+		tapSlot(0);
+		Assert.True(Scenes.press("Inventory"));
 		Assert.Equal(new[] { "Leather Tunic", "Bread (2)", "Gem Sword", "Health Potion" }, listed(gui));
 		Assert.Equal("17", gui.elemGold.getTextElement().text);
 		Assert.Equal("Armor: 3", gui.elemPlayerArmor.getTextElement().text);
@@ -31,17 +42,20 @@ public class InventoryTests
 		Assert.True(Scenes.press("SlotCHEST"));
 		Assert.Equal(new[] { "Leather Tunic" }, listed(gui));
 		Assert.True(Scenes.press("CloseInventory"));
-		Assert.False(GameMgr.instance.isGamePaused());
 
-		// picking the equipped tunic again takes it off; the sword goes to its slot
-		pi.onPlayerCommand(PlayerInterface.PlayerCommand.Item, "LeatherTunic", null, 0, 0);
-		pi.onPlayerCommand(PlayerInterface.PlayerCommand.Item, "GemSword", null, 0, 0);
+		// tapping the equipped tunic's slot again takes it off; the sword's slot equips it, and
+		// its next tap takes it off
+		Assert.True(Scenes.press("ActionWheel"));
+		tapSlot(0);
+		tapSlot(1);
 		Assert.Null(inv.getEquippedItem(Inventory.EquipSlot.CHEST));
 		Assert.Equal("GemSword", inv.getEquippedItem(Inventory.EquipSlot.PRIMARY).def.id);
+		tapSlot(1);
+		Assert.Null(inv.getEquippedItem(Inventory.EquipSlot.PRIMARY));
 
 		// the potion's talent heals and its one charge is used up
 		pi.currentActor.setCurrentHealth(5);
-		pi.onPlayerCommand(PlayerInterface.PlayerCommand.Item, "HealthPotion", null, 0, 0);
+		tapSlot(2);
 		Scenes.runFrames(2);
 		Assert.Equal(49, pi.currentActor.currentHealth);
 		Assert.Equal(0, inv.getItemCount("HealthPotion"));
@@ -56,18 +70,40 @@ public class InventoryTests
 		foreach (string id in new string[] { "RustyDagger", "WoodenShield", "LightElmBow" }) {
 			inv.addItemInstance(ItemDefMgr.getItemDef(id));
 		}
-		pi.onPlayerCommand(PlayerInterface.PlayerCommand.Item, "RustyDagger", null, 0, 0);
-		pi.onPlayerCommand(PlayerInterface.PlayerCommand.Item, "WoodenShield", null, 0, 0);
+		Assert.True(Scenes.press("Inventory"));
+		link("Rusty Dagger", 0);
+		link("Wooden Shield", 1);
+		link("Light Elm Bow", 2);
+		Assert.True(Scenes.press("CloseInventory"));
+		Assert.True(Scenes.press("ActionWheel"));
+		tapSlot(0);
+		tapSlot(1);
 		Assert.Equal(2, inv.getEquippedItems().Count);
 
-		pi.onPlayerCommand(PlayerInterface.PlayerCommand.Item, "LightElmBow", null, 0, 0);
+		tapSlot(2);
 		Assert.Equal("LightElmBow", inv.getEquippedItem(Inventory.EquipSlot.PRIMARY).def.id);
 		Assert.Null(inv.getEquippedItem(Inventory.EquipSlot.SECONDARY));
 
-		pi.onPlayerCommand(PlayerInterface.PlayerCommand.Item, "WoodenShield", null, 0, 0);
+		tapSlot(1);
 		Assert.Equal("WoodenShield", inv.getEquippedItem(Inventory.EquipSlot.SECONDARY).def.id);
 		Assert.Null(inv.getEquippedItem(Inventory.EquipSlot.PRIMARY));
 		Assert.Equal(3, inv.getItemCount());
+	}
+
+	// the inventory's entry selected, its Link pressed and the wheel's slot tapped
+	static void link(string label, int slot)
+	{
+		Assert.True(Scenes.press(label));
+		Assert.True(Scenes.press("Link"));
+		tapSlot(slot);
+		Assert.Equal(label, PlayerInterface.instance.actionWheel.actionButtons[slot].elemData2);
+	}
+
+	static void tapSlot(int slot)
+	{
+		SimpleGUIElement elem = PlayerInterface.instance.actionWheel.actionButtons[slot];
+		elem.calcScreenRect();
+		Scenes.tap(elem.r.getCenter());
 	}
 
 	static PlayerInterface newGame()

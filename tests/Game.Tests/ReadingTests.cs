@@ -1,18 +1,18 @@
 using UnityEngine;
 using Xunit;
 
-// J16 Reading: GuiReadPanel.setJournalEntryId, then the panel on show lists the entry's pages from
-// Data/journalDatabase and shows the selected page's text in black.
+// J16 Reading: a book selected in the inventory offers Read, which opens the read panel on the
+// journal entry the book's data names; the panel lists the entry's pages from Data/journalDatabase
+// and shows the selected page's text in black.
 public class ReadingTests
 {
 	[Fact]
 	public void readPanelShowsTheJournalEntryPageByPage()
 	{
-		Play.newGame();
-
-		GuiReadPanel.instance.setJournalEntryId("HouseNotes");
-		SimpleGUI.instance.showOnlyElementsWithTag("GuiRead");
-		Scenes.runFrames(5);
+		Play.newGame().inventory.addItemInstance(ItemDefMgr.getItemDef("HouseNotes"));
+		Assert.True(Scenes.press("Inventory"));
+		Assert.True(Scenes.press("Notes on the House"));
+		Assert.True(Scenes.press("Read"));
 		Assert.Equal("The roof leaks again. Buy nails from the trader.", GuiReadPanel.instance.txt.text);
 		Assert.Equal(Color.black, GuiReadPanel.instance.txt.color);
 		Assert.True(PlayerDataMgr.instance.achievementMgr.verifyAchievement("Read_HouseNotes"));
