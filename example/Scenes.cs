@@ -423,7 +423,7 @@ public static class Scenes
 		});
 		addPanel<GuiIncreaseAttsPanel>(t, "GuiIncreaseAtts", wireIncreaseAtts);
 		addPanel<GuiMapLocalOverlay>(t, TAG_GUI_MAP, p => {
-			p.GetComponent<SimpleGUIContainer>().guiPoolPrefab = template<SimpleQuad>();
+			p.GetComponent<SimpleGUIContainer>().guiPoolPrefab = template<SimplePushButton>();
 			// the map image and the markers are quads
 			p.mapElem = fixedPart(addChild(p.transform, "mapElem").AddComponent<SimpleQuad>());
 			p.playerElem = fixedPart(addChild(p.transform, "playerElem").AddComponent<SimpleQuad>());

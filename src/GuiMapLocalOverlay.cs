@@ -192,6 +192,12 @@ public class GuiMapLocalOverlay : SimpleEventHandler, ContainerListener
         LocationDef locDef = LocationDefMgr.getLocationDef(elem.elemData2);
         if(locDef != null)
         {
+            if(locDef.allowFastTravel)
+            {
+                SimpleGUI.instance.showOnlyElementsWithTag(MyGameMgr.TAG_GUI_GAME);
+                GameMgr.instance.unpauseGame();
+                MyGameMgr.getInstance().travelToLocation(locDef, 0.2f);
+            }
         }
     }
 }

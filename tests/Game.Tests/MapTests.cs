@@ -4,8 +4,9 @@ using Xunit;
 
 // J26 Map and fast travel: entering a MapLocalRegion sets the map scene and position; the Map
 // button shows the local map with the time, the player's place, the tracked quest's marker and
-// the labels of the group's locations and zone exits; a cut scene's travelToLocId loads the location's scene and places the
-// player at its target; the minimap button toggles compass and minimap.
+// the labels of the group's locations and zone exits; a location's label fast travels when the location allows it; a cut
+// scene's travelToLocId loads the location's scene and places the player at its target; the minimap button toggles compass
+// and minimap.
 public class MapTests
 {
 	static List<string> mapLabels()
@@ -45,9 +46,13 @@ public class MapTests
 		Assert.Equal(0.75f, PlayerDataMgr.instance.mapPos.x, 3);
 		Assert.Equal(0.25f, PlayerDataMgr.instance.mapPos.y, 3);
 		Assert.Equal(MyGameMgr.getTimeDesc(MyGameMgr.gameTick), GuiMapLocalOverlay.instance.elemTime.getTextElement().text);
-		Assert.Equal(new List<string> { "Your House", "RoadToTower" }, mapLabels());
+		Assert.Equal(new List<string> { "Your House", "The Archmage's Tower", "The Harbour", "RoadToTower" }, mapLabels());
 		Assert.True(GuiMapLocalOverlay.instance.questMarkerElem.isEnabled);
 		Assert.Equal(GuiMapLocalOverlay.instance.calcGuiMapPos(new Vector2(0f, 1f)), GuiMapLocalOverlay.instance.questMarkerElem.relPos);
+		// the tower allows no fast travel: its label leaves the player where he is
+		Assert.True(Scenes.press("The Archmage's Tower"));
+		Assert.True(Scenes.isShown(Scenes.TAG_GUI_MAP));
+		Assert.Equal(new Vector3(5f, 0f, -5f), player.transform.position);
 		Assert.True(Scenes.press("CloseMap"));
 		Assert.False(GameMgr.instance.isGamePaused());
 
@@ -58,6 +63,13 @@ public class MapTests
 		Assert.True(mapSystem.minimapEnabled);
 		Assert.True(Scenes.press("Minimap"));
 		Assert.False(mapSystem.minimapEnabled);
+
+		// Fast travel from the map: the harbour's scene, the player at its start object.
+		Assert.True(Scenes.press("Map"));
+		Assert.True(Scenes.press("The Harbour"));
+		Assert.True(Scenes.runUntil(() => Application.loadedLevelName == "Harbour" && Scenes.isSettled(), 600));
+		Assert.Equal(GameObject.Find("PlayerStart").transform.position, player.transform.position);
+		player.setWorldPositionAndRotation(new Vector3(5f, 0f, -5f), Quaternion.identity);
 
 		// A cut scene that ends in travel: the tower's scene, the player at its start object.
 		GameObject objCut = Scenes.triggerBox("CutSceneTower", player.transform.position);
