@@ -18,17 +18,7 @@ public class InteractTests
 	static void tapAt(Vector3 worldPos)
 	{
 		Vector3 p = Camera.main.WorldToScreenPoint(worldPos);
-		Touch t = new Touch();
-		t.fingerId = 1;
-		t.position = new Vector2(p.x, p.y);
-		t.phase = TouchPhase.Began;
-		Input.SetTouches(t);
-		Scenes.runFrames(1);
-		t.phase = TouchPhase.Ended;
-		t.tapCount = 1;
-		Input.SetTouches(t);
-		Scenes.runFrames(1);
-		Input.SetTouches();
+		Scenes.tap(new Vector2(p.x, p.y));
 	}
 
 	// an object of the level with a box collider, a trigger or not

@@ -6,23 +6,10 @@ using Xunit;
 // activates it.
 public class TalentTests
 {
-	static void touch(Vector2 pos, TouchPhase phase)
-	{
-		Touch t = new Touch();
-		t.fingerId = 1;
-		t.position = pos;
-		t.phase = phase;
-		t.tapCount = (phase == TouchPhase.Ended) ? 1 : 0;
-		Input.SetTouches(t);
-		Scenes.runFrames(1);
-		Input.SetTouches();
-	}
-
 	static void tap(SimpleGUIElement elem)
 	{
 		elem.calcScreenRect();
-		touch(elem.r.getCenter(), TouchPhase.Began);
-		touch(elem.r.getCenter(), TouchPhase.Ended);
+		Scenes.tap(elem.r.getCenter());
 	}
 
 	[Fact]
