@@ -17,7 +17,7 @@ public class Program
 		string line;
 		while (!Engine.QuitRequested && (line = System.Console.ReadLine()) != null) {
 			line = line.Trim();
-			if (line.Length == 0) {
+			if (line.Length == 0 && (TouchScreenKeyboard.Last == null || TouchScreenKeyboard.Last.done)) {
 				continue;
 			}
 			if (!Scenes.press(line)) {

@@ -174,7 +174,11 @@ public static class Scenes
 			return false;
 		}
 		Engine.RunFrames(MIN_PRESS_FRAMES);
-		runUntil(() => isSettled() && (!CutScene.cutSceneIsRunning || CutScene.currentCutScene == running || shownCommands().Count > 0), MAX_PRESS_FRAMES);
+		System.Func<bool> done = () => isSettled() && (!CutScene.cutSceneIsRunning || CutScene.currentCutScene == running || shownCommands().Count > 0);
+		runUntil(done, MAX_PRESS_FRAMES);
+		// a frame more, for a scene that one moving the player into its trigger leads into
+		Engine.RunFrame();
+		runUntil(done, MAX_PRESS_FRAMES);
 		return true;
 	}
 
@@ -466,7 +470,7 @@ public static class Scenes
 			addPanelButtons(p, "MainMenu")[0].gameObject.AddComponent<BtnReturnToMainMenu>();
 		});
 
-		// character creation: CutSceneCustomizeCharacter shows GuiCustomize, Prev leads to class and race
+		// character creation: CutSceneCustomizeCharacter shows GuiChooseRace, Next leads to class, body and name
 		addPanel<PanelChooseRace>(t, "GuiChooseRace", p => selectionPanel(p, "Next", "Prev"));
 		addPanel<PanelChooseClass>(t, "GuiChooseClass", p => selectionPanel(p, "Next", "Prev"));
 		addPanel<PanelCustomize>(t, "GuiCustomize", wireCustomize);
@@ -836,25 +840,37 @@ public static class Scenes
 	}
 
 	/// <summary>
-	/// The new game's level: the views character creation looks up, its scene entered where the
-	/// player arrives, and the house start (the portrait, the starting inventory, health and energy
-	/// in full), which waits there for the creation scene's end.
+	/// The new game's level: the house start where the player arrives (the starting items, then a
+	/// step into creation), the views character creation looks up, its scene, and after it the
+	/// portrait, health and energy in full and the step back, which wait there for its end.
 	/// </summary>
 	static void buildCharacterCreation(Vector3 pos)
 	{
+		Vector3 creationPos = pos + new Vector3(10f, 0f, 0f);
+		CutSceneSimple houseStart = add<CutSceneSimple>(triggerBox("CutSceneHouseStart", pos));
+		houseStart.cutSceneID = "HouseStart";
+		add<EventCreateByName>(addChild(houseStart.transform, "Event00")).evtTypeName = "EvtHouseStart";
+		EventSetActorPositionAndFacing step = add<EventSetActorPositionAndFacing>(addChild(houseStart.transform, "Event01"));
+		step.actorObjName = null;
+		step.tPos = new GameObject("CharacterCreation").transform;
+		step.tPos.position = creationPos;
+
 		new GameObject("CustomizeFace");
 		new GameObject("ViewCreateCharacter3");
 		addChild(new GameObject("ViewCreateCharacter4").transform, "FaceLight").AddComponent<Light>().enabled = false;
-		add<CutSceneCustomizeCharacter>(triggerBox("CutSceneCustomizeCharacter", pos)).cutSceneID = "CustomizeCharacter";
+		add<CutSceneCustomizeCharacter>(triggerBox("CutSceneCustomizeCharacter", creationPos)).cutSceneID = "CustomizeCharacter";
 
-		CutSceneSimpleContinuous houseStart = add<CutSceneSimpleContinuous>(triggerBox("CutSceneHouseStart", pos));
-		houseStart.cutSceneID = "HouseStart";
-		houseStart.startCondDef = new ConditionDef[] { new ConditionDef(ConditionDef.ConditionType.FLAG, "CutScene_CustomizeCharacter", null, 0) };
-		add<EventCreateByName>(addChild(houseStart.transform, "Event00")).evtTypeName = "EvtCapturePortrait";
-		add<EventCreateByName>(addChild(houseStart.transform, "Event01")).evtTypeName = "EvtHouseStart";
-		EventSetActorHealthAndEnergy rested = add<EventSetActorHealthAndEnergy>(addChild(houseStart.transform, "Event02"));
+		CutSceneSimpleContinuous created = add<CutSceneSimpleContinuous>(triggerBox("CutSceneCharacterCreated", creationPos));
+		created.cutSceneID = "CharacterCreated";
+		created.startCondDef = new ConditionDef[] { new ConditionDef(ConditionDef.ConditionType.FLAG, "CutScene_CustomizeCharacter", null, 0) };
+		add<EventCreateByName>(addChild(created.transform, "Event00")).evtTypeName = "EvtCapturePortrait";
+		EventSetActorHealthAndEnergy rested = add<EventSetActorHealthAndEnergy>(addChild(created.transform, "Event01"));
+		rested.nameIsTag = true;
 		rested.setHealth = rested.setEnergy = true;
 		rested.percentHealth = rested.percentEnergy = 100f;
+		EventSetActorPositionAndFacing back = add<EventSetActorPositionAndFacing>(addChild(created.transform, "Event02"));
+		back.actorObjName = null;
+		back.tPos = GameObject.Find(LocationDefMgr.getLocationDef(GameConfig.NEW_GAME_LOCATION).targetObjectName).transform;
 	}
 
 	/// <summary>

@@ -23,8 +23,7 @@ public class CutSceneCustomizeCharacter : CutScene {
 
         // delay loading of gui because we need the rendertexture to be created
         // waiting 1 frame is not enough
-        addEvent(EvtShowGui.create("GuiCustomize", false));
-        addEvent(EvtShowGui.create("GuiCustomizeFace", false));
+        addEvent(EvtShowGui.create("GuiChooseRace", false));
 
         addEvent(CutSceneEvent.fromTypeName("EvtWaitForGuiCustomize"));
     }

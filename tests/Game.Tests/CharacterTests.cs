@@ -2,9 +2,9 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// J3 Create a character: a new game's first level starts its CutSceneCustomizeCharacter as the
-// player arrives; race, class, face and name chosen there make the player's character, the house
-// start then takes his portrait and gives the starting items, and the next save keeps it all.
+// J3 Create a character: a new game's first level gives the starting items as the player arrives,
+// then starts its CutSceneCustomizeCharacter; race, class, face and name chosen there make the
+// player's character, his portrait is taken after it, and the next save keeps it all.
 public class CharacterTests
 {
 	static string dataPath;
@@ -20,7 +20,7 @@ public class CharacterTests
 		boot(true);
 		Assert.True(Scenes.press("New"));
 		Assert.True(CutScene.cutSceneIsRunning);
-		Assert.True(Scenes.isShown("GuiCustomize"));
+		Assert.True(Scenes.isShown("GuiChooseRace"));
 	}
 
 	// The model's head with its face modifiers, as the model prefab holds it.
@@ -62,8 +62,6 @@ public class CharacterTests
 	public void raceClassFaceAndNameMakeTheSavedCharacter()
 	{
 		startCreation();
-		Assert.True(Scenes.press("Prev"));
-		Assert.True(Scenes.press("Prev"));
 		Assert.True(Scenes.touchEntry("Half-Elf Female"));
 		GameActor player = PlayerDataMgr.instance.mainActor;
 		Assert.Equal("elfFemale", player.gameModel.name);
@@ -78,7 +76,7 @@ public class CharacterTests
 		typeName("Ilsa");
 		Assert.True(Scenes.press("Done"));
 
-		// the house start: the portrait, a Rogue's recipes, the starting items
+		// after creation: the portrait, a Rogue's recipes; the starting items from before it
 		Assert.False(CutScene.cutSceneIsRunning);
 		Assert.True(Scenes.isShown(MyGameMgr.TAG_GUI_GAME));
 		Assert.NotNull(PlayerDataMgr.instance.portraitImageData);
@@ -112,7 +110,7 @@ public class CharacterTests
 	public void professionEmptyNameAndGodmodeFollowThePanelsRules()
 	{
 		startCreation();
-		Assert.True(Scenes.press("Prev"));
+		Assert.True(Scenes.press("Next"));
 		Assert.True(Scenes.press("Warrior"));
 		Assert.True(Scenes.press("Next"));
 		Assert.Equal(15f, baseValue(Attribute.AttributeId.STRENGTH));
@@ -136,6 +134,9 @@ public class CharacterTests
 		Assert.Equal(new[] { "Warrior", "Debug" }, player.listTalentGroupIds.ToArray());
 		Assert.Equal(100, player.talentMgr.talentPointsToSpend);
 		Assert.Equal(30, player.attMgr.attributePointsToSpend);
+		// the starting items came before creation, the full health and energy after it
+		Assert.Equal(20000, player.inventory.getGold());
+		Assert.Equal((int)player.getMaxHealth(), player.currentHealth);
 		Assert.Equal(0, Engine.ErrorCount);
 	}
 }

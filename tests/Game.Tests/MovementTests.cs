@@ -15,8 +15,8 @@ public class MovementTests
 	[Fact]
 	public void stickMovesAlongTheViewAndASwipeTurnsIt()
 	{
-		GameActor player = Play.newGame();
-		Scenes.runFrames(10);
+		// once the pose the portrait took has played
+		GameActor player = Play.newGame(40);
 		Vector3 start = player.transform.position;
 		Vector3 view = flat(CameraMgr.instance.tCamMain.forward);
 
@@ -41,8 +41,8 @@ public class MovementTests
 	[Fact]
 	public void dodgeStepsBackOnlyFromAStateReadyForIt()
 	{
-		GameActor player = Play.newGame();
-		Scenes.runFrames(10);
+		// once the pose the portrait took has played
+		GameActor player = Play.newGame(40);
 		Vector3 start = player.transform.position;
 		Vector3 back = -flat(player.transform.forward);
 		Assert.True(Scenes.press("Dodge"));

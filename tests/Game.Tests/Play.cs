@@ -36,11 +36,11 @@ public static class Play
 		return PlayerInterface.instance.currentActor;
 	}
 
-	// the first level's character creation, from its first screen (the body) back to the class,
-	// then on to the name, typed on the keyboard; then the house start
+	// the first level's character creation, from its first screen (the race) on to the class, the
+	// body and the name, typed on the keyboard; then the portrait and health after it
 	public static void createCharacter(string classLabel = "Warrior", string name = "Player")
 	{
-		Scenes.press("Prev");
+		Scenes.press("Next");
 		Scenes.press(classLabel);
 		Scenes.press("Next");
 		Scenes.press("Next");

@@ -136,7 +136,7 @@ public class StartTests
 		List<string> labels = Scenes.shownEntries().ConvertAll(Scenes.entryLabel);
 		Assert.Equal(2, labels.Count);
 		Assert.StartsWith("Player / Day 2, 12:", labels[0]);
-		Assert.StartsWith("Player / Day 2, 10:0", labels[1]);
+		Assert.StartsWith("Player / Day 2, 10:", labels[1]);
 		Assert.EndsWith("(Auto Save)", labels[1]);
 		Assert.True(Scenes.press(labels[1]));
 		Assert.True(Scenes.press("SelectGame"));
