@@ -50,8 +50,9 @@ public static class Scenes
 	/// </summary>
 	public static void boot(string firstScene)
 	{
-		// the host's asset database: the loot container and fishing pole prefabs carry their components
+		// the host's asset database: the loot container, arrow and fishing pole prefabs carry their components
 		Resources.PlaceholderTypes["Prefabs/LootContainer"] = typeof(LootContainer);
+		Resources.PlaceholderTypes[GameModel.RESOURCE_PROJECTILE] = typeof(ItemProjectile);
 		(Resources.Load("Prefabs/LootContainer") as GameObject).AddComponent<BoxCollider>();
 		Resources.PlaceholderTypes[ItemDefMgr.RESOURCE_BASE_EQUIP + "FishingPole"] = typeof(ItemModelFishingPole);
 		wireFishingPole(Resources.Load(ItemDefMgr.RESOURCE_BASE_EQUIP + "FishingPole") as GameObject);

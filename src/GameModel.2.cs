@@ -20,6 +20,7 @@ public class GameModel : MonoBehaviour
 
 	public static string RESOURCE_BASE = "models/";
 	public static string RESOURCE_BASE_CUSTOMIZE = "modelsCustomize/";
+	public static string RESOURCE_PROJECTILE = "Prefabs/Arrow";
 	public static string ANIM_GROUP_EMOTE_DEFAULT = "TalkIdle";
 
 	public static string PROP_CUSTOMIZE_COUNT = "CustomizeCount";
@@ -567,6 +568,11 @@ public class GameModel : MonoBehaviour
 			{
 				return;
 			}
+			// the arrow flies from the shoulder and hits whoever its flight meets
+			ItemProjectile projectile = ObjectPoolMgr.instance.retrieveStandaloneObject(RESOURCE_PROJECTILE, actor.myTransform.position + Vector3.up * 1.5f, Quaternion.identity).GetComponent<ItemProjectile>();
+			projectile.configure(evt);
+			projectile.onFire(target.getCharacterController().bounds.center);
+			return;
 		}
 		else if (!actor.isPositionInView(target.myTransform.position, 0.5f))
 		{

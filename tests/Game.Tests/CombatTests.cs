@@ -2,7 +2,8 @@ using UnityEngine;
 using Xunit;
 
 // J20 Combat: the player's Attack button swings the weapon in hand at the nearest enemy; the hits
-// (GameEventMgr.onAttackHit) kill it, which gives XP, counts the kill and leaves its loot.
+// (GameEventMgr.onAttackHit) kill it, which gives XP, counts the kill and leaves its loot. A bow's
+// shot, the player's or an archer's, flies as an arrow (ItemProjectile) that hurts whom it meets.
 public class CombatTests
 {
 	[Fact]
@@ -96,6 +97,41 @@ public class CombatTests
 		Scenes.runFrames(30 * (int)(GameEffectMgr.TICK_SECONDS * 5 + 2));
 		Assert.Equal(50, player.attMgr.getAttributeValueInt(Attribute.AttributeId.STRENGTH));
 		Assert.Equal(0, Engine.ErrorCount);
+	}
+
+	[Fact]
+	public void bowShotsFlyAsArrowsAtTheGoblinAndBackFromTheArcher()
+	{
+		GameActor player = Play.newGame();
+		player.inventory.addItemInstance(ItemDefMgr.getItemDef("LightElmBow"));
+		PlayerInterface.instance.onPlayerCommand(PlayerInterface.PlayerCommand.Item, "LightElmBow", null, 0, 0f);
+		GameActorNpc archer = Scenes.addNpc<ActorRangedEnemyStateMgr>("GoblinGrunt", player.transform.position + player.transform.forward * 10f);
+		archer.transform.rotation = player.transform.rotation;
+		archer.inventory.addItemInstance(ItemDefMgr.getItemDef("LightElmBow"));
+		Scenes.runFrames(40);
+
+		// the player's arrow is on its way before it hurts the goblin
+		Assert.True(Scenes.press("Attack"));
+		Assert.True(Scenes.runUntil(() => arrowFlying(player, archer), 90));
+		Assert.Equal((int)archer.getMaxHealth(), archer.currentHealth);
+		Assert.True(Scenes.runUntil(() => archer.currentHealth < archer.getMaxHealth(), 30));
+
+		// the archer shoots back the same way
+		Assert.True(Scenes.runUntil(() => arrowFlying(archer, player), 300));
+		Assert.Equal((int)player.getMaxHealth(), player.currentHealth);
+		Assert.True(Scenes.runUntil(() => player.currentHealth < player.getMaxHealth(), 30));
+		Assert.Equal(0, Engine.ErrorCount);
+	}
+
+	// an arrow in flight from src toward target
+	internal static bool arrowFlying(GameActor src, GameActor target)
+	{
+		foreach (ItemProjectile arrow in Object.FindObjectsOfType<ItemProjectile>()) {
+			if (Vector3.Dot(arrow.transform.forward, target.transform.position - src.transform.position) > 0f) {
+				return true;
+			}
+		}
+		return false;
 	}
 
 	static CombatEvent hit(GameActor src, GameActor target)

@@ -1,10 +1,10 @@
 using UnityEngine;
 using Xunit;
 
-// J30 Factions and jail: the player hurting a friendly NPC unseen goes unpunished; in sight of a
-// town guard it lowers his rating with the town's law and CutSceneArrest plays the guard's dialog,
-// then EvtSendToJail jails him; the jailer's RELEASE_JAIL frees him; ADD_FACTION changes the rating
-// MIN/MAX_REPUTATION read, and the ratings are saved and loaded.
+// J30 Factions and jail: the player's arrow hurting a friendly NPC in its way unseen goes
+// unpunished; in sight of a town guard it lowers his rating with the town's law and CutSceneArrest
+// plays the guard's dialog, then EvtSendToJail jails him; the jailer's RELEASE_JAIL frees him;
+// ADD_FACTION changes the rating MIN/MAX_REPUTATION read, and the ratings are saved and loaded.
 public class FactionTests
 {
 	internal static GameActorNpc addLawNpc(string npcId)
@@ -59,6 +59,14 @@ public class FactionTests
 		Assert.True(Scenes.runUntil(() => !CutScene.cutSceneIsRunning, 600));
 	}
 
+	// The player shoots at his target; the merchant in the way takes the arrow.
+	static void shootPast(GameActorNpc merchant)
+	{
+		int health = merchant.currentHealth;
+		Assert.True(Scenes.press("Attack"));
+		Assert.True(Scenes.runUntil(() => merchant.currentHealth < health, 90));
+	}
+
 	[Fact]
 	public void aSeenCrimeSendsThePlayerToJailAndTheJailerLetsHimOut()
 	{
@@ -73,19 +81,24 @@ public class FactionTests
 		CutSceneArrest arrest = Scenes.add<CutSceneArrest>(new GameObject("CutSceneArrest"));
 		player.inventory.addItemInstance(ItemDefMgr.getItemDef("FineNickel")).isStolen = true;
 		player.inventory.addItemInstance(ItemDefMgr.getItemDef("Bread"));
-		GameActorNpc merchant = Scenes.addNpc<ActorFriendlyStateMgr>("Merchant", player.myTransform.position + new Vector3(1f, 0f, 0f));
-		Scenes.runFrames(5);
+		GameActorNpc merchant = Scenes.addNpc<ActorFriendlyStateMgr>("Merchant", player.myTransform.position + new Vector3(4f, 0f, 0f));
+		// a goblin turned away beyond him, which the player shoots at
+		GameActorNpc goblin = Scenes.addNpc<ActorMeleeEnemyStateMgr>("GoblinGrunt", player.myTransform.position + new Vector3(10f, 0f, 0f));
+		goblin.transform.rotation = Quaternion.LookRotation(Vector3.right);
+		player.inventory.addItemInstance(ItemDefMgr.getItemDef("LightElmBow"));
+		PlayerInterface.instance.onPlayerCommand(PlayerInterface.PlayerCommand.Item, "LightElmBow", null, 0, 0f);
+		Scenes.runFrames(40);
 
-		// hurting the merchant with no guard about is seen by nobody
-		GameEventMgr.onAttackHit(new CombatEvent(player, merchant, null), merchant);
-		Assert.True(merchant.currentHealth < merchant.getMaxHealth());
-		Scenes.runFrames(5);
+		// the arrow hurts the merchant in its way, and with no guard about nobody sees it
+		shootPast(merchant);
+		Scenes.runFrames(60);
 		Assert.False(CutScene.cutSceneIsRunning);
 		Assert.Equal(0, FactionMgr.instance.getFactionRating(FactionMgr.FactionId.PLAYER, FactionMgr.FactionId.CALLAHEIM_LAW));
 
 		// in sight of a town guard it turns the town's law against him and the guard arrests him
 		GameActorNpc guard = addLawNpc("TownGuard");
-		GameEventMgr.onAttackHit(new CombatEvent(player, merchant, null), merchant);
+		shootPast(merchant);
+		Assert.Equal((int)goblin.getMaxHealth(), goblin.currentHealth);
 		Assert.Equal(FactionMgr.RATING_FACTION_HOSTILE, FactionMgr.instance.getFactionRating(FactionMgr.FactionId.PLAYER, FactionMgr.FactionId.CALLAHEIM_LAW));
 		Assert.True(Scenes.runUntil(() => Scenes.shownCommands().Contains("TapContinue"), 300));
 		Assert.Same(guard, arrest.currentNpc);
