@@ -223,7 +223,7 @@ public static class Scenes
 
 	/// <summary>
 	/// The shown entries with a label that a touch at their centre selects or presses: the entries
-	/// of lists, and buttons that share their command. Labels of several lines are one line, the
+	/// of lists, buttons that share their command and the shown action wheel's slots. Labels of several lines are one line, the
 	/// lines split by " / ".
 	/// </summary>
 	public static List<SimpleGUIElement> shownEntries()
@@ -239,6 +239,13 @@ public static class Scenes
 			SimpleGUIElement touched = SimpleGUI.instance.findTouchedElement(elem.r.getCenter());
 			if (touched != null && (touched == elem || (touched == elem.getParent() && elem.useAutoLayout))) {
 				list.Add(elem);
+			}
+		}
+		// the shown action wheel's slots
+		if (PlayerInterface.instance != null && PlayerInterface.instance.actionWheel.isEnabled) {
+			foreach (SimpleGUIElement slot in PlayerInterface.instance.actionWheel.actionButtons) {
+				slot.calcScreenRect();
+				list.Add(slot);
 			}
 		}
 		return list;
@@ -260,6 +267,11 @@ public static class Scenes
 
 	public static string entryLabel(SimpleGUIElement elem)
 	{
+		// a wheel's slot by what it holds, an empty one by its number
+		int slot = PlayerInterface.instance == null ? -1 : System.Array.IndexOf(PlayerInterface.instance.actionWheel.actionButtons, elem);
+		if (slot >= 0) {
+			return elem.GetComponent<BtnActorAction>().command == PlayerInterface.PlayerCommand.None ? (slot + 1).ToString() : elem.elemData2;
+		}
 		return elem.textLabel.text.Trim().Replace("\n", " / ");
 	}
 
@@ -850,8 +862,10 @@ public static class Scenes
 		Vector3 creationPos = pos + new Vector3(10f, 0f, 0f);
 		CutSceneSimple houseStart = add<CutSceneSimple>(triggerBox("CutSceneHouseStart", pos));
 		houseStart.cutSceneID = "HouseStart";
-		add<EventCreateByName>(addChild(houseStart.transform, "Event00")).evtTypeName = "EvtHouseStart";
-		EventSetActorPositionAndFacing step = add<EventSetActorPositionAndFacing>(addChild(houseStart.transform, "Event01"));
+		// a moment, for the loaded game's state to be restored first
+		add<EventDelay>(addChild(houseStart.transform, "Event00")).duration = 0.1f;
+		add<EventCreateByName>(addChild(houseStart.transform, "Event01")).evtTypeName = "EvtHouseStart";
+		EventSetActorPositionAndFacing step = add<EventSetActorPositionAndFacing>(addChild(houseStart.transform, "Event02"));
 		step.actorObjName = null;
 		step.tPos = new GameObject("CharacterCreation").transform;
 		step.tPos.position = creationPos;

@@ -114,6 +114,7 @@ public class ItemProjectile : MonoBehaviour
                 print("projectile " + gameObject.name + " hit Actor: " + act.name);
                 myTransform.position = hitPos; // update position, to avoid being able to hit at current pos after actor is deactivated
                 GameEventMgr.onAttackHit(evt, act);
+                evt.srcActor.recordCombatResult(evt);
                 resetProjectile(0);
             }
         }

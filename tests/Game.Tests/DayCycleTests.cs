@@ -57,7 +57,7 @@ public class DayCycleTests
 		int tick = MyGameMgr.gameTick;
 		Scenes.runFrames(90);		// three seconds, a game minute each
 		Assert.InRange(MyGameMgr.gameTick, tick + 2, tick + 4);
-		Assert.Contains("08:0", MyGameMgr.getTimeDesc(MyGameMgr.gameTick));
+		Assert.Contains("Day 1, 08:", MyGameMgr.getTimeDesc(MyGameMgr.gameTick));
 		Assert.Equal(Color.yellow, sun.color);
 		Assert.True(sun.enabled);
 		Assert.Equal(Color.red, RenderSettings.ambientLight);

@@ -47,7 +47,7 @@ public class InventoryTests
 		// its next tap takes it off
 		Assert.True(Scenes.press("ActionWheel"));
 		tapSlot(0);
-		tapSlot(1);
+		Assert.True(Scenes.press("Gem Sword"));
 		Assert.Null(inv.getEquippedItem(Inventory.EquipSlot.CHEST));
 		Assert.Equal("GemSword", inv.getEquippedItem(Inventory.EquipSlot.PRIMARY).def.id);
 		tapSlot(1);
@@ -90,12 +90,13 @@ public class InventoryTests
 		Assert.Equal(3, inv.getItemCount());
 	}
 
-	// the inventory's entry selected, its Link pressed and the wheel's slot tapped
+	// the inventory's entry selected, its Link pressed and the wheel's slot pressed by its label
 	static void link(string label, int slot)
 	{
 		Assert.True(Scenes.press(label));
 		Assert.True(Scenes.press("Link"));
-		tapSlot(slot);
+		// an empty slot is offered by its number
+		Assert.True(Scenes.press((slot + 1).ToString()));
 		Assert.Equal(label, PlayerInterface.instance.actionWheel.actionButtons[slot].elemData2);
 	}
 
