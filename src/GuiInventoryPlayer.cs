@@ -28,11 +28,13 @@ public class GuiInventoryPlayer : GuiInventory
 		actionContainer.clearChildren(true, SimpleGUI.instance.transform);
 		if(currentSelection == null)
 		{
+			hideItemInfo();
 			return;
 		}
 
 		// Equippable and usable items can be linked to the action wheel; books can be read.
 		ItemInstance item = (ItemInstance)currentSelection.getDataObject();
+		showItemInfo(item);
 		if(item.def.slot != Inventory.EquipSlot.None || item.def.hasTalentActivation())
 		{
 			actionContainer.addChildElement(btnLink);

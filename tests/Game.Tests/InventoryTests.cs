@@ -3,8 +3,9 @@ using UnityEngine;
 using Xunit;
 
 // J10 Inventory: the portrait button opens the player's item list (equipped first, then by name,
-// with gold, weight and armour), the filter buttons narrow it, and a selected item's Link binds it
-// to an action wheel slot, whose tap equips, unequips or uses the item's talent, consuming a charge.
+// with gold, weight and armour), the filter buttons narrow it, a selected item shows its info, and
+// its Link binds it to an action wheel slot, whose tap equips, unequips or uses the item's talent,
+// consuming a charge.
 public class InventoryTests
 {
 	[Fact]
@@ -22,8 +23,10 @@ public class InventoryTests
 		Assert.True(GameMgr.instance.isGamePaused());
 		Assert.True(Scenes.press("Bread (2)"));
 		Assert.DoesNotContain("Link", Scenes.shownCommands());
+		Assert.Equal("5 Food\nSell: 1 gold\n", ItemInfoPanel.instance.txt.text);
 		link("Leather Tunic", 0);
 		link("Gem Sword", 1);
+		Assert.Equal("PRIMARY\n9 - 15 Damage\nSell: 24 gold\n", ItemInfoPanel.instance.txt.text);
 		link("Health Potion", 2);
 		Assert.Equal(PlayerInterface.PlayerCommand.Item, pi.actionWheel.actionButtons[1].GetComponent<BtnActorAction>().command);
 		Assert.True(Scenes.press("CloseInventory"));
