@@ -70,6 +70,7 @@ public class BtnGameOption : SimpleButton {
 
         //increment global game var
         GameVarMgr.cycleOptionVar(gameVarKey);
+        setLabelText(GameVarMgr.getOptionDesc(gameVarKey));
         return true;
     }
 

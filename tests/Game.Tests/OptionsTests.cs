@@ -2,8 +2,9 @@ using UnityEngine;
 using Xunit;
 
 // J23 Options: the sliders and toggles of the options panel store their PlayerPrefs and set the
-// option flags, NextQuality (in game the quality button) cycles the graphics quality, Apply applies
-// them and returns to the menu it came from; a chosen language is the one text defs answer in.
+// option flags, NextQuality (in game the quality button, which shows each new value) cycles the
+// graphics quality, Apply applies them and returns to the menu it came from; a chosen language is
+// the one text defs answer in.
 public class OptionsTests
 {
 	// a test that resets before it sets its data path reads this test's PlayerPrefs file
@@ -70,11 +71,15 @@ public class OptionsTests
 		Assert.True(Scenes.press("Menu"));
 		Assert.True(Scenes.press("GameOptions"));
 		Assert.True(Scenes.isShown(Scenes.TAG_GUI_OPTIONS_GAME));
+		Assert.Equal("Very High", label("Quality"));
 		Assert.True(Scenes.press("Quality"));			// Very High wraps to Low
+		Assert.Equal("Low", label("Quality"));
+		Assert.True(Scenes.press("Quality"));
+		Assert.Equal("Medium", label("Quality"));
 		Assert.True(Scenes.press("ApplyOptions"));
 		Assert.True(Scenes.isShown(Scenes.TAG_GUI_GAME_MENU));
 		Assert.False(Scenes.isShown(Scenes.TAG_GUI_OPTIONS_GAME));
-		Assert.Equal(MyGameMgr.DetailLevel.Low, MyGameMgr.detailLevel);
+		Assert.Equal(MyGameMgr.DetailLevel.Medium, MyGameMgr.detailLevel);
 		Assert.True(Scenes.press("CloseMenu"));
 		Assert.False(GameMgr.instance.isGamePaused());
 
