@@ -73,7 +73,7 @@ public class CutSceneArrest : CutScene {
         GameObject goLoc = GameObject.Find("_LocJail");
         if (goLoc != null) {
             Transform myTransform = goLoc.transform;
-            addFinalEvent(EvtSetActorPositionAndFacing.create("Player", myTransform));
+            addFinalEvent(EvtSetActorPositionAndFacing.create(string.Empty, myTransform));
         }        
         addFinalEvent(EvtDelay.create(0.3f));
     }

@@ -62,7 +62,10 @@ public class FactionTests
 	[Fact]
 	public void aSeenCrimeSendsThePlayerToJailAndTheJailerLetsHimOut()
 	{
-		GameActor player = Play.newGame();
+		Play.boot();
+		Scenes.press("New");
+		Play.createCharacter("Warrior", "Aldo");
+		GameActor player = PlayerInterface.instance.currentActor;
 		new GameObject("_LocJail").transform.position = new Vector3(20f, 0f, 20f);
 		Jail jail = Scenes.add<Jail>(new GameObject("Jail"));
 		jail.tRelease = new GameObject("JailExit").transform;
