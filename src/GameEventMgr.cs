@@ -97,17 +97,25 @@ public class GameEventMgr
 			stateMgr.onHit(src, evt.damage);
 		}
 
-		// The player hurting someone not hostile to him is a crime: the law that sees it thinks
-		// less of him, and one of its living NPCs near him arrests him.
+		// The player hurting someone not hostile to him is a crime.
 		if (src != null && src.isPlayer() && !src.isEnemy(target)) {
-			FactionMgr.FactionId lawFaction = FactionMgr.instance.findCrimeWitnessFaction();
-			if (lawFaction != FactionMgr.FactionId.NONE) {
-				FactionMgr.instance.modifyFactionRating(src.primaryFaction, lawFaction, FactionMgr.RATING_FACTION_HOSTILE);
-				foreach (GameActorNpc npc in GameActorNpc.listAllNpc) {
-					if (CutSceneArrest.instance != null && npc.primaryFaction == lawFaction && !npc.isDead && npc.gameObject.activeInHierarchy && npc.getDistance(src) <= 30f) {
-						CutSceneArrest.instance.initArrest(npc);
-						break;
-					}
+			onCrime(src);
+		}
+	}
+
+	/// <summary>
+	/// A crime of the player (hurting someone not hostile to him, stealing): the law that sees it
+	/// thinks less of him, and one of its living NPCs near him arrests him.
+	/// </summary>
+	public static void onCrime(GameActor player)
+	{
+		FactionMgr.FactionId lawFaction = FactionMgr.instance.findCrimeWitnessFaction();
+		if (lawFaction != FactionMgr.FactionId.NONE) {
+			FactionMgr.instance.modifyFactionRating(player.primaryFaction, lawFaction, FactionMgr.RATING_FACTION_HOSTILE);
+			foreach (GameActorNpc npc in GameActorNpc.listAllNpc) {
+				if (CutSceneArrest.instance != null && npc.primaryFaction == lawFaction && !npc.isDead && npc.gameObject.activeInHierarchy && npc.getDistance(player) <= 30f) {
+					CutSceneArrest.instance.initArrest(npc);
+					break;
 				}
 			}
 		}

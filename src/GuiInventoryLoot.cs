@@ -205,6 +205,7 @@ public class GuiInventoryLoot : GuiInventory
                 {
                     ItemInstance item = PlayerInterface.instance.currentActor.inventory.addItemInstance(iii.def);
                     item.cloneEnchantments(iii);
+                    item.isStolen |= itemsTakenAreStolen;
                 }
 
                 inventoryToDisplay.removeItemInstance(iii);
@@ -220,6 +221,13 @@ public class GuiInventoryLoot : GuiInventory
             // Only the backpack is rebuilt here. The loot list has already lost the element
             // through removeElement.
             refreshContentsBackpack();
+
+            // A theft the law sees closes the screen for the arrest.
+            if(itemsTakenAreStolen && FactionMgr.instance.findCrimeWitnessFaction() != FactionMgr.FactionId.NONE)
+            {
+                closeLootGui();
+                GameEventMgr.onCrime(PlayerInterface.instance.currentActor);
+            }
         }
         else if(elem.elemData1 == "PutItem")
         {

@@ -1,9 +1,10 @@
 using UnityEngine;
 using Xunit;
 
-// J30 Factions and jail: the player hurting a friendly NPC unseen goes unpunished; in sight of a
-// town guard it lowers his rating with the town's law and CutSceneArrest plays the guard's dialog,
-// then EvtSendToJail jails him; the jailer's RELEASE_JAIL frees him; ADD_FACTION changes the rating
+// J30 Factions and jail: the player hurting a friendly NPC unseen, or stealing from an owned chest
+// while sneaking, goes unpunished; a theft or a hurt in sight of a town guard lowers his rating with
+// the town's law and CutSceneArrest plays the guard's dialog, then EvtSendToJail jails him and takes
+// his stolen goods; the jailer's RELEASE_JAIL frees him; ADD_FACTION changes the rating
 // MIN/MAX_REPUTATION read, and the ratings are saved and loaded.
 public class FactionTests
 {
@@ -74,7 +75,9 @@ public class FactionTests
 		jail.cellGate = Scenes.add<Gate>(new GameObject("CellGate"));
 		jail.cellGate.isOpen = true;
 		CutSceneArrest arrest = Scenes.add<CutSceneArrest>(new GameObject("CutSceneArrest"));
-		player.inventory.addItemInstance(ItemDefMgr.getItemDef("FineNickel")).isStolen = true;
+		LootChest chest = Scenes.add<LootChest>(new GameObject("MerchantChest"));
+		chest.itemIds = new string[] { "Rune2", "Lockpick" };
+		chest.isOwned = true;
 		player.inventory.addItemInstance(ItemDefMgr.getItemDef("Bread"));
 		GameActorNpc merchant = Scenes.addNpc<ActorFriendlyStateMgr>("Merchant", player.myTransform.position + new Vector3(1f, 0f, 0f));
 		Scenes.runFrames(5);
@@ -86,9 +89,18 @@ public class FactionTests
 		Assert.False(CutScene.cutSceneIsRunning);
 		Assert.Equal(0, FactionMgr.instance.getFactionRating(FactionMgr.FactionId.PLAYER, FactionMgr.FactionId.CALLAHEIM_LAW));
 
-		// in sight of a town guard it turns the town's law against him and the guard arrests him
+		// in sight of a town guard a sneaking player's theft from the merchant's chest is not seen
 		GameActorNpc guard = addLawNpc("TownGuard");
-		GameEventMgr.onAttackHit(new CombatEvent(player, merchant, null), merchant);
+		player.isSneaking = true;
+		take(chest, "Lockpick");
+		player.isSneaking = false;
+		Assert.True(player.inventory.findItembyId("Lockpick").isStolen);
+		Scenes.runFrames(5);
+		Assert.False(CutScene.cutSceneIsRunning);
+		Assert.Equal(0, FactionMgr.instance.getFactionRating(FactionMgr.FactionId.PLAYER, FactionMgr.FactionId.CALLAHEIM_LAW));
+
+		// an open one turns the town's law against him and the guard arrests him
+		take(chest, "Fire Rune");
 		Assert.Equal(FactionMgr.RATING_FACTION_HOSTILE, FactionMgr.instance.getFactionRating(FactionMgr.FactionId.PLAYER, FactionMgr.FactionId.CALLAHEIM_LAW));
 		Assert.True(Scenes.runUntil(() => Scenes.shownCommands().Contains("TapContinue"), 300));
 		Assert.Same(guard, arrest.currentNpc);
@@ -98,7 +110,8 @@ public class FactionTests
 		Assert.True(Scenes.runUntil(() => !CutScene.cutSceneIsRunning, 600));
 		Assert.True(jail.isJailed);
 		Assert.Equal(new Vector3(20f, 0f, 20f), player.myTransform.position);
-		Assert.Null(player.inventory.findItembyId("FineNickel"));
+		Assert.Null(player.inventory.findItembyId("Rune2"));
+		Assert.Null(player.inventory.findItembyId("Lockpick"));
 		Assert.Null(player.inventory.findItembyId("Bread"));
 		Assert.NotNull(jail.chestBelongings.getInventory().findItembyId("Bread"));
 		Assert.False(jail.cellGate.isOpen);
@@ -111,9 +124,23 @@ public class FactionTests
 		Assert.False(jail.isJailed);
 		Assert.Equal(new Vector3(26f, 0f, 20f), player.myTransform.position);
 		Assert.NotNull(player.inventory.findItembyId("Bread"));
-		Assert.Null(player.inventory.findItembyId("FineNickel"));
+		Assert.Null(player.inventory.findItembyId("Rune2"));
 		Assert.True(jail.cellGate.isOpen);
+
+		// hurting the merchant in the jailer's sight is a crime too
+		GameEventMgr.onAttackHit(new CombatEvent(player, merchant, null), merchant);
+		Assert.Equal(FactionMgr.RATING_FACTION_HOSTILE, FactionMgr.instance.getFactionRating(FactionMgr.FactionId.PLAYER, FactionMgr.FactionId.CALLAHEIM_LAW));
+		Assert.True(Scenes.runUntil(() => Scenes.shownCommands().Contains("TapContinue"), 300));
+		Assert.Same(jailer, arrest.currentNpc);
 		Assert.Equal(0, Engine.ErrorCount);
+	}
+
+	// the chest opened, the entry of that label taken
+	static void take(LootChest chest, string label)
+	{
+		chest.gameObject.SendMessage("onActivate");
+		Assert.True(Scenes.press(label));
+		Assert.True(Scenes.press("TakeItem"));
 	}
 
 	[Fact]

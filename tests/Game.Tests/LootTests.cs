@@ -4,7 +4,8 @@ using Xunit;
 
 // J11 Loot: a dead NPC leaves a LootContainer with its inventory (weapons and shields stripped
 // but for artifacts, gold halved); the loot screen moves items and gold both ways; chests open it
-// on their contents and EventTransferChestContents empties a chest into the player's inventory.
+// on their contents (what it takes from an owned one is stolen) and EventTransferChestContents
+// empties a chest into the player's inventory.
 public class LootTests
 {
 	[Fact]
@@ -92,6 +93,15 @@ public class LootTests
 		Assert.Equal(0, player.getItemCount() + player.getGold());
 		Assert.Equal(12, chest.inventory.getGold());
 		Assert.Equal(1, chest.inventory.getItemCount("Rune2"));
+
+		// what the loot screen takes from an owned chest is stolen; with no one about, nobody sees it
+		chest.isOwned = true;
+		objChest.SendMessage("onActivate");
+		Assert.True(Scenes.press("Fire Rune"));
+		Assert.True(Scenes.press("TakeItem"));
+		Assert.True(player.findItembyId("Rune2").isStolen);
+		Assert.Equal(0, FactionMgr.instance.getFactionRating(FactionMgr.FactionId.PLAYER, FactionMgr.FactionId.CALLAHEIM_LAW));
+		Assert.True(Scenes.press("CloseLoot"));
 
 		// an auto chest rolls its loot definition and shows what it got
 		LootChestAuto chestAuto = new GameObject("Crate").AddComponent<LootChestAuto>();
