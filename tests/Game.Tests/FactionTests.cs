@@ -1,9 +1,10 @@
 using UnityEngine;
 using Xunit;
 
-// J30 Factions and jail: the player's arrow hurting a friendly NPC in its way unseen goes
-// unpunished; in sight of a town guard it lowers his rating with the town's law and CutSceneArrest
-// plays the guard's dialog, then EvtSendToJail jails him; the jailer's RELEASE_JAIL frees him;
+// J30 Factions and jail: the player's arrow hurting a friendly NPC in its way unseen, or his theft
+// from an owned chest while sneaking, goes unpunished; a theft or such a hurt in sight of the law
+// lowers his rating with the town's law and CutSceneArrest plays the guard's dialog, then
+// EvtSendToJail jails him and takes his stolen goods; the jailer's RELEASE_JAIL frees him;
 // ADD_FACTION changes the rating MIN/MAX_REPUTATION read, and the ratings are saved and loaded.
 public class FactionTests
 {
@@ -70,7 +71,10 @@ public class FactionTests
 	[Fact]
 	public void aSeenCrimeSendsThePlayerToJailAndTheJailerLetsHimOut()
 	{
-		GameActor player = Play.newGame();
+		Play.boot();
+		Scenes.press("New");
+		Play.createCharacter("Warrior", "Aldo");
+		GameActor player = PlayerInterface.instance.currentActor;
 		new GameObject("_LocJail").transform.position = new Vector3(20f, 0f, 20f);
 		Jail jail = Scenes.add<Jail>(new GameObject("Jail"));
 		jail.tRelease = new GameObject("JailExit").transform;
@@ -79,7 +83,9 @@ public class FactionTests
 		jail.cellGate = Scenes.add<Gate>(new GameObject("CellGate"));
 		jail.cellGate.isOpen = true;
 		CutSceneArrest arrest = Scenes.add<CutSceneArrest>(new GameObject("CutSceneArrest"));
-		player.inventory.addItemInstance(ItemDefMgr.getItemDef("FineNickel")).isStolen = true;
+		LootChest chest = Scenes.add<LootChest>(new GameObject("MerchantChest"));
+		chest.itemIds = new string[] { "Rune2", "Lockpick" };
+		chest.isOwned = true;
 		player.inventory.addItemInstance(ItemDefMgr.getItemDef("Bread"));
 		GameActorNpc merchant = Scenes.addNpc<ActorFriendlyStateMgr>("Merchant", player.myTransform.position + new Vector3(4f, 0f, 0f));
 		// a goblin turned away beyond him, which the player shoots at
@@ -95,10 +101,18 @@ public class FactionTests
 		Assert.False(CutScene.cutSceneIsRunning);
 		Assert.Equal(0, FactionMgr.instance.getFactionRating(FactionMgr.FactionId.PLAYER, FactionMgr.FactionId.CALLAHEIM_LAW));
 
-		// in sight of a town guard it turns the town's law against him and the guard arrests him
+		// in sight of a town guard a sneaking player's theft from the merchant's chest is not seen
 		GameActorNpc guard = addLawNpc("TownGuard");
-		shootPast(merchant);
-		Assert.Equal((int)goblin.getMaxHealth(), goblin.currentHealth);
+		player.isSneaking = true;
+		take(chest, "Lockpick");
+		player.isSneaking = false;
+		Assert.True(player.inventory.findItembyId("Lockpick").isStolen);
+		Scenes.runFrames(5);
+		Assert.False(CutScene.cutSceneIsRunning);
+		Assert.Equal(0, FactionMgr.instance.getFactionRating(FactionMgr.FactionId.PLAYER, FactionMgr.FactionId.CALLAHEIM_LAW));
+
+		// an open one turns the town's law against him and the guard arrests him
+		take(chest, "Fire Rune");
 		Assert.Equal(FactionMgr.RATING_FACTION_HOSTILE, FactionMgr.instance.getFactionRating(FactionMgr.FactionId.PLAYER, FactionMgr.FactionId.CALLAHEIM_LAW));
 		Assert.True(Scenes.runUntil(() => Scenes.shownCommands().Contains("TapContinue"), 300));
 		Assert.Same(guard, arrest.currentNpc);
@@ -108,7 +122,8 @@ public class FactionTests
 		Assert.True(Scenes.runUntil(() => !CutScene.cutSceneIsRunning, 600));
 		Assert.True(jail.isJailed);
 		Assert.Equal(new Vector3(20f, 0f, 20f), player.myTransform.position);
-		Assert.Null(player.inventory.findItembyId("FineNickel"));
+		Assert.Null(player.inventory.findItembyId("Rune2"));
+		Assert.Null(player.inventory.findItembyId("Lockpick"));
 		Assert.Null(player.inventory.findItembyId("Bread"));
 		Assert.NotNull(jail.chestBelongings.getInventory().findItembyId("Bread"));
 		Assert.False(jail.cellGate.isOpen);
@@ -121,9 +136,29 @@ public class FactionTests
 		Assert.False(jail.isJailed);
 		Assert.Equal(new Vector3(26f, 0f, 20f), player.myTransform.position);
 		Assert.NotNull(player.inventory.findItembyId("Bread"));
-		Assert.Null(player.inventory.findItembyId("FineNickel"));
+		Assert.Null(player.inventory.findItembyId("Rune2"));
 		Assert.True(jail.cellGate.isOpen);
+
+		// an arrow hurting the merchant in the jailer's sight is a crime too
+		PlayerInterface.instance.onPlayerCommand(PlayerInterface.PlayerCommand.Item, "LightElmBow", null, 0, 0f);
+		merchant = Scenes.addNpc<ActorFriendlyStateMgr>("Merchant", player.myTransform.position + new Vector3(4f, 0f, 0f));
+		goblin = Scenes.addNpc<ActorMeleeEnemyStateMgr>("GoblinGrunt", player.myTransform.position + new Vector3(10f, 0f, 0f));
+		goblin.transform.rotation = Quaternion.LookRotation(Vector3.right);
+		Scenes.runFrames(40);
+		shootPast(merchant);
+		Assert.Equal((int)goblin.getMaxHealth(), goblin.currentHealth);
+		Assert.Equal(FactionMgr.RATING_FACTION_HOSTILE, FactionMgr.instance.getFactionRating(FactionMgr.FactionId.PLAYER, FactionMgr.FactionId.CALLAHEIM_LAW));
+		Assert.True(Scenes.runUntil(() => Scenes.shownCommands().Contains("TapContinue"), 300));
+		Assert.Same(jailer, arrest.currentNpc);
 		Assert.Equal(0, Engine.ErrorCount);
+	}
+
+	// the chest opened, the entry of that label taken
+	static void take(LootChest chest, string label)
+	{
+		chest.gameObject.SendMessage("onActivate");
+		Assert.True(Scenes.press(label));
+		Assert.True(Scenes.press("TakeItem"));
 	}
 
 	[Fact]
