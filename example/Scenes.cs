@@ -23,6 +23,7 @@ public static class Scenes
 	public static string TAG_GUI_OPTIONS_GAME = "GuiOptionsGame";
 	public static int ACTION_WHEEL_SLOTS = 4;
 	public static int LAYER_IGNORE_RAYCAST = 2;
+	public static float MAP_REGION_SIZE = 20f;		// a level's map, metres square around its locations at the origin
 	// a panel's list takes touches over its area, clear of the buttons in the upper left corner;
 	// a second list (the backpack) lies to its right
 	public static Rect LIST_AREA = new Rect(0.3f, 0.1f, 0.38f, 0.8f);
@@ -837,14 +838,21 @@ public static class Scenes
 
 	/// <summary>
 	/// A level scene is the engine's; here it holds only the objects its locations place the
-	/// player at.
+	/// player at, and the map region over them, of their group.
 	/// </summary>
 	public static void buildLevel()
 	{
+		string groupId = null;
 		foreach (LocationDef def in LocationDefMgr.getAllLocationDefs()) {
 			if (def.sceneName == Application.loadedLevelName && Util.isValid(def.targetObjectName) && GameObject.Find(def.targetObjectName) == null) {
 				new GameObject(def.targetObjectName);
+				groupId = def.groupId;
 			}
+		}
+		if (groupId != null) {
+			GameObject objRegion = triggerBox("MapRegion", Vector3.zero);
+			objRegion.transform.localScale = new Vector3(MAP_REGION_SIZE, 10f, MAP_REGION_SIZE);
+			objRegion.AddComponent<MapLocalRegion>().groupId = groupId;
 		}
 		LocationDef newGame = LocationDefMgr.getLocationDef(GameConfig.NEW_GAME_LOCATION);
 		if (newGame.sceneName == Application.loadedLevelName) {
@@ -1059,7 +1067,10 @@ public static class Scenes
 	/// </summary>
 	public static T addSlider<T>(Transform parent, string command) where T : SimpleEventHandler
 	{
+		// each below the panel's sliders before it
+		int n = parent.GetComponentsInChildren<SimpleSlider>(true).Length;
 		SimpleSlider slider = fixedPart(addChild(parent, "Slider" + command).AddComponent<SimpleSlider>());
+		slider.relPos = new Vector2(0.5f, 0.2f + 0.1f * n);
 		slider.elemData1 = command;
 		slider.elemFloat = 0.5f;
 		return slider.gameObject.AddComponent<T>();

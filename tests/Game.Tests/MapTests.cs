@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// J26 Map and fast travel: entering a MapLocalRegion sets the map scene and position; the Map
+// J26 Map and fast travel: entering the level's MapLocalRegion sets the map scene and position; the Map
 // button shows the local map with the time, the player's place, the tracked quest's marker and
 // the labels of the group's locations and zone exits; a location's label fast travels when the location allows it; a cut
 // scene's travelToLocId loads the location's scene and places the player at its target; the minimap button toggles compass
@@ -24,11 +24,7 @@ public class MapTests
 		GameActor player = Play.newGame();
 		player.setWorldPositionAndRotation(new Vector3(5f, 0f, -5f), Quaternion.identity);
 
-		// the level's map region, 20 m square around the origin, and a road out
-		GameObject objRegion = new GameObject("HouseMap");
-		objRegion.AddComponent<BoxCollider>().isTrigger = true;
-		objRegion.transform.localScale = new Vector3(20f, 10f, 20f);
-		objRegion.AddComponent<MapLocalRegion>().groupId = "Home";
+		// the level's map region is 20 m square around the origin; a road out
 		GameObject objRoad = new GameObject("RoadToTower");
 		objRoad.transform.position = new Vector3(-5f, 0f, 5f);
 		objRoad.AddComponent<ZoneConnection>().locationId = "ArchmageFinal";

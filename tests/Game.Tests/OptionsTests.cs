@@ -32,7 +32,11 @@ public class OptionsTests
 		Assert.Equal("English", label("Language"));
 		Assert.True(Scenes.press("Volume"));			// the middle of the track
 		Assert.Equal(0.5f, music.volume, 3);
-		Assert.True(Scenes.press("Sensitivity"));
+		// a touch at 0.8 of the sensitivity slider sets it alone
+		SimpleGUIElement sensitivity = SimpleGUI.instance.findShownElement("Sensitivity");
+		sensitivity.calcScreenRect();
+		Scenes.tap(new Vector2(sensitivity.r.left + sensitivity.r.getWidth() * 0.8f, sensitivity.r.getCenter().y));
+		Assert.Equal(0.5f, music.volume, 3);
 		Assert.True(Scenes.press("InvertY"));
 		Assert.True(Scenes.press("VirtualButtons"));
 		Assert.True(Scenes.press("ActionStyle"));
@@ -57,7 +61,7 @@ public class OptionsTests
 		LanguageMgr.currentLanguage = LanguageMgr.ENGLISH;
 		Play.boot(dataPath);
 		Assert.Equal(0.5f, MusicMgr.instance.GetComponent<AudioSource>().volume, 3);
-		Assert.Equal(0.5f, PlayerPrefs.GetFloat(MyGameMgr.OPTION_SENSITIVITY, 0f), 3);
+		Assert.Equal(0.8f, PlayerPrefs.GetFloat(MyGameMgr.OPTION_SENSITIVITY, 0f), 3);
 		Assert.True(MyGameMgr.optionInvertY);
 		Assert.Equal(MyGameMgr.DetailLevel.Low, MyGameMgr.detailLevel);
 		Assert.Equal(LanguageMgr.GERMAN, LanguageMgr.currentLanguage);

@@ -19,6 +19,8 @@ public class SaveListTests
 		string dataPath = Play.boot();
 		Scenes.press("New");
 		Play.createCharacter();
+		// the autosave a minute older than the save made next
+		File.SetLastWriteTime(Path.Combine(dataPath, FileMgr.instance.getAutoSaveFilename()), System.DateTime.Now.AddMinutes(-1));
 		PlayerDataMgr.instance.mainActor.name = "Ilsa";
 		PlayerDataMgr.instance.mainActor.level = 4;
 		MyGameMgr.gameTick = MyGameMgr.TICKS_PER_DAY + 600;
