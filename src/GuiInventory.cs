@@ -224,6 +224,7 @@ public class GuiInventory : SimpleEventHandler, ContainerListener
 		{
 			currentSelection.stopAnimation();
 			currentSelection = null;
+			hideItemInfo();
 		}
 	}
 	

@@ -30,6 +30,7 @@ public class InventoryTests
 		link("Health Potion", 2);
 		Assert.Equal(PlayerInterface.PlayerCommand.Item, pi.actionWheel.actionButtons[1].GetComponent<BtnActorAction>().command);
 		Assert.True(Scenes.press("CloseInventory"));
+		Assert.False(ItemInfoPanel.instance.txt.isEnabled);
 		Assert.False(GameMgr.instance.isGamePaused());
 
 		Assert.True(Scenes.press("ActionWheel"));
