@@ -224,8 +224,8 @@ public static class Scenes
 
 	/// <summary>
 	/// The shown entries with a label that a touch at their centre selects or presses: the entries
-	/// of lists, buttons that share their command and the shown action wheel's slots. Labels of several lines are one line, the
-	/// lines split by " / ".
+	/// of lists, buttons that share their command and the shown action wheel's slots. Labels of
+	/// several lines are one line, the lines split by " / ".
 	/// </summary>
 	public static List<SimpleGUIElement> shownEntries()
 	{
