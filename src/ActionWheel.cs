@@ -398,8 +398,7 @@ public class ActionWheel : SimpleGUIElement
 				t = 1;
 			}
 
-			// A show during the fade-out ends this loop, but the buttons are still hidden
-			// afterward.
+			// A show during the fade-out ends this loop and leaves the buttons shown.
 			if (isEnabled == true)
 			{
 				done = true;
@@ -412,7 +411,8 @@ public class ActionWheel : SimpleGUIElement
 			yield return 0;
 		}
 
-		hideActionButtons();
+		if (isEnabled == false)
+			hideActionButtons();
 
 		calcScreenRect();
 	}

@@ -63,6 +63,11 @@ public class InventoryTests
 		Scenes.runFrames(2);
 		Assert.Equal(49, pi.currentActor.currentHealth);
 		Assert.Equal(0, inv.getItemCount("HealthPotion"));
+
+		// called up again while it fades out on its own, the wheel stays shown
+		Assert.True(Scenes.runUntil(() => !pi.actionWheel.isEnabled, 400));
+		Assert.True(Scenes.press("ActionWheel"));
+		Assert.True(pi.actionWheel.actionButtons[0].isEnabled);
 		Assert.Equal(0, Engine.ErrorCount);
 	}
 
