@@ -384,10 +384,13 @@ public class ActionWheelAnimated : SimpleGUIElement
             wheelInfo[n].offsetPosEnd = new Vector2(offsetDistance, 0);
         }
 
-		// This loop does not check isEnabled, so a show started during the fade-out runs alongside
-		// it and the buttons are hidden at the end.
+		// This loop stops when a show is started during the fade-out, leaving the buttons to the
+		// show.
 		while (done == false)
 		{
+			if (isEnabled == true)
+				yield break;
+
 			t = timeElapsed / timeToHide;
 			timeElapsed += SimpleGUI.instance.timeDeltaReal;
 			if (t >= 1)
