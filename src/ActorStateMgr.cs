@@ -650,9 +650,9 @@ public class ActorStateMgr : GameBehaviour
 	{
         ActorStateDataPatrol patrol = (ActorStateDataPatrol)getStateData (ActorState.StateId.PATROL);
 		// A speedFactor of zero or less stops the actor from moving.
-		if (patrol.speedFactor > 0f) {
+		if (patrol != null && patrol.speedFactor > 0f) {
 			m_actor.speedFactor = patrol.speedFactor;
-		} else {
+		} else if (patrol != null) {
 			m_actor.speedFactor = 0f;
 		}
 		if (patrol != null) {
@@ -1079,6 +1079,10 @@ public class ActorStateMgr : GameBehaviour
 		// sData names the destination object. It is looked up by GameObject.Find, so the name must
 		// match an active object.
 		GameObject objDestination = GameObject.Find (dataSimple.sData);
+		if (objDestination == null) {
+			readyState ();
+			yield break;
+		}
 		float moveSpeedScale = dataSimple.fData;
 		if (moveSpeedScale > 0) {
 		}
@@ -1173,6 +1177,11 @@ public class ActorStateMgr : GameBehaviour
             {
                 // if our string didn't work out, try the first class GameObject instead - might help with bugs
                 objDestination = dataSimple.comp.gameObject;
+            }
+            if (objDestination == null)
+            {
+                readyState ();
+                yield break;
             }
         }
 		Transform tDest = objDestination.transform;
