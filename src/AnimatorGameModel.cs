@@ -302,7 +302,7 @@ public class AnimatorGameModel : MonoBehaviour
 			if (hasIK)
 			{
 				// we dont want to have any blending here, because nobody else should really be animating IK
-				if (!Galleon.isSailing)
+				if (!Galleon.isSailing || tShipWheelRight == null || tShipWheelLeft == null)
 				{
 					// this is how we move around the hand (wrapping around the wheel)
 					AvatarIKGoal handGoal = AvatarIKGoal.RightHand;
