@@ -34,6 +34,6 @@ public class CameraSky : MonoBehaviour
 	private void drawSky()
 	{
 		skyMaterial.SetPass(0);
-		Graphics.DrawMeshNow(skyMesh, pos, Quaternion.Euler(270f, 0f, 0f));
+		Graphics.DrawMesh(skyMesh, pos, Quaternion.Euler(270f, 0f, 0f), skyMaterial, gameObject.layer);
 	}
 }

@@ -15,7 +15,7 @@ namespace UnityEngine
 
 	public static class Graphics
 	{
-		public static void DrawMesh(Mesh mesh, Vector3 position, Quaternion rotation, Material material, int layer, Camera camera) { }
+		public static void DrawMesh(Mesh mesh, Vector3 position, Quaternion rotation, Material material, int layer, Camera camera = null) { }
 		public static void DrawMeshNow(Mesh mesh, Vector3 position, Quaternion rotation) { }
 	}
 }
