@@ -48,9 +48,9 @@ public class CutSceneSimple : CutScene
         listChildren.Sort(CompareObjects);
         foreach (GameObject child in listChildren)
         {
-            // Components on nested children are collected again under each listed ancestor, so a
-            // nested event can be queued more than once.
-            CutSceneEventSimple[] comps = child.GetComponentsInChildren<CutSceneEventSimple>();
+            // Nested children are already listed on their own, so only this object's components
+            // are taken here.
+            CutSceneEventSimple[] comps = child.GetComponents<CutSceneEventSimple>();
             for (int j = 0; j < comps.Length; j++)
             {
                 if (comps[j].hasMultiple())
