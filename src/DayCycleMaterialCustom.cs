@@ -36,14 +36,13 @@ public class DayCycleMaterialCustom : GameBehaviour
     { }
     
     /// <summary>
-    /// The reset writes the main colour and not paramName, so the paramName colour keeps its last
-    /// tinted value.
+    /// The reset writes startColor back to the paramName colour.
     /// </summary>
     void OnDisable()
     {
         for (int i = 0; i < mats.Length; i ++)
         {
-            mats[i].color = startColor;
+            mats[i].SetColor(paramName, startColor);
         }
     }
     
