@@ -23,7 +23,7 @@ public class DayCycleParticleAlpha : GameBehaviour
         ps = GetComponent<ParticleSystem>();
         psr = ps.GetComponent<ParticleSystemRenderer>();
         // RGB is captured once here. Only alpha changes afterwards.
-        c = psr.sharedMaterial.color;
+        c = psr.sharedMaterial.GetColor("_TintColor");
 
         if (alphas.Length > 0)
         {

@@ -49,6 +49,12 @@ namespace UnityEngine
 			set { textures["_MainTex"] = value; }
 		}
 
+		public Color GetColor(string propertyName)
+		{
+			Color c;
+			return colors.TryGetValue(propertyName, out c) ? c : Color.white;
+		}
+
 		public void SetColor(string propertyName, Color value) { colors[propertyName] = value; }
 		public void SetFloat(string propertyName, float value) { floats[propertyName] = value; }
 		public void SetTexture(string propertyName, Texture value) { textures[propertyName] = value; }
