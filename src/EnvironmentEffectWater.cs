@@ -60,7 +60,9 @@ public class EnvironmentEffectWater : EnvironmentEffectActor {
 		}
 		// Removing the entry ends that actor's trackWater loop at its next check.
 		dictWaterInfo.Remove(actor);
+		onStopSwimming(actor);
 		if(actor.isPlayer()) {
+			MyGameMgr.getInstance().applyDefaultFog();
 			stopWaterSound();
 		}
 	}

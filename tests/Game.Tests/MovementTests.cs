@@ -124,6 +124,14 @@ public class MovementTests
 		Assert.False(player.isSwimming);
 		Assert.True(player.getCurrentBreath() > 0);
 		Assert.False(PlayerInterface.instance.breathStatus.getQuad().isEnabled);
+
+		// back in the pond he swims again; taken straight out of it, he stops
+		player.setWorldPositionAndRotation(objWater.transform.position, player.transform.rotation);
+		Scenes.runFrames(30);
+		Assert.True(player.isSwimming);
+		player.setWorldPositionAndRotation(objWater.transform.position + new Vector3(0f, 0f, 30f), player.transform.rotation);
+		Scenes.runFrames(30);
+		Assert.False(player.isSwimming);
 		Assert.Equal(0, Engine.ErrorCount);
 	}
 }
