@@ -73,66 +73,78 @@ public class EvtCreateMultiAnimation : CutSceneEvent
        
         if (prop == "localPosition.x")
         {
-            // World position and rotation are written into local curves, so this only matches when
-            // the object has no parent or its parent sits at the origin unrotated.
-            curve.AddKey(0, tStart.position.x);
+            // World position and rotation are converted into the animated object's parent space
+            // before being written into the local curves.
+            curve.AddKey(0, toParentPos(tStart).x);
             foreach (MultiAnimInfo animInfo in listAnimInfo)
             {
-                curve.AddKey(animInfo.time,animInfo.t.position.x);
+                curve.AddKey(animInfo.time,toParentPos(animInfo.t).x);
             }
         }
         else if (prop == "localPosition.y")
         {
-            curve.AddKey(0, tStart.position.y);
+            curve.AddKey(0, toParentPos(tStart).y);
             foreach (MultiAnimInfo animInfo in listAnimInfo)
             {
-                curve.AddKey(animInfo.time, animInfo.t.position.y);
+                curve.AddKey(animInfo.time, toParentPos(animInfo.t).y);
             }
         }
         else if (prop == "localPosition.z")
         {
-            curve.AddKey(0, tStart.position.z);
+            curve.AddKey(0, toParentPos(tStart).z);
             foreach (MultiAnimInfo animInfo in listAnimInfo)
             {
-                curve.AddKey(animInfo.time, animInfo.t.position.z);
+                curve.AddKey(animInfo.time, toParentPos(animInfo.t).z);
             }
         }
         else if (prop == "localRotation.x")
         {
-            curve.AddKey(0, tStart.rotation.x);
+            curve.AddKey(0, toParentRot(tStart).x);
             foreach (MultiAnimInfo animInfo in listAnimInfo)
             {
-                curve.AddKey(animInfo.time, animInfo.t.rotation.x);
+                curve.AddKey(animInfo.time, toParentRot(animInfo.t).x);
             }
         }
         else if (prop == "localRotation.y")
         {
-            curve.AddKey(0, tStart.rotation.y);
+            curve.AddKey(0, toParentRot(tStart).y);
             foreach (MultiAnimInfo animInfo in listAnimInfo)
             {
-                curve.AddKey(animInfo.time, animInfo.t.rotation.y);
+                curve.AddKey(animInfo.time, toParentRot(animInfo.t).y);
             }
         }
         else if (prop == "localRotation.z")
         {
-            curve.AddKey(0, tStart.rotation.z);
+            curve.AddKey(0, toParentRot(tStart).z);
             foreach (MultiAnimInfo animInfo in listAnimInfo)
             {
-                curve.AddKey(animInfo.time, animInfo.t.rotation.z);
+                curve.AddKey(animInfo.time, toParentRot(animInfo.t).z);
             }
         }
         else if (prop == "localRotation.w")
         {
-            curve.AddKey(0, tStart.rotation.w);
+            curve.AddKey(0, toParentRot(tStart).w);
             foreach (MultiAnimInfo animInfo in listAnimInfo)
             {
-                curve.AddKey(animInfo.time, animInfo.t.rotation.w);
+                curve.AddKey(animInfo.time, toParentRot(animInfo.t).w);
             }
         }
 
 
         // The empty path binds the curve to the animated object itself rather than to a child.
         clip.SetCurve(string.Empty, typeof(Transform), prop, curve);
+    }
+    //--------------------------------
+    private Vector3 toParentPos(Transform t)
+    {
+        Transform parent = objToAnimate.transform.parent;
+        return parent != null ? parent.InverseTransformPoint(t.position) : t.position;
+    }
+    //--------------------------------
+    private Quaternion toParentRot(Transform t)
+    {
+        Transform parent = objToAnimate.transform.parent;
+        return parent != null ? Quaternion.Inverse(parent.rotation) * t.rotation : t.rotation;
     }
     //--------------------------------
     public override void onActivate(CutScene cs)
