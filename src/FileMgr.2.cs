@@ -197,7 +197,15 @@ public class FileMgr : MonoBehaviour
 
 		// The stream is assigned before isValid is set, so the poller sees the stream once isValid
 		// is true.
-		result.stream = getReadStreamLocal(result.filename);
+		try
+		{
+			result.stream = getReadStreamLocal(result.filename);
+		}
+		catch (Exception e)
+		{
+			Debug.Log("threadReadFileLocal: " + e.Message);
+			result.stream = null;
+		}
 		result.isValid = true;
 	}
 
