@@ -569,6 +569,7 @@ public class FileWriteStream
 			else
 			{
 				MonoBehaviour.print( key + " key - FileWriteStream Unknown (************************Type is: " + en.Value.GetType() );
+				writeByte( DataTable.TYPE_DATA_STRING_NULL );
 			}
 			
 		  }		
