@@ -610,11 +610,11 @@ public class TalentDef
 
 		if (currentLevel >= 0)
 		{
-			// With a current rank only that rank is shown; the next rank is shown only when
-			// nothing is learned, where nextLevel is 0.
+			// With a current rank that rank is shown first; the next rank follows while one
+			// remains, and is rank 0 when nothing is learned.
 			result += "<b><color=white>" + LanguageMgr.getString("Current Rank") + "</color></b>\n" + talentLevels[currentLevel].getDesc() + "\n\n\n";
 		}
-		else if (nextLevel < talentLevels.Count)
+		if (nextLevel < talentLevels.Count)
 		{
 			result += "<b><color=white>" + LanguageMgr.getString("Next Rank") + "</color></b>\n" + talentLevels[nextLevel].getDesc();
 		}

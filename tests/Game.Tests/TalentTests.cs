@@ -63,6 +63,10 @@ public class TalentTests
 		Assert.True(Scenes.press("Toughness"));
 		float maxHealth = player.getMaxHealth();
 		Assert.True(Scenes.press("Train"));
+		// with a rank learned the panel shows it and the rank an upgrade gives
+		string desc = GuiTalentDetailsPanel.instance.txtTalentDesc.text;
+		Assert.Contains("Current Rank", desc);
+		Assert.Contains("Next Rank", desc);
 		Assert.True(Scenes.press("Train"));
 		Assert.Equal(1, player.talentMgr.getTalentInstance("Toughness").rank);
 		Assert.DoesNotContain("Train", Scenes.shownCommands());
