@@ -39,7 +39,8 @@ public class GuiEffectList : GameEffectListener, ContainerListener {
     void Awake() {
         // The container is optional here, but refreshDisplay and onGameEffectChange use it without
         // a null check.
-        myContainer = (SimpleGUIContainer)GetComponent(typeof(SimpleGUIContainer));
+        if (myContainer == null)
+            myContainer = (SimpleGUIContainer)GetComponent(typeof(SimpleGUIContainer));
         if (myContainer != null) {
             myContainer.setContainerListener(this);
         }
