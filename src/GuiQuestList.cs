@@ -180,6 +180,8 @@ public class GuiQuestList : SimpleEventHandler, ContainerListener
 			print("AbandonQuestConfirm: " + getCurrentSelection().elemData1);
 			PlayerDataMgr.instance.questMgr.abandonQuest(getCurrentSelection().elemData1);
 			refreshDisplay();
+			currentSelection = null;
+			onSelect();
 		}
 	}
 
