@@ -90,7 +90,7 @@ public class InfoPanel : SimpleEventHandler
     /// </summary>
     protected IEnumerator doFlash()
     {
-        yield return new WaitForSeconds(1);
+        yield return new WaitForSecondsRealtime(1);
         print("***********running doFlash");
         bool done = false;
         while (!done)
