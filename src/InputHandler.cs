@@ -719,10 +719,10 @@ public class ControllerInputInControl : ControllerInputInfo
 	
 	public override int getAxisDiscrete()
 	{
-		// getAxis already applies mapAxisRange, so this applies it a second time. With invert set,
-		// a raw 0.8 becomes -0.8 and then 0.8 again. With the range remap set, a raw 0.6 becomes
-		// 0.8 and then 0.9.
-		lastValue = mapAxisRange(getAxis());
+		// getAxis already applies mapAxisRange, so its result is used as returned. With invert set,
+		// a raw 0.8 becomes -0.8. With the range remap set, a raw 0.6 becomes
+		// 0.8.
+		lastValue = getAxis();
 		
 		if (Mathf.Abs(lastValue) < 0.5f)
 			return 0;
@@ -735,9 +735,9 @@ public class ControllerInputInControl : ControllerInputInfo
 	
 	public override int getAxisDiscreteWithInterval()
 	{
-		// The same double mapping as in getAxisDiscrete happens here. Any change to mapAxisRange
-		// therefore affects these results twice.
-		lastValue = mapAxisRange(getAxis());
+		// As in getAxisDiscrete, the value from getAxis is already mapped. Any change to mapAxisRange
+		// therefore affects these results once.
+		lastValue = getAxis();
 		
 		if (Mathf.Abs(lastValue) < 0.5f)
 		{
