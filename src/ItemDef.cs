@@ -224,7 +224,7 @@ public class ItemDef : DataDef
 	
 	public bool isRangedWeapon()
 	{
-		if (type == ItemType.BOW) {
+		if (type == ItemType.BOW || type == ItemType.STAFF_RANGED) {
 			return true;
 		}
 		
