@@ -276,7 +276,18 @@ public class ItemModelFishingPole : ItemModel {
 
     override public void onInterrupt()
     {
+        if (casting)
+        {
+            casting = false;
+            StopAllCoroutines();
+            objFishTarget = null;
+            evt = null;
+        }
         reset();
+        if (lineString != null)
+        {
+            lineString.SetPosition(1, tStringEnd.transform.localPosition);
+        }
     }
 
     protected void reset()
