@@ -72,7 +72,8 @@ public class LightMgr : MonoBehaviour
             setLightState(outdoorLights, true);
             
             for(int i=0; i<outdoorLights.Length; i++)
-                enableLightMasks(outdoorLights[i]);
+                if (outdoorLights[i] != null)
+                    enableLightMasks(outdoorLights[i]);
             
             MyGameMgr.getInstance().applyDefaultFog();
         }
