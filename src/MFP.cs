@@ -1005,7 +1005,7 @@ public static class MFP
         AnimatorClipInfo[] CurrentClipInfo = animator.GetCurrentAnimatorClipInfo(0);
         // The match is case-insensitive on the first clip's name. Any clip whose name does not
         // contain "idle" turns foot rotation off for both feet, while position placement remains.
-        if (CurrentClipInfo[ 0 ].clip.name.ToLower().Contains("idle") == false)
+        if (CurrentClipInfo.Length == 0 || CurrentClipInfo[ 0 ].clip.name.ToLower().Contains("idle") == false)
         {
             animator.SetIKRotationWeight(AvatarIKGoal.LeftFoot, 0f);
             animator.SetIKRotationWeight(AvatarIKGoal.RightFoot, 0f);
@@ -1122,7 +1122,7 @@ public static class MFP
         // This must stay last: it overrides the rotation weight of 1 set earlier whenever the
         // first layer-0 clip is not an idle.
         AnimatorClipInfo[] CurrentClipInfo = animator.GetCurrentAnimatorClipInfo(0);
-        if (CurrentClipInfo[ 0 ].clip.name.ToLower().Contains("idle") == false)
+        if (CurrentClipInfo.Length == 0 || CurrentClipInfo[ 0 ].clip.name.ToLower().Contains("idle") == false)
         {
             animator.SetIKRotationWeight(AvatarIKGoal.LeftFoot, 0f);
             animator.SetIKRotationWeight(AvatarIKGoal.RightFoot, 0f);
