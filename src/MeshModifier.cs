@@ -82,7 +82,7 @@ public class MeshModifier : MonoBehaviour
         foreach (VertexInfo vInfo in vertexInfo)
         {
             if (this.useTransformForModDir == true)
-                verts[vInfo.index] += this.transform.eulerAngles.normalized * this.currentMod * this.worldScaleFactor * vInfo.weight;
+                verts[vInfo.index] += this.targetMesh.transform.InverseTransformDirection(this.transform.forward).normalized * this.currentMod * this.worldScaleFactor * vInfo.weight;
             else
                 verts[vInfo.index] += vInfo.modDir.normalized * this.currentMod * this.worldScaleFactor * vInfo.weight;
         }
