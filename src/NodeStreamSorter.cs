@@ -32,7 +32,11 @@ public class NodeStreamSorter : IComparer<Transform>
 		{
 			return 1;
 		}
-		// Equal distances return -1 rather than 0, so the order of ties is not stable.
-		return -1;
+		if (t1.gameObject.GetComponent<Renderer>().bounds.SqrDistance(pos) < t2.gameObject.GetComponent<Renderer>().bounds.SqrDistance(pos))
+		{
+			return -1;
+		}
+		// Equal distances return 0.
+		return 0;
 	}
 }
