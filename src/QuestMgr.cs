@@ -15,26 +15,26 @@ public class QuestMgr : GameBehaviour,InventoryListener {
 	
 	/// <summary>
 	/// Sort order: tracked quest first, then "Q0_main", then incomplete before complete, then by
-	/// name. When both quests match the same rule, the first one still sorts ahead.
+	/// name. When both quests match the same rule, the later rules decide.
 	/// </summary>
 	public static int CompareQuests(QuestInstance qi1, QuestInstance qi2) {
 		
 		// see if these are tracked
 		string trackQuestId = PlayerDataMgr.instance.questMgr.getTrackedQuestId();
 		if (trackQuestId != null) {
-			if (qi1.def.id == trackQuestId) {
+			if (qi1.def.id == trackQuestId && qi2.def.id != trackQuestId) {
 				return -1;
 			}
-			if (qi2.def.id == trackQuestId) {
+			if (qi2.def.id == trackQuestId && qi1.def.id != trackQuestId) {
 				return 1;
 			}
 		}
 		
 		// see if these are Q0_main
-		if (qi1.def.id == "Q0_main") {
+		if (qi1.def.id == "Q0_main" && qi2.def.id != "Q0_main") {
 			return -1;
 		}
-		if (qi2.def.id == "Q0_main") {
+		if (qi2.def.id == "Q0_main" && qi1.def.id != "Q0_main") {
 			return 1;
 		}
 		
