@@ -110,6 +110,7 @@ public class ShaderConfig : MonoBehaviour
 			} 
 			else if (currentMode == ShaderMode.FROZEN)
 			{
+				materialOriginal[index].shader = shaderOriginal[index];
 				Material[] materials = renderer.materials;
 				materials[index] = MyGameMgr.getInstance().matFrozen;
 				renderer.materials = materials;
@@ -200,6 +201,10 @@ public class ShaderConfig : MonoBehaviour
 			        if (i < materials.Length - 1)
 				{
 					materials[i] = materialOriginal[i];
+					if (!hidden[i])
+					{
+						materialOriginal[i].shader = shaderOriginal[i];
+					}
 				}
 				else
 				{
