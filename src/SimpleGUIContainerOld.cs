@@ -56,6 +56,7 @@ public class SimpleGUIContainerOld : SimpleGUIElement
     protected bool scrollDone = false;
     protected bool grabbed = false;
     protected float scrollY = 0;
+    protected Coroutine scrollRoutine;
 
     /// <summary>
     /// Runs once; size is taken from relSize at init, so later relSize changes do not resize the
@@ -572,7 +573,8 @@ public class SimpleGUIContainerOld : SimpleGUIElement
         {
             grabbed = true;
             targetScrollPos = myTransform.localPosition;
-            StartCoroutine(scrollContainer());
+            if (scrollRoutine != null) StopCoroutine(scrollRoutine);
+            scrollRoutine = StartCoroutine(scrollContainer());
         }
         return true;
     }
