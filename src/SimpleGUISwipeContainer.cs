@@ -186,25 +186,25 @@ public class SimpleGUISwipeContainer : SimpleGUIContainer {
         scrollDone = false;
 
         if (layoutMode == LayoutMode.VERTICAL) {
-            Vector3 targetPos = new Vector3(myTransform.position.x, targetScrollPos.y, myTransform.position.z);
+            Vector3 targetPos = new Vector3(myTransform.localPosition.x, targetScrollPos.y, myTransform.localPosition.z);
             while (!scrollDone) {
-                float yDiff = targetPos.y - myTransform.position.y;
+                float yDiff = targetPos.y - myTransform.localPosition.y;
                 if (Mathf.Abs(yDiff) < 0.01f) {
                     scrollDone = true;
                 }
 
-                myTransform.position = Vector3.Lerp(myTransform.position, targetPos, SimpleGUI.instance.timeDeltaReal * 5.0f);
+                myTransform.localPosition = Vector3.Lerp(myTransform.localPosition, targetPos, SimpleGUI.instance.timeDeltaReal * 5.0f);
                 yield return null;
             }
         } else if (layoutMode == LayoutMode.HORIZONTAL) {
-            Vector3 targetPos = new Vector3(targetScrollPos.x, myTransform.position.y, myTransform.position.z);
+            Vector3 targetPos = new Vector3(targetScrollPos.x, myTransform.localPosition.y, myTransform.localPosition.z);
             while (!scrollDone) {
-                float xDiff = targetPos.x - myTransform.position.x;
+                float xDiff = targetPos.x - myTransform.localPosition.x;
                 if (Mathf.Abs(xDiff) < 0.01f) {
                     scrollDone = true;
                 }
 
-                myTransform.position = Vector3.Lerp(myTransform.position, targetPos, SimpleGUI.instance.timeDeltaReal * 5.0f);
+                myTransform.localPosition = Vector3.Lerp(myTransform.localPosition, targetPos, SimpleGUI.instance.timeDeltaReal * 5.0f);
                 yield return null;
             }
         }
@@ -228,10 +228,10 @@ public class SimpleGUISwipeContainer : SimpleGUIContainer {
 
         if (instantScroll) {
             if (layoutMode == LayoutMode.VERTICAL) {
-                myTransform.position = new Vector3(myTransform.position.x, targetScrollPos.y, myTransform.position.z);
+                myTransform.localPosition = new Vector3(myTransform.localPosition.x, targetScrollPos.y, myTransform.localPosition.z);
             } else {
 
-                myTransform.position = new Vector3(targetScrollPos.x, myTransform.position.y, myTransform.position.z);
+                myTransform.localPosition = new Vector3(targetScrollPos.x, myTransform.localPosition.y, myTransform.localPosition.z);
             }
 
             // The sound plays only on an instant jump and only when it is not already playing.
