@@ -74,8 +74,9 @@ public class SimpleObjectMulti : SimpleGUIElement {
 
         GameUtil.setLayerRecursively(myObject, SimpleGUI.instance.guiBaseLayer + guiLayer);
 
-        // Renderers are appended without clearing the list first, so calling setObject again keeps
+        // The list is cleared first, so calling setObject again drops
         // the renderers of the previous object.
+        myRenderers.Clear();
         Renderer[] rends = myObject.GetComponentsInChildren<Renderer>();
         for (int i = 0; i < rends.Length; i++) {
             myRenderers.Add(rends[i]);
@@ -159,8 +160,8 @@ public class SimpleObjectMulti : SimpleGUIElement {
             return res;
         } else if (anchorPoint == AnchorPoint.CENTER) {
             Bounds bounds = getMergedBounds();
-            // Negated world centre of the merged bounds, not an offset relative to the transform.
-            Vector3 res = -bounds.center;
+            // Offset of the transform position relative to the world centre of the merged bounds.
+            Vector3 res = myTransform.position - bounds.center;
             return res;
         }
         return Vector3.zero;
