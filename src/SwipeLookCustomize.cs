@@ -83,9 +83,9 @@ public class SwipeLookCustomize : SimpleGUIElement {
 
   public override void processController() {
     if ( InputHandler.instance.mapControllerInput[ InputHandler.ControllerInput.RStickX ].getAxis() != 0f ) {
-      // Unlike the swipe, the stick adds the full previous turn without halving. So the turn grows
-      // each frame while the stick is held.
-      tmp = InputHandler.instance.mapControllerInput[ InputHandler.ControllerInput.RStickX ].getAxis() * turnSpeed * SimpleGUI.instance.timeDeltaReal + lastTurnSpeed;
+      // Like the swipe, the stick averages this frame's turn with the last one. So the turn settles
+      // to a steady rate while the stick is held.
+      tmp = ( InputHandler.instance.mapControllerInput[ InputHandler.ControllerInput.RStickX ].getAxis() * turnSpeed * SimpleGUI.instance.timeDeltaReal + lastTurnSpeed ) * 0.5f;
       PlayerInterface.instance.currentActor.myTransform.Rotate( 0f, -tmp, 0f );
       lastTurnSpeed = tmp;
     } else {
