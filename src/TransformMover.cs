@@ -57,6 +57,7 @@ public class TransformMover : MonoBehaviour
 
 	public void startMove(Vector3 pos, float delay)
 	{
+		StopAllCoroutines();
 		StartCoroutine(doMove(pos, delay));
 	}
 
@@ -157,7 +158,7 @@ public class TransformMover : MonoBehaviour
 			{
 				// Within one unit, speed scales with the remaining distance, e.g. at 0.5 away it
 				// moves at half speed, easing in.
-				myTransform.position += dir * (Vector3.Distance(pos, myTransform.position) * speed * Time.deltaTime);
+				myTransform.position += dir * (Vector3.Distance(pos, tmpPos) * speed * Time.deltaTime);
 
 				if (Util.isValid(animMove))
 				{
