@@ -80,6 +80,7 @@ public class SimpleGUIContainer : SimpleGUIElement
 	protected bool grabbed = false;
 	protected float scrollX = 0;
 	protected float scrollY = 0;
+	protected Coroutine scrollRoutine;
 
 	protected bool axisInput;
 	protected SimpleGUIElement currentNavElem;
@@ -697,7 +698,8 @@ public class SimpleGUIContainer : SimpleGUIElement
 		{
 			grabbed = true;
 			targetScrollPos = myTransform.localPosition;
-			StartCoroutine(scrollContainer());
+			if (scrollRoutine != null) StopCoroutine(scrollRoutine);
+			scrollRoutine = StartCoroutine(scrollContainer());
 		}
 		return true;
 	}

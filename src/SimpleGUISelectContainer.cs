@@ -69,7 +69,8 @@ public class SimpleGUISelectContainer : SimpleGUIContainer {
         if (scrollable) {
             grabbed = true;
             targetScrollPos = myTransform.localPosition;
-            StartCoroutine(scrollContainer());
+            if (scrollRoutine != null) StopCoroutine(scrollRoutine);
+            scrollRoutine = StartCoroutine(scrollContainer());
         }
 
         return true;
