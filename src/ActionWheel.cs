@@ -95,17 +95,17 @@ public class ActionWheel : SimpleGUIElement
 			}
 
 			// select the item, simulate existing behavior
-			int axisDU = InputHandler.instance.mapControllerInput[InputHandler.ControllerInput.LTrigger].getAxisDiscreteWithInterval();
+			int axisTrigger = InputHandler.instance.mapControllerInput[InputHandler.ControllerInput.LTrigger].getAxisDiscreteWithInterval();
 			// Either trigger fires the highlighted slot; the else keeps both triggers from firing
 			// it twice in one frame.
-			if (axisDU != 0)
+			if (axisTrigger != 0)
 			{
 				simulatePressAndRelease(controllerIndex);
 			}
 			else
 			{
-				axisDU = InputHandler.instance.mapControllerInput[InputHandler.ControllerInput.RTrigger].getAxisDiscreteWithInterval();
-				if (axisDU != 0)
+				axisTrigger = InputHandler.instance.mapControllerInput[InputHandler.ControllerInput.RTrigger].getAxisDiscreteWithInterval();
+				if (axisTrigger != 0)
 				{
 					simulatePressAndRelease(controllerIndex);
 				}

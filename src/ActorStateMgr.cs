@@ -662,16 +662,16 @@ public class ActorStateMgr : GameBehaviour
 				bool isAtEnd;
 				Vector3 nextPos = patrol.getNextPatrolPosition (m_actor.myTransform.position, out isAtEnd);
 				
-				int randomWait = 0;
+				int waitSeconds = 0;
 				
 				if (isAtEnd) {
 					// Delays are cut to whole seconds, so 2.9 waits 2.
-					randomWait = (int)patrol.delayAtEnd;
+					waitSeconds = (int)patrol.delayAtEnd;
 				} else {
-					randomWait = (int)patrol.delayAtPoints;
+					waitSeconds = (int)patrol.delayAtPoints;
 				}
 				
-				for (int i = 0; i < randomWait; i++) {
+				for (int i = 0; i < waitSeconds; i++) {
 					if (isEnemyNearby()) {
 						i = 9999;	
 					}

@@ -43,7 +43,7 @@ public class BtnHourSlider : SimpleEventHandler {
 		hours = newOption;
 		
 		// Time after waiting the chosen hours, used for the shown description.
-		int day = MyGameMgr.gameTick + hours * MyGameMgr.TICKS_PER_HOUR;
-		txtHours.setText( hours.ToString() + " hours (" + MyGameMgr.getTimeDesc(day) + ")" );
+		int tick = MyGameMgr.gameTick + hours * MyGameMgr.TICKS_PER_HOUR;
+		txtHours.setText( hours.ToString() + " hours (" + MyGameMgr.getTimeDesc(tick) + ")" );
 	}
 }

@@ -170,13 +170,13 @@ public class DetailPack : GameBehaviour, QuadTreeStreamHandler
 
 	public DetailPackInfo createDetailPackInfo()
 	{
-		GameObject gameObject = new GameObject("detailPackNode");
-		gameObject.layer = objectLayer;
-		MeshFilter meshFilter = (MeshFilter)gameObject.AddComponent(typeof(MeshFilter));
+		GameObject objNode = new GameObject("detailPackNode");
+		objNode.layer = objectLayer;
+		MeshFilter meshFilter = (MeshFilter)objNode.AddComponent(typeof(MeshFilter));
 		Mesh mesh = meshFilter.mesh;
-		MeshRenderer meshRenderer = (MeshRenderer)gameObject.AddComponent(typeof(MeshRenderer));
+		MeshRenderer meshRenderer = (MeshRenderer)objNode.AddComponent(typeof(MeshRenderer));
 		meshRenderer.castShadows = false;
-		DetailPackInfo detailPackInfo = new DetailPackInfo(gameObject, meshRenderer, mesh);
+		DetailPackInfo detailPackInfo = new DetailPackInfo(objNode, meshRenderer, mesh);
 		objPool.Add(detailPackInfo);
 		// New entries start cleared, so they count as free until a node is assigned.
 		detailPackInfo.clear();

@@ -25,25 +25,25 @@ public class EvtConfigureFather : CutSceneEvent
 	protected void configure()
 	{
 		string modelId = PlayerInterface.instance.currentActor.defaultModelId;
-		string actorId = null;
+		string fatherModelId = null;
 
 		if (modelId.Contains ("elf"))
 		{
-			actorId = "elfMaleFather";
+			fatherModelId = "elfMaleFather";
 		}
 		else if (modelId.Contains ("troll"))
 		{
-			actorId = "trollMaleFather";
+			fatherModelId = "trollMaleFather";
 		}
 		else
 		{
-			actorId = "humanMaleFather";
+			fatherModelId = "humanMaleFather";
 		}
 
 		// Requires a scene object named Father with a GameActor.
 		GameObject objFather = GameObject.Find("Father");
 		GameActor actor = objFather.GetComponent<GameActor>();
-		actor.modelId = actorId;
+		actor.modelId = fatherModelId;
 		Debug.Log ("Setting father model ID: " + actor.modelId);
 	}
 

@@ -44,12 +44,11 @@ public class Fish  : MonoBehaviour {
             return;
         }
 
-        float min, max;
-        if (MyGameMgr.getInstance().isWater(startPos, out min, out max)) {
-            // Keeps the fish half a unit below the surface. The lower bound mixes max and min as
-            // written.
-            rangeY.x = max + 0.5f - min;
-            rangeY.y = max - 0.5f;
+        float depth, surfaceY;
+        if (MyGameMgr.getInstance().isWater(startPos, out depth, out surfaceY)) {
+            // Keeps the fish half a unit below the surface and half a unit above the bottom.
+            rangeY.x = surfaceY + 0.5f - depth;
+            rangeY.y = surfaceY - 0.5f;
         }
         else {
             // Outside water the band collapses to the spawn height, so the fish only moves

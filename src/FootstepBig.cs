@@ -80,9 +80,9 @@ public class FootstepBig : MonoBehaviour
 		CameraMgr.instance.shakeCamera(myTransform.position, camShake.x, camShake.y);
 		if (prefabParticle != null)
 		{
-			GameObject gameObject = ObjectPoolMgr.instance.retrieveAutoObject(prefabParticle);
-			gameObject.transform.position = myTransform.position;
-			ObjectPoolMgr.instance.returnObject(gameObject, 2f, 1f);
+			GameObject objParticle = ObjectPoolMgr.instance.retrieveAutoObject(prefabParticle);
+			objParticle.transform.position = myTransform.position;
+			ObjectPoolMgr.instance.returnObject(objParticle, 2f, 1f);
 		}
 		lastSoundPos = myTransform.position;
 		readyToStep = false;

@@ -70,8 +70,8 @@ public class GUIEffectBasic : GUIEffect
         }
         else if (elem is SimpleGUIContainer)
         {
-            SimpleGUIContainer hilight = (SimpleGUIContainer)elem;
-            foreach (SimpleGUIElement child in hilight.getChildren())
+            SimpleGUIContainer container = (SimpleGUIContainer)elem;
+            foreach (SimpleGUIElement child in container.getChildren())
             {
                 if (child is SimpleGUIMesh)
                 {

@@ -45,30 +45,30 @@ public class GamePanel : MonoBehaviour, ContainerListener
     {
     }
 
-    public void showStatusMsg(GameActor actorSource, CombatEvent.CombatResult combatResult, Color c)
+    public void showStatusMsg(GameActor actor, CombatEvent.CombatResult combatResult, Color c)
     {
         String msg = combatResult.ToString();
-        showStatusMsg(actorSource, msg, c, true);
+        showStatusMsg(actor, msg, c, true);
     }
 
-    public void showStatusMsg(GameActor actorSource, String msg, Color c)
+    public void showStatusMsg(GameActor actor, String msg, Color c)
     {
-        showStatusMsg(actorSource, msg, c, true);
+        showStatusMsg(actor, msg, c, true);
     }
 
-    public void showStatusMsgDamage(GameActor actorSource, int damage)
+    public void showStatusMsgDamage(GameActor actor, int damage)
     {
-        if (actorSource.isPlayer())
+        if (actor.isPlayer())
         {
-            showStatusMsg(actorSource, damage.ToString(), Color.red, true);
+            showStatusMsg(actor, damage.ToString(), Color.red, true);
         }
         else
         {
-            showStatusMsg(actorSource, damage.ToString(), Color.yellow, true);
+            showStatusMsg(actor, damage.ToString(), Color.yellow, true);
         }
     }
 
-    public void showStatusMsg(GameActor actorSource, String msg, Color c, bool scrollUp)
+    public void showStatusMsg(GameActor actor, String msg, Color c, bool scrollUp)
     {
         SimpleText txt = (SimpleText) myContainer.getGuiPoolElement();
         txt.setText(msg);
@@ -86,7 +86,7 @@ public class GamePanel : MonoBehaviour, ContainerListener
         Vector3 pos = Vector3.zero;
         if (CameraMgr.instance.cameraModeId == CameraMgr.Mode.First)
         {
-            if (actorSource == PlayerInterface.instance.currentActor)
+            if (actor == PlayerInterface.instance.currentActor)
             {
                 // For the viewing player the text sits 2 units in front of the camera instead of
                 // at the actor.
@@ -94,7 +94,7 @@ public class GamePanel : MonoBehaviour, ContainerListener
             }
             else
             {
-                pos = actorSource.myTransform.position + actorSource.getCharacterController().center
+                pos = actor.myTransform.position + actor.getCharacterController().center
                   + (nextStatusOffset) * Vector3.up;
             }
             // Steps up by 0.10 per message and wraps to 0 once it passes 0.30, so only a few
@@ -107,7 +107,7 @@ public class GamePanel : MonoBehaviour, ContainerListener
         }
         else
         {
-            pos = actorSource.myTransform.position + actorSource.getCharacterController().center;
+            pos = actor.myTransform.position + actor.getCharacterController().center;
         }
         StartCoroutine(updateStatusText(pos, txt, scrollUp));
     }

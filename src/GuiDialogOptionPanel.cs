@@ -300,9 +300,9 @@ public class GuiDialogOptionPanel : SimpleEventHandler, DialogOptionListener, Co
                                 if (Util.isValid(questDef.itemOnAccept) == true) {
                                     // Items are comma separated, each given with quantity "1";
                                     // spaces around the commas are kept in the item names.
-                                    string[] assets = questDef.itemOnAccept.Split(',');
-                                    for (int i=0; i<assets.Length; i++) {
-                                        action = new ActionDef(ActionDef.ADD_ITEM, assets[i], "1");
+                                    string[] itemIds = questDef.itemOnAccept.Split(',');
+                                    for (int i=0; i<itemIds.Length; i++) {
+                                        action = new ActionDef(ActionDef.ADD_ITEM, itemIds[i], "1");
                                         questOption.addAction(action);
                                     }
                                 }

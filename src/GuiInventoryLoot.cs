@@ -189,8 +189,8 @@ public class GuiInventoryLoot : GuiInventory
         {
             // The gold entry (null data) moves all the container's gold to the player and sets the
             // container's gold to 0.
-            ItemInstance iii = (ItemInstance)currentSelection.getDataObject();
-            if(iii == null)
+            ItemInstance selectedItem = (ItemInstance)currentSelection.getDataObject();
+            if(selectedItem == null)
             {
                 PlayerInterface.instance.currentActor.inventory.modifyGold(inventoryToDisplay.getGold());
                 inventoryToDisplay.setGold(0);
@@ -201,14 +201,14 @@ public class GuiInventoryLoot : GuiInventory
                 // Adds one instance per unit of quantity, each copying the enchantments, before
                 // the source stack is removed. A quantity of 0 adds nothing but still removes the
                 // entry.
-                for(int i=0; i<iii.currentQuantity; i++)
+                for(int i=0; i<selectedItem.currentQuantity; i++)
                 {
-                    ItemInstance item = PlayerInterface.instance.currentActor.inventory.addItemInstance(iii.def);
-                    item.cloneEnchantments(iii);
+                    ItemInstance item = PlayerInterface.instance.currentActor.inventory.addItemInstance(selectedItem.def);
+                    item.cloneEnchantments(selectedItem);
                     item.isStolen |= itemsTakenAreStolen;
                 }
 
-                inventoryToDisplay.removeItemInstance(iii);
+                inventoryToDisplay.removeItemInstance(selectedItem);
                 playTakeSound();
             }
 
@@ -231,15 +231,15 @@ public class GuiInventoryLoot : GuiInventory
         }
         else if(elem.elemData1 == "PutItem")
         {
-            ItemInstance iii = (ItemInstance)currentSelection.getDataObject();
-            if(iii != null)
+            ItemInstance selectedItem = (ItemInstance)currentSelection.getDataObject();
+            if(selectedItem != null)
             {
                 // The gold entry (null data) has no Put action, so only real items are moved into
                 // the container.
-                for(int i=0; i<iii.currentQuantity; i++)
+                for(int i=0; i<selectedItem.currentQuantity; i++)
                 {
-                    ItemInstance item = inventoryToDisplay.addItemInstance(iii.def);
-                    item.cloneEnchantments(iii);
+                    ItemInstance item = inventoryToDisplay.addItemInstance(selectedItem.def);
+                    item.cloneEnchantments(selectedItem);
                 }
                 
 
@@ -250,7 +250,7 @@ public class GuiInventoryLoot : GuiInventory
 
                 // The item leaves the player's inventory only after the loot list is refreshed.
                 // That refresh does not touch the backpack, which has already lost the element.
-                PlayerInterface.instance.currentActor.inventory.removeItemInstance(iii);
+                PlayerInterface.instance.currentActor.inventory.removeItemInstance(selectedItem);
                 playTakeSound();
             }
         }

@@ -71,9 +71,9 @@ public class GuiTalentDetailsPanel : SimpleEventHandler, ContainerListener
 		string levelStr = string.Empty;
 		if(PlayerInterface.instance.currentActor.talentMgr.hasTalent(id))
 		{
-			TalentInstance instance = PlayerInterface.instance.currentActor.talentMgr.getTalentInstance(id);
-			txtTalentDescMain.setText(talentDef.getBaseDesc(instance.rank));
-			txtTalentDesc.setText(talentDef.getTalentLevelDesc(instance.rank));
+			TalentInstance ti = PlayerInterface.instance.currentActor.talentMgr.getTalentInstance(id);
+			txtTalentDescMain.setText(talentDef.getBaseDesc(ti.rank));
+			txtTalentDesc.setText(talentDef.getTalentLevelDesc(ti.rank));
 		}
 		else
 		{

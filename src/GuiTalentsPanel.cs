@@ -346,8 +346,8 @@ public class GuiTalentsPanel : SimpleEventHandler, ContainerListener
 		List<TalentDef> listTalents = TalentDefMgr.getTalentDefsByTag(getCurrentGroupId());
 		foreach(TalentDef def in listTalents)
 		{
-			List<Vector2> offsets = new List<Vector2>();
-			showAbilities(def, Vector2.zero, offsets);
+			List<Vector2> points = new List<Vector2>();
+			showAbilities(def, Vector2.zero, points);
 		}
 	}
 	

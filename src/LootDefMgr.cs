@@ -78,9 +78,9 @@ public class LootDefMgr : MonoBehaviour
 		// whole check.
 		foreach(KeyValuePair<string,LootDef> kvp in dictLootDef) 
 		{
-			foreach(LootItemDef itemDef in kvp.Value.listLootItems) 
+			foreach(LootItemDef lootItemDef in kvp.Value.listLootItems) 
 			{
-                foreach(string itemDefId in itemDef.itemDefIds) 
+                foreach(string itemDefId in lootItemDef.itemDefIds) 
                 {
     				// Each missing id is also logged by ItemDefMgr.getItemDef.
     				ItemDef def = ItemDefMgr.getItemDef( itemDefId );

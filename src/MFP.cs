@@ -916,10 +916,9 @@ public static class MFP
 
 
         Transform HipPoint = animator.GetBoneTransform(HumanBodyBones.Hips);
-        // These hold the toe bones despite the names. They replace the toe transforms taken as
-        // parameters in other overloads.
-        Transform LeftFoot = animator.GetBoneTransform(HumanBodyBones.LeftToes);
-        Transform RightFoot = animator.GetBoneTransform(HumanBodyBones.RightToes);
+        // These replace the toe transforms taken as parameters in other overloads.
+        Transform L_Toe = animator.GetBoneTransform(HumanBodyBones.LeftToes);
+        Transform R_Toe = animator.GetBoneTransform(HumanBodyBones.RightToes);
 
 
         L_Y = new UnityEngine.Ray(new Vector3(animator.GetIKPosition(AvatarIKGoal.LeftFoot).x, HipPoint.position.y,
@@ -943,7 +942,7 @@ public static class MFP
             Debug.DrawLine(L_Y.origin, LYH.point, Color.green);
 
 
-            Vector3 NewTemp_L = new Vector3(LeftFoot.position.x, animator.GetIKPosition(AvatarIKGoal.LeftFoot).y, LeftFoot.position.z);
+            Vector3 NewTemp_L = new Vector3(L_Toe.position.x, animator.GetIKPosition(AvatarIKGoal.LeftFoot).y, L_Toe.position.z);
             // Temp_n_L equals NewTemp_L: both take x and z from the toe bone and y from the heel
             // target.
             Vector3 Temp_n_L = new Vector3(NewTemp_L.x, animator.GetIKPosition(AvatarIKGoal.LeftFoot).y, NewTemp_L.z);
@@ -980,7 +979,7 @@ public static class MFP
             Debug.DrawLine(R_Y.origin, RYH.point, Color.green);
 
 
-            Vector3 NewTemp_R = new Vector3(RightFoot.position.x, animator.GetIKPosition(AvatarIKGoal.RightFoot).y, RightFoot.position.z);
+            Vector3 NewTemp_R = new Vector3(R_Toe.position.x, animator.GetIKPosition(AvatarIKGoal.RightFoot).y, R_Toe.position.z);
             Vector3 Temp_n_R = new Vector3(NewTemp_R.x, animator.GetIKPosition(AvatarIKGoal.RightFoot).y, NewTemp_R.z);
             Vector3 FixTemp_R = new Vector3(Temp_n_R.x, Temp_n_R.y + (HeelOffset * 2.0f), Temp_n_R.z);
             R_Z = new UnityEngine.Ray(FixTemp_R, new Vector3(0f, -1f, 0f));
@@ -1042,8 +1041,8 @@ public static class MFP
 
 
         Transform HipPoint = animator.GetBoneTransform(HumanBodyBones.Hips);
-        Transform LeftFoot = animator.GetBoneTransform(HumanBodyBones.LeftToes);
-        Transform RightFoot = animator.GetBoneTransform(HumanBodyBones.RightToes);
+        Transform L_Toe = animator.GetBoneTransform(HumanBodyBones.LeftToes);
+        Transform R_Toe = animator.GetBoneTransform(HumanBodyBones.RightToes);
 
         L_Y = new UnityEngine.Ray(new Vector3(animator.GetIKPosition(AvatarIKGoal.LeftFoot).x, HipPoint.position.y,
                                      animator.GetIKPosition(AvatarIKGoal.LeftFoot).z), new Vector3(0f, -1f, 0f));
@@ -1066,7 +1065,7 @@ public static class MFP
             Debug.DrawLine(L_Y.origin, LYH.point, Color.green);
 
 
-            Vector3 NewTemp_L = new Vector3(LeftFoot.position.x, animator.GetIKPosition(AvatarIKGoal.LeftFoot).y, LeftFoot.position.z);
+            Vector3 NewTemp_L = new Vector3(L_Toe.position.x, animator.GetIKPosition(AvatarIKGoal.LeftFoot).y, L_Toe.position.z);
             Vector3 Temp_n_L = new Vector3(NewTemp_L.x, animator.GetIKPosition(AvatarIKGoal.LeftFoot).y, NewTemp_L.z);
             Vector3 FixTemp_L = new Vector3(Temp_n_L.x, Temp_n_L.y + (HeelOffset * 2.0f), Temp_n_L.z);
             L_Z = new UnityEngine.Ray(FixTemp_L, new Vector3(0f, -1f, 0f));
@@ -1099,7 +1098,7 @@ public static class MFP
             Debug.DrawLine(R_Y.origin, RYH.point, Color.green);
 
 
-            Vector3 NewTemp_R = new Vector3(RightFoot.position.x, animator.GetIKPosition(AvatarIKGoal.RightFoot).y, RightFoot.position.z);
+            Vector3 NewTemp_R = new Vector3(R_Toe.position.x, animator.GetIKPosition(AvatarIKGoal.RightFoot).y, R_Toe.position.z);
             Vector3 Temp_n_R = new Vector3(NewTemp_R.x, animator.GetIKPosition(AvatarIKGoal.RightFoot).y, NewTemp_R.z);
             Vector3 FixTemp_R = new Vector3(Temp_n_R.x, Temp_n_R.y + (HeelOffset * 2.0f), Temp_n_R.z);
             R_Z = new UnityEngine.Ray(FixTemp_R, new Vector3(0f, -1f, 0f));

@@ -102,12 +102,12 @@ public class MeshTrail : MonoBehaviour
 	{
 		if (sections.Count == 0)
 		{
-			TrailSection item;
-			item = new TrailSection();
-			item.p1 = myTransform.position;
-			item.p2 = tTrailBottom.position;
-			item.time = currentTime;
-			sections.Insert(0, item);
+			TrailSection section;
+			section = new TrailSection();
+			section.p1 = myTransform.position;
+			section.p2 = tTrailBottom.position;
+			section.time = currentTime;
+			sections.Insert(0, section);
 			return;
 		}
 		sectionLast = sections[0];
@@ -118,17 +118,17 @@ public class MeshTrail : MonoBehaviour
 		curveFactor2 = 0.075f * Vector3.Distance(sectionLast.p2, tTrailBottom.position);
 		for (int i = 0; i < sectionDiv; i++)
 		{
-			TrailSection item2;
-			item2 = new TrailSection();
+			TrailSection section;
+			section = new TrailSection();
 			// With sectionDiv 4, tLocal is 0.25, 0.5, 0.75 and 1. sin(pi*t) peaks mid-gap and is
 			// zero at the new edge.
 			tLocal = (float)(i + 1) * (1f / (float)sectionDiv);
-			item2.p1 = Vector3.Slerp(sectionLast.p1, myTransform.position, tLocal);
-			item2.p1 += localUp * Mathf.Sin(tLocal * ((float)Math.PI)) * curveFactor1;
-			item2.p2 = Vector3.Slerp(sectionLast.p2, tTrailBottom.position, tLocal);
-			item2.p2 += localUp * Mathf.Sin(tLocal * ((float)Math.PI)) * curveFactor2;
-			item2.time = Mathf.Lerp(sectionLast.time, currentTime, tLocal);
-			sections.Insert(0, item2);
+			section.p1 = Vector3.Slerp(sectionLast.p1, myTransform.position, tLocal);
+			section.p1 += localUp * Mathf.Sin(tLocal * ((float)Math.PI)) * curveFactor1;
+			section.p2 = Vector3.Slerp(sectionLast.p2, tTrailBottom.position, tLocal);
+			section.p2 += localUp * Mathf.Sin(tLocal * ((float)Math.PI)) * curveFactor2;
+			section.time = Mathf.Lerp(sectionLast.time, currentTime, tLocal);
+			sections.Insert(0, section);
 		}
 	}
 
@@ -145,38 +145,38 @@ public class MeshTrail : MonoBehaviour
 		for (int i = 0; i < sections.Count; i++)
 		{
 			currentSection = sections[i];
-			float num2 = 0f;
+			float age = 0f;
 			if (i != 0)
 			{
 				// The newest section keeps u = 0 and full startColor. Older ones fade toward
 				// endColor as their age nears sectionDuration.
-				num2 = Mathf.Clamp01((currentTime - currentSection.time) / sectionDuration);
+				age = Mathf.Clamp01((currentTime - currentSection.time) / sectionDuration);
 			}
 			// Points are stored in world space and converted here because the renderer applies
 			// this transform. Even indices are the bottom edge, odd ones the top.
 			vertices[i * 2] = localSpaceTransform.MultiplyPoint(currentSection.p2);
 			vertices[i * 2 + 1] = localSpaceTransform.MultiplyPoint(currentSection.p1);
-			uv[i * 2] = new Vector2(num2, 0f);
-			uv[i * 2 + 1] = new Vector2(num2, 1f);
-			Color color = Color.Lerp(startColor, endColor, num2);
+			uv[i * 2] = new Vector2(age, 0f);
+			uv[i * 2 + 1] = new Vector2(age, 1f);
+			Color color = Color.Lerp(startColor, endColor, age);
 			colors[i * 2] = color;
 			colors[i * 2 + 1] = color;
 		}
 		// Two triangles join each pair of adjacent sections, so 5 sections give 4 quads and 24
 		// indices.
-		int[] array = new int[(sections.Count - 1) * 2 * 3];
-		for (int j = 0; j < array.Length / 6; j++)
+		int[] triangles = new int[(sections.Count - 1) * 2 * 3];
+		for (int j = 0; j < triangles.Length / 6; j++)
 		{
-			array[j * 6] = j * 2;
-			array[j * 6 + 1] = j * 2 + 1;
-			array[j * 6 + 2] = j * 2 + 2;
-			array[j * 6 + 3] = j * 2 + 2;
-			array[j * 6 + 4] = j * 2 + 1;
-			array[j * 6 + 5] = j * 2 + 3;
+			triangles[j * 6] = j * 2;
+			triangles[j * 6 + 1] = j * 2 + 1;
+			triangles[j * 6 + 2] = j * 2 + 2;
+			triangles[j * 6 + 3] = j * 2 + 2;
+			triangles[j * 6 + 4] = j * 2 + 1;
+			triangles[j * 6 + 5] = j * 2 + 3;
 		}
 		mesh.vertices = vertices;
 		mesh.colors = colors;
 		mesh.uv = uv;
-		mesh.triangles = array;
+		mesh.triangles = triangles;
 	}
 }

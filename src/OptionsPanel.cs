@@ -14,8 +14,8 @@ public class OptionsPanel : SimpleEventHandler {
 
     private void Awake() {
         string[] displayVal = new string[] { "Low", "Medium", "High", "Very High" };
-        int[] int16Val = new int[] { (int)GraphicsQuality.LOW, (int)GraphicsQuality.MEDIUM, (int)GraphicsQuality.HIGH, (int)GraphicsQuality.VERY_HIGH };
-        GameVarMgr.registerOptionInt("GraphicQuality", displayVal, int16Val, (int)GraphicsQuality.VERY_HIGH);
+        int[] intVal = new int[] { (int)GraphicsQuality.LOW, (int)GraphicsQuality.MEDIUM, (int)GraphicsQuality.HIGH, (int)GraphicsQuality.VERY_HIGH };
+        GameVarMgr.registerOptionInt("GraphicQuality", displayVal, intVal, (int)GraphicsQuality.VERY_HIGH);
     }
 
     public override void onEvent(SimpleGUIElement elem) {

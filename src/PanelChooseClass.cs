@@ -75,16 +75,15 @@ public class PanelChooseClass : SimpleEventHandler, ContainerListener {
     public void refreshDisplay() {
 		reset();
 
-        // The variable is named races but holds class definitions; each quad stores the class id
-        // in elemData1, which "Next" later copies to classId.
-        List<CharClassDef> races = ClassDefMgr.getCharClasses(PlayerDataMgr.instance.mainActor.modelId);
+        // Each quad stores the class id in elemData1, which "Next" later copies to classId.
+        List<CharClassDef> classDefs = ClassDefMgr.getCharClasses(PlayerDataMgr.instance.mainActor.modelId);
         int ord = 0;
-        foreach (CharClassDef race in races) {
+        foreach (CharClassDef classDef in classDefs) {
             SimpleQuad quad = getNextQuad();
-            quad.elemData1 = race.id;
-            quad.setDataObject(race);
+            quad.elemData1 = classDef.id;
+            quad.setDataObject(classDef);
 			quad.containerOrder = ord;
-            quad.setLabelText(race.id);
+            quad.setLabelText(classDef.id);
             ord++;
         }
 		myContainer.layout();

@@ -337,10 +337,10 @@ public class QuestMgr : GameBehaviour,InventoryListener {
 			
 			List<string> listSteps = qi.getListActiveQuestSteps();
 			dt.setInt(getDataId(index, "stepCount"), listSteps.Count);
-			int index2 = 0;
+			int stepIndex = 0;
 			foreach (string stepName in listSteps) {
-				dt.setString(getStepDataId(index, index2), stepName);
-				index2++;
+				dt.setString(getStepDataId(index, stepIndex), stepName);
+				stepIndex++;
 			}
 			
 			dt.setBool(getDataId(index, "isComplete"), qi.isComplete);

@@ -186,9 +186,9 @@ public class SimpleGUIContainerOld : SimpleGUIElement
 
 
     #region animator
-    public void animateToPositionGuiRelative2(Vector2 relPos, float delayTime, float animTime)
+    public void animateToPositionGuiRelative2(Vector2 targetRelPos, float delayTime, float animTime)
     {
-        StartCoroutine(AnimatePositionContainerGui(relPos, delayTime, animTime));
+        StartCoroutine(AnimatePositionContainerGui(targetRelPos, delayTime, animTime));
     }
 
     /// <summary>

@@ -98,21 +98,21 @@ public class SoundPoolMgr : MonoBehaviour {
 		return result;
 	}
 
-	public void registerCombatTarget(SoundPoolCombatTarget.PoolId srcPoolId, SoundPoolCombatTarget srcPool) {
-		if (!dictCombatTarget.ContainsKey(srcPoolId)) {
-			srcPool.gameObject.transform.parent = this.transform;
-			DontDestroyOnLoad(srcPool.gameObject);
-			dictCombatTarget.Add(srcPoolId, srcPool);
+	public void registerCombatTarget(SoundPoolCombatTarget.PoolId targetPoolId, SoundPoolCombatTarget targetPool) {
+		if (!dictCombatTarget.ContainsKey(targetPoolId)) {
+			targetPool.gameObject.transform.parent = this.transform;
+			DontDestroyOnLoad(targetPool.gameObject);
+			dictCombatTarget.Add(targetPoolId, targetPool);
 		}
 	}
 
-	public SoundPoolCombatTarget getSoundPoolCombatTarget(SoundPoolCombatTarget.PoolId srcPoolId) {
+	public SoundPoolCombatTarget getSoundPoolCombatTarget(SoundPoolCombatTarget.PoolId targetPoolId) {
 		SoundPoolCombatTarget result = null;
-		if (dictCombatTarget.TryGetValue(srcPoolId, out result)) {
+		if (dictCombatTarget.TryGetValue(targetPoolId, out result)) {
 			return result;
 		}
 		
-		GameObject newObj = Instantiate(Resources.Load(SoundPoolCombatTarget.getPoolPrefabName(srcPoolId)) as GameObject) as GameObject;
+		GameObject newObj = Instantiate(Resources.Load(SoundPoolCombatTarget.getPoolPrefabName(targetPoolId)) as GameObject) as GameObject;
 		result = newObj.GetComponent<SoundPoolCombatTarget>();
 
 		return result;

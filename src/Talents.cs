@@ -1061,11 +1061,11 @@ public class TalentMgr : MonoBehaviour, AttributeModifier
 	{
 		// Only passive talents add their attribute effects here; every instance must already have
 		// a rank of 0 or more, or the level lookup throws.
-		foreach (TalentInstance ta in talents)
+		foreach (TalentInstance ti in talents)
 		{
-			foreach (AttEffect ae in ta.def.talentLevels[ta.rank].listTalentEffects)
+			foreach (AttEffect ae in ti.def.talentLevels[ti.rank].listTalentEffects)
 			{
-				if (ae.attId == modInfo.attId && ta.def.isPassive())
+				if (ae.attId == modInfo.attId && ti.def.isPassive())
 				{
 					if (myActor == null)
 					{
@@ -1073,7 +1073,7 @@ public class TalentMgr : MonoBehaviour, AttributeModifier
 					}
 
 					// passive effect - reqs must be fullfilled 
-					if (ta.def.verifyEffectRequirements(myActor, false) || Time.timeScale == 0)
+					if (ti.def.verifyEffectRequirements(myActor, false) || Time.timeScale == 0)
 					{
 						modInfo.applyMod(ae.amount);
 					}
@@ -1312,9 +1312,9 @@ public class ItemTestSet
 				actor.inventory.addItemInstance(ItemDefMgr.getItemDef(s));
 			}
 			
-			ItemInstance ti = actor.inventory.findItembyId(s);
-			Debug.Log("Equip: " + ti.def.id + " - " + ti.def.name);
-			actor.equipItem(ti);
+			ItemInstance ii = actor.inventory.findItembyId(s);
+			Debug.Log("Equip: " + ii.def.id + " - " + ii.def.name);
+			actor.equipItem(ii);
 			actor.recordAttackTime();
 			
 			// Keeps the actor flagged combat-ready for seven seconds after each item is equipped.
@@ -1324,8 +1324,8 @@ public class ItemTestSet
 			// The set's icon comes from the first item in the list that has been equipped.
 			if (icon == null)
 			{
-				icon = ti.getGuiIconTexture();
-				iconName = ti.def.iconName;
+				icon = ii.getGuiIconTexture();
+				iconName = ii.def.iconName;
 			}
 		}
 	}

@@ -103,27 +103,27 @@ public class VirtualStick : SimpleQuad {
 				return;
 			}
 			bool keyPressed = false;
-			Vector2 vDir = Vector2.zero;
+			Vector2 keyOffset = Vector2.zero;
 			if(Input.GetKey(KeyCode.W) == true) {
 				keyPressed = true;
-				vDir.y += maxSpan;
+				keyOffset.y += maxSpan;
 			}
 			if(Input.GetKey(KeyCode.S) == true) {
 				keyPressed = true;
-				vDir.y -= maxSpan;
+				keyOffset.y -= maxSpan;
 			}
 			if(Input.GetKey(KeyCode.D) == true) {
 				keyPressed = true;
-				vDir.x += maxSpan;
+				keyOffset.x += maxSpan;
 			}
 			if(Input.GetKey(KeyCode.A) == true) {
 				keyPressed = true;
-				vDir.x -= maxSpan;
+				keyOffset.x -= maxSpan;
 			}
 			
 			if(keyPressed == true) {
 				Vector2 tPos = centerPos;
-				tPos += vDir;
+				tPos += keyOffset;
 				
 				calcState(tPos);
 				this.keysDownLastFrame = true;
