@@ -40,7 +40,7 @@ public class DataMgr
 		stm.writeInt( count );
 		
 		
-		IDictionaryEnumerator en = (IDictionaryEnumerator)htDataTable.GetEnumerator() as IDictionaryEnumerator;
+		IDictionaryEnumerator en = (IDictionaryEnumerator)htDataTable.GetEnumerator();
 		while ( en.MoveNext() )
 	    {
 	      string tableid = (string)en.Key;
@@ -110,7 +110,7 @@ public class DataMgr
 		// Ids are gathered first because removing from the dictionary while enumerating it would
 		// break the enumerator.
 		List<string> deletelist = new List<string>();
-		IDictionaryEnumerator en = ( IDictionaryEnumerator)htDataTable.GetEnumerator() as IDictionaryEnumerator;
+		IDictionaryEnumerator en = ( IDictionaryEnumerator)htDataTable.GetEnumerator();
 		while ( en.MoveNext() )
 	    {
 	      string tableid = (string)en.Key;

@@ -26,11 +26,11 @@ public class EvtAddComponent : CutSceneEvent
 		
 		if (obj != null)
 		{
-			Component comp = (Component)obj.GetComponent(compName);
+			Component comp = obj.GetComponent(compName);
 			
 			if (comp != null)
 			{
-				GameObject.Destroy ((UnityEngine.Object)comp);
+				GameObject.Destroy (comp);
 			}
 		}
 		

@@ -494,7 +494,7 @@ public class FileWriteStream
 		
 		writeInt( count );
 		
-	      IDictionaryEnumerator en = ( IDictionaryEnumerator)ht.GetEnumerator();
+	      IDictionaryEnumerator en = ht.GetEnumerator();
 	      while ( en.MoveNext() )
 	      {
 	        string key = (string)en.Key;
@@ -512,7 +512,7 @@ public class FileWriteStream
 		
 		writeInt( count );
 		
-	      IDictionaryEnumerator en = ( IDictionaryEnumerator)ht.GetEnumerator();
+	      IDictionaryEnumerator en = ht.GetEnumerator();
 	      while ( en.MoveNext() )
 	      {
 	        string key = (string)en.Key;

@@ -98,7 +98,7 @@ public class GameUtil {
 	public static void enableAllLights( GameObject objRoot ) {
 		if( objRoot == null ) return;
 		// Without the includeInactive flag, lights under inactive objects are skipped.
-		Light[] lights = objRoot.GetComponentsInChildren<Light>() as Light[];
+		Light[] lights = objRoot.GetComponentsInChildren<Light>();
 		for( int i=0; i<lights.Length; i++ ) {
 			lights[i].enabled = true;
 		}
@@ -106,7 +106,7 @@ public class GameUtil {
 	
 	public static void disableAllLights( GameObject objRoot ) {
 		if( objRoot == null ) return;
-		Light[] lights = objRoot.GetComponentsInChildren<Light>() as Light[];
+		Light[] lights = objRoot.GetComponentsInChildren<Light>();
 		for( int i=0; i<lights.Length; i++ ) {
 			lights[i].enabled = false;
 		}
@@ -114,11 +114,11 @@ public class GameUtil {
 	
 	public static void disableAllParticleEffects( GameObject objRoot ) {
 		if( objRoot == null ) return;
-		ParticleEmitter[] pes = objRoot.GetComponentsInChildren<ParticleEmitter>() as ParticleEmitter[];
+		ParticleEmitter[] pes = objRoot.GetComponentsInChildren<ParticleEmitter>();
 		for( int i=0; i<pes.Length; i++ ) {
 			pes[i].emit = false;
 		}
-		ParticleSystem[] effects = objRoot.GetComponentsInChildren<ParticleSystem>() as ParticleSystem[];
+		ParticleSystem[] effects = objRoot.GetComponentsInChildren<ParticleSystem>();
 		for( int i=0; i<effects.Length; i++ ) {
 			effects[i].enableEmission = false;
 		}		
@@ -126,14 +126,14 @@ public class GameUtil {
 	
 	public static void enableAllParticleEffects( GameObject objRoot ) {
 		if( objRoot == null ) return;
-		ParticleEmitter[] pes = objRoot.GetComponentsInChildren<ParticleEmitter>() as ParticleEmitter[];
+		ParticleEmitter[] pes = objRoot.GetComponentsInChildren<ParticleEmitter>();
 		for( int i=0; i<pes.Length; i++ ) {
 			// Old particles are cleared before emission restarts, so a re-enabled effect does not
 			// show leftovers from its last run.
 			pes[i].ClearParticles();
 			pes[i].emit = true;
 		}
-		ParticleSystem[] effects = objRoot.GetComponentsInChildren<ParticleSystem>() as ParticleSystem[];
+		ParticleSystem[] effects = objRoot.GetComponentsInChildren<ParticleSystem>();
 		for( int i=0; i<effects.Length; i++ ) {
 			// Turning emission back on alone does not start a stopped system, so Play is called as
 			// well.
@@ -158,14 +158,14 @@ public class GameUtil {
 	public static void enableAllTrailRenderers( GameObject objRoot ) {
 		// Sets a one-second trail length; no null check on the root here, unlike
 		// hideAllTrailRenderers.
-		TrailRenderer[] tRenderers = objRoot.GetComponentsInChildren<TrailRenderer>() as TrailRenderer[];
+		TrailRenderer[] tRenderers = objRoot.GetComponentsInChildren<TrailRenderer>();
 		for( int i=0; i<tRenderers.Length; i++ ) {
 			tRenderers[i].time = 1f;
 		}			
 	}
 	
 	public static void disableAllTrailRenderers( GameObject objRoot ) {
-		TrailRenderer[] tRenderers = objRoot.GetComponentsInChildren<TrailRenderer>() as TrailRenderer[];
+		TrailRenderer[] tRenderers = objRoot.GetComponentsInChildren<TrailRenderer>();
 		for( int i=0; i<tRenderers.Length; i++ ) {
 			tRenderers[i].time = 0f;
 		}			

@@ -23,8 +23,8 @@ public class GuiConfirmDialog : SimpleEventHandler {
 		instance = this;
 
 		// cache modal elements for fast processing
-		modalElements.Add((SimpleGUIElement)btnOK);
-		modalElements.Add((SimpleGUIElement)btnCancel);
+		modalElements.Add(btnOK);
+		modalElements.Add(btnCancel);
 	}
 
 	// send event typically to the object that originally invoked this dialog

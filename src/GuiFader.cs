@@ -63,7 +63,7 @@ public class GuiFader : MonoBehaviour {
         float currentTime = 0;
         bool done = false;
         // Requires a SimpleGUIElement on the same object; without one show below throws.
-        SimpleGUIElement elem = (SimpleGUIElement)GetComponent<SimpleGUIElement>();
+        SimpleGUIElement elem = GetComponent<SimpleGUIElement>();
         elem.show(true);	// show the element
 
         if(delayFadeStart > 0)

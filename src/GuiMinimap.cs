@@ -68,7 +68,7 @@ public class GuiMinimap : SimpleGUIElement, WorldLightListener
         screenXMax = maxRelX * Screen.width;
         screenYMin = minRelY * Screen.height;
         screenYMax = maxRelY * Screen.height;
-        ((SimpleGUI)(SimpleGUI.instance)).addElement(this, true);
+        SimpleGUI.instance.addElement(this, true);
 
         WorldLightMgr.instance.addListener(this);
     }

@@ -30,7 +30,7 @@ public class GuiTouchAction : SimpleGUIElement
         guiLayer = -9;
         screenYMin = minRelY * Screen.height;
         screenYMax = maxRelY * Screen.height;
-        (SimpleGUI.instance as SimpleGUI).addElement(this, true);
+        SimpleGUI.instance.addElement(this, true);
 
         tCamMain = Camera.main.transform;
         for (int i = 0; i < lookLayers.Length; i++)

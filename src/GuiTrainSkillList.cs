@@ -56,7 +56,7 @@ public class GuiTrainSkillList : SimpleEventHandler, ContainerListener {
             Attribute.AttributeId attId = Attribute.convertAttributeId(myContainer.getSelection().elemData1);
             string txtSummary = Attribute.attInfo[attId].desc;
 
-            txtSummary += " (" + (int)(PlayerInterface.instance.currentActor.attMgr.getAttributeValueInt(attId) + 10);
+            txtSummary += " (" + (PlayerInterface.instance.currentActor.attMgr.getAttributeValueInt(attId) + 10);
             txtSummary += " / " + (int)(MyGameMgr.getMaxSkillLevel(PlayerInterface.instance.currentActor.level) + 10) + ")";
             txtAttSummary.setText(txtSummary);
             elemTrainCost.setLabelText("" + getTrainingCost(attId));

@@ -23,7 +23,7 @@ public class ParticleDef
 	{
 		// Enum.Parse throws ArgumentException for a name that is not a member, and the match is
 		// case-sensitive.
-		return ((ParticleMount)(int)System.Enum.Parse(typeof(ParticleMount), mountName));
+		return ((ParticleMount)System.Enum.Parse(typeof(ParticleMount), mountName));
 	}
 	
 	public ParticleMount particleMount;

@@ -24,7 +24,7 @@ public class CharacterRequirement
 
 	public static CharacterRequirement.ReqType convertTypeName(string s)
 	{
-		return (CharacterRequirement.ReqType)(int)System.Enum.Parse(typeof(CharacterRequirement.ReqType), s);
+		return (CharacterRequirement.ReqType)System.Enum.Parse(typeof(CharacterRequirement.ReqType), s);
 	}
 
 	public bool verify()
@@ -89,7 +89,7 @@ public class EffectRequirement
 	
 	public static EffectRequirement.ReqType convertTypeName(string s)
 	{
-		return (EffectRequirement.ReqType)(int)System.Enum.Parse(typeof(EffectRequirement.ReqType), s);
+		return (EffectRequirement.ReqType)System.Enum.Parse(typeof(EffectRequirement.ReqType), s);
 	}
 
 	/// <summary>
@@ -555,7 +555,7 @@ public class TalentDef
 
 	public static TargetType convertTargetType(string s)
 	{
-		return (TargetType)(int)System.Enum.Parse(typeof(TargetType), s);
+		return (TargetType)System.Enum.Parse(typeof(TargetType), s);
 	}
 	
 	public bool isPassive()
