@@ -358,8 +358,7 @@ public class ActorStateMgr : GameBehaviour
 		}
 		vScratch = targetActor.myTransform.position;
 		vScratch.y = m_actor.myTransform.position.y;		
-		Vector3 vDir = (vScratch - m_actor.myTransform.position);
-		return vDir.normalized;
+		return (vScratch - m_actor.myTransform.position).normalized;
 	}
 
 	protected Vector3 getPosToTarget (GameActor targetActor, float len)
@@ -940,8 +939,6 @@ public class ActorStateMgr : GameBehaviour
 			
 			Vector3 p1 = m_actor.gameModel.animator.rootPosition + Vector3.up;
 			objLootContainer.transform.position = p1;
-			Transform tLootContainer = objLootContainer.transform;
-			tLootContainer.position = p1;
 			
 			LootContainer loot = objLootContainer.GetComponent<LootContainer> ();
 			loot.setInventory (m_actor.inventory);

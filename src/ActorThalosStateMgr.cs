@@ -97,8 +97,7 @@ public class ActorThalosStateMgr : ActorStateMgr {
         if (CutScene.cutSceneIsRunning) {
             return false;
         }
-        GameActor target = findEnemyInRange(meleeStateInfo.aggroRange);
-        if (target) {
+        if (findEnemyInRange(meleeStateInfo.aggroRange)) {
             return true;
         }
         return false;

@@ -124,8 +124,7 @@ public class AnimConfig {
 	}
 	
 	public override string ToString() {
-		string s = name + " speed: " + speed + ", readyTime:" + readyTime + ", releaseTime: " + releaseTime + ", finishTime: " + finishTime;
-		return s;
+		return name + " speed: " + speed + ", readyTime:" + readyTime + ", releaseTime: " + releaseTime + ", finishTime: " + finishTime;
 	}
 	
 	//Refactored 0.8 -> Changed animation name -> animation AnimationState

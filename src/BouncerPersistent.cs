@@ -32,8 +32,7 @@ public class BouncerPersistent : GameBehaviourPersistent
 		// exists.
 		if (initLevel==InitLevel.THREE && hasDataTable()) {
 			DataTable data = getDataTable();
-            Vector3 pos = data.getVector3(PROP_LOCAL_POS);
-			myTransform.localPosition = pos;
+			myTransform.localPosition = data.getVector3(PROP_LOCAL_POS);
 			elapsedTime = data.getFloat(PROP_ELAPSED_TIME);
 		}
 	}

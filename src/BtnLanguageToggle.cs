@@ -24,7 +24,6 @@ public class BtnLanguageToggle : SimpleEventHandler
 	{
 		int num = PlayerPrefs.GetInt(MyGameMgr.OPTION_LANGUAGE, 0);
 		// LanguageDesc is indexed with the same saved number as Languages.
-		string text = LanguageMgr.LanguageDesc[num];
-		elem.setLabelText(text);
+		elem.setLabelText(LanguageMgr.LanguageDesc[num]);
 	}
 }

@@ -72,8 +72,7 @@ public class CutSceneArrest : CutScene {
         // If _LocJail is absent, the player is jailed without being moved.
         GameObject goLoc = GameObject.Find("_LocJail");
         if (goLoc != null) {
-            Transform myTransform = goLoc.transform;
-            addFinalEvent(EvtSetActorPositionAndFacing.create(string.Empty, myTransform));
+            addFinalEvent(EvtSetActorPositionAndFacing.create(string.Empty, goLoc.transform));
         }        
         addFinalEvent(EvtDelay.create(0.3f));
     }

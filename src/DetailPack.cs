@@ -133,10 +133,9 @@ public class DetailPack : GameBehaviour, QuadTreeStreamHandler
 		{
 			if (item.obj.activeInHierarchy)
 			{
-				int state = item.state;
 				// State 1 is fading in; it moves to 2 once the first vertex colour reaches full
 				// alpha.
-				if (state == 1)
+				if (item.state == 1)
 				{
 					if (item.node.colors[0].a < 1f)
 					{

@@ -131,8 +131,7 @@ public class DialogDef {
 		if (npcDef != null) {
 			GameObject npcObj = GameObject.Find(npcDef.name);
 			if (npcObj != null) {
-				GameActor npcActor = npcObj.GetComponent<GameActor>();
-				return npcActor;
+				return npcObj.GetComponent<GameActor>();
 			}
 		}
 		

@@ -21,8 +21,7 @@ public class DialogDefMgr : MonoBehaviour {
 	// req's audio resource (for web only)
 	public static AudioClip getClip(string voiceClipName) {
 		// Returns null when the clip is missing or not an AudioClip.
-		AudioClip voiceFile = Resources.Load(DialogDef.RESOURCE_BASE + voiceClipName) as AudioClip;
-		return voiceFile;
+		return Resources.Load(DialogDef.RESOURCE_BASE + voiceClipName) as AudioClip;
 	}
 	
 	// add dialog def

@@ -223,8 +223,7 @@ public class FileMgr : MonoBehaviour
 		System.IO.MemoryStream ms = new System.IO.MemoryStream(data);
 		System.IO.BinaryReader br = new System.IO.BinaryReader(ms);
 		
-		FileReadStream result = new FileReadStream(br);
-		return result;
+		return new FileReadStream(br);
 	}
 
 	public byte[] getLocalBytes(string filename)
@@ -241,8 +240,7 @@ public class FileMgr : MonoBehaviour
 		System.IO.BinaryWriter bw = new System.IO.BinaryWriter(ms);
 
 		// The MemoryStream is kept so saveStreamLocal can copy out the written bytes.
-		FileWriteStream result = new FileWriteStream(bw,ms);
-		return result;
+		return new FileWriteStream(bw,ms);
 	}
 
 	public void saveStreamLocal(FileWriteStream fws, string filename)
@@ -277,8 +275,7 @@ public class FileMgr : MonoBehaviour
 		System.IO.MemoryStream ms = new System.IO.MemoryStream(asset.bytes);
 		System.IO.BinaryReader br = new System.IO.BinaryReader(ms);
 		
-		FileReadStream result = new FileReadStream(br);
-		return result;
+		return new FileReadStream(br);
 	}
 
 	public string getResourceDataString(string name)

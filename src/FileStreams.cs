@@ -343,13 +343,11 @@ public class FileWriteStream
 		// Written as a four-byte int, 1 or 0, to match readBool.
 		if ( b == true )
 		{
-			int c = 1;
-			writeInt(c);
+			writeInt(1);
 		}
 		else
 		{
-			int c = 0;
-			writeInt(c);
+			writeInt(0);
 		}		
 	}
 	

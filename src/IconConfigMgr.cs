@@ -36,7 +36,6 @@ public class IconConfigMgr : MonoBehaviour
         // size; rows count up from UV y 0.
         int iy = index / iconsPerRow;
         int ix = index % iconsPerRow;
-        Vector2 rslt = new Vector2(ix*uvSize, iy*uvSize);
-        return rslt;
+        return new Vector2(ix*uvSize, iy*uvSize);
     }
 }

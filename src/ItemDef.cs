@@ -339,8 +339,7 @@ public class ItemDef : DataDef
 			prefabDefs = new List<PrefabDef>();
 		}
 		
-		PrefabDef prefabDef = new PrefabDef(prefabName, mountName);
-		prefabDefs.Add(prefabDef);
+		prefabDefs.Add(new PrefabDef(prefabName, mountName));
 	}
 	
 	public void addAttributEffect(Attribute.AttributeId attId, float amount)
@@ -360,8 +359,7 @@ public class ItemDef : DataDef
 			matDefs = new List<MaterialDef>();
 		}
 		
-		MaterialDef matDef = new MaterialDef(matName, index);
-		matDefs.Add(matDef);
+		matDefs.Add(new MaterialDef(matName, index));
 	}
 	
 	public bool hasTalentActivation()

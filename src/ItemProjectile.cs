@@ -86,9 +86,7 @@ public class ItemProjectile : MonoBehaviour
                 if (Physics.Raycast(lastPos, diff.normalized, out hitInfo, diff.magnitude, layerMask)) 
                 {
                     Debug.DrawRay(lastPos, diff, Color.white, 8.0F);
-                    Vector3 hitPos = hitInfo.point;
-                    
-                    processHit(hitInfo.collider, hitPos);
+                    processHit(hitInfo.collider, hitInfo.point);
                 }
                 else
                 {

@@ -112,8 +112,7 @@ public class MainMenuPanel : SimpleEventHandler, ContainerListener {
 			System.IO.BinaryWriter w = new System.IO.BinaryWriter(f);
 			w.Write(stream.ms.ToArray());
 			w.Close();
-			int length = stream.ms.ToArray().Length;
-			print ("wrote game for email, bytes: " + length);
+			print ("wrote game for email, bytes: " + stream.ms.ToArray().Length);
 		} else if (actionData == "EmailAll") {
 			List<System.IO.FileInfo> files = FileMgr.instance.getFilesLocal();
 

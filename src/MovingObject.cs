@@ -41,8 +41,7 @@ public class MovingObject : GameBehaviourPersistent
     {
         // The ID uses the start pose taken in Awake, so it stays the same after the object moves
         // or is restored.
-        string id = ID_PREFIX + Application.loadedLevelName + "_" + gameObject.name + "_" + posStart.ToString("F1") + "_" + rotStart.ToString("F1");
-        return id;
+        return ID_PREFIX + Application.loadedLevelName + "_" + gameObject.name + "_" + posStart.ToString("F1") + "_" + rotStart.ToString("F1");
     }
 
         

@@ -272,8 +272,7 @@ public class SimpleGUIContainerOld : SimpleGUIElement
             calcScreenRect();
             if (autoResize)
             {
-                Vector2 tmpSize = screenSizeToWorldSize(r.getSize());
-                quadBg.setSize(tmpSize);
+                quadBg.setSize(screenSizeToWorldSize(r.getSize()));
             }
             quadBg.updatePosition();
         }

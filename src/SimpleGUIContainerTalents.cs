@@ -130,8 +130,7 @@ public class SimpleGUIContainerTalents : SimpleGUIContainer
         // When controlNavPress is set, buttons are pressed on focus instead of highlighted.
         if ((currentNavElem is SimpleButton) && controlNavPress)
         {
-            SimpleButton btn = (SimpleButton)currentNavElem;
-            btn.simulatePress();
+            ((SimpleButton)currentNavElem).simulatePress();
         }
         else if (quadHilight != null)
         {

@@ -46,8 +46,7 @@ public class SimpleGUISelectContainer : SimpleGUIContainer {
             // Recalculated because the arrangement above may have changed the container's size.
             calcScreenRect();
             if (autoResize) {
-                Vector2 res = screenSizeToWorldSize(r.getSize());
-                quadBg.setSize(res);
+                quadBg.setSize(screenSizeToWorldSize(r.getSize()));
             }
             quadBg.updatePosition();
         }

@@ -63,8 +63,7 @@ public class SimpleGUISwipeContainer : SimpleGUIContainer {
         if (showBackground) {
             calcScreenRect();
             if (autoResize) {
-                Vector2 res = screenSizeToWorldSize(r.getSize());
-                quadBg.setSize(res);
+                quadBg.setSize(screenSizeToWorldSize(r.getSize()));
             }
             quadBg.updatePosition();
         }

@@ -21,8 +21,7 @@ public class SimpleMenu : SimpleGUIElement {
     public SimpleGUIElement createButton(string txt) {
         // The txt argument is not applied, and the new button is not parented.
         GameObject obj = Instantiate(defaultButtonPrefab) as GameObject;
-        SimpleButton button = (SimpleButton)obj.AddComponent(typeof(SimpleButton));
-        return button;
+        return (SimpleButton)obj.AddComponent(typeof(SimpleButton));
     }
 
     /// <summary>

@@ -161,8 +161,7 @@ public class SimpleObjectMulti : SimpleGUIElement {
         } else if (anchorPoint == AnchorPoint.CENTER) {
             Bounds bounds = getMergedBounds();
             // Offset of the transform position relative to the world centre of the merged bounds.
-            Vector3 res = myTransform.position - bounds.center;
-            return res;
+            return myTransform.position - bounds.center;
         }
         return Vector3.zero;
     }

@@ -86,8 +86,7 @@ public class VirtualStick : SimpleQuad {
 	/// when unpinned. The old scale is then restored.
 	/// </summary>
 	protected void setNewScreenPos(Vector2 p) {
-		Vector2 newPos = screenToGui(p);
-		setPositionGuiRelative(newPos);
+		setPositionGuiRelative(screenToGui(p));
 		Vector3 tmpScale = myTransform.localScale;
 		myTransform.localScale = Vector3.one;
 		calcScreenRect();
