@@ -857,7 +857,7 @@ public class ActorStateMgr : GameBehaviour
 	{
 		actorController.seekPos = getPosFromTarget (m_actor.actorTarget, 4f);
 		// Lasts about 3 seconds, varied by 25 percent, and then always moves into a melee attack.
-		float timeDone = Time.time + GameUtil.getRandomVariance (3f, 0.25f);
+		float timeDone = Time.time + GameUtil.getRandomVariance (3f, DEFAULT_VARIANCE);
         m_actor.dodge();
 
 		while (Time.time < timeDone) {

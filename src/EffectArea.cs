@@ -7,7 +7,7 @@ using System.Collections.Generic;
 public class EffectArea : GameEffect
 {
 	protected Vector3 posCenter;                        // effect가 발동된 위치
-	protected float radius = 4f;
+	protected float radius = DEFAULT_AREA_RANGE;
 
 	public EffectArea()
 	{

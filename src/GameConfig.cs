@@ -22,7 +22,7 @@ public class GameConfig
 	public static int debugReputation;
 
 	public static string NEW_GAME_LOCATION = "PlayerHouse";		// location (LocationDef id) a new game starts at
-	public static int NEW_GAME_START_TICK = 8 * 60;				// 08:00 on day 1
+	public static int NEW_GAME_START_TICK = 8 * MyGameMgr.TICKS_PER_HOUR;				// 08:00 on day 1
 	public static string LOADER_SCENE = "GameLoader";
 
 	public static List<SceneInfo> listSceneInfo = new List<SceneInfo>() {

@@ -82,7 +82,7 @@ public class GuiRestPanel :  SimpleEventHandler, ContainerListener
 		else if(status == GuiFader.STATUS_FADE_DONE)
 		{
 			SimpleGUI.instance.showOnlyElementsWithTag(MyGameMgr.TAG_GUI_GAME);	
-			MyGameMgr.getInstance().showMessageWithFade(MyGameMgr.getTimeDesc(MyGameMgr.gameTick), 3f);
+			MyGameMgr.getInstance().showMessageWithFade(MyGameMgr.getTimeDesc(MyGameMgr.gameTick), MyGameMgr.MESSAGE_DURATION);
 			// The "rested" effect uses the first level of that talent and is released at once.
 			TalentActivation ta = new TalentActivation(PlayerInterface.instance.currentActor, TalentDefMgr.getTalentDef("rested").talentLevels[0]);
 			ta.onRelease();

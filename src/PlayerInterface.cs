@@ -395,7 +395,7 @@ public class PlayerInterface : MonoBehaviour, ActorListener {
         if (item != null) {
           currentActor.equipItem(item);
           if (item.def.isWeapon()) {
-            currentActor.timeInCombat = Time.time + 7f;
+            currentActor.timeInCombat = Time.time + GameActor.COMBAT_TIME;
             currentActor.isCombatReady = true;
           }
         }
@@ -411,7 +411,7 @@ public class PlayerInterface : MonoBehaviour, ActorListener {
         }
       }
     } else if (command == PlayerCommand.Attack) {
-      currentActor.timeInCombat = Time.time + 7f;
+      currentActor.timeInCombat = Time.time + GameActor.COMBAT_TIME;
       currentActor.isCombatReady = true;
       readyActionWheel();
       clearAutoMove();

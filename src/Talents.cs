@@ -1318,7 +1318,7 @@ public class ItemTestSet
 			actor.recordAttackTime();
 			
 			// Keeps the actor flagged combat-ready for seven seconds after each item is equipped.
-			actor.timeInCombat = Time.time + 7.0f;
+			actor.timeInCombat = Time.time + GameActor.COMBAT_TIME;
 			actor.isCombatReady = true;
 			
 			// The set's icon comes from the first item in the list that has been equipped.

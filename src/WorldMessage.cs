@@ -4,7 +4,7 @@ public class WorldMessage : MonoBehaviour {
     public string msg;
     public string msgController;
     public GameObject objMustBeActive;
-    public float duration = 3f;
+    public float duration = MyGameMgr.MESSAGE_DURATION;
 
     void Start() {
         

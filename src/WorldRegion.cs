@@ -42,10 +42,10 @@ public class WorldRegion : MonoBehaviour {
 				if (!PlayerDataMgr.instance.achievementMgr.verifyAchievement (AchievementMgr.getAchievementUniqueId(AchievementMgr.AchType.LOCATION, locationId))) {
 					PlayerDataMgr.instance.achievementMgr.ensureAchievement (AchievementMgr.getAchievementUniqueId(AchievementMgr.AchType.LOCATION, locationId));
 
-					MyGameMgr.getInstance ().showMessageWithFade(txtToShow, 3f);
+					MyGameMgr.getInstance ().showMessageWithFade(txtToShow, MyGameMgr.MESSAGE_DURATION);
 				} else {
 
-					MyGameMgr.getInstance ().showMessageWithFade(txtToShow, 3f);
+					MyGameMgr.getInstance ().showMessageWithFade(txtToShow, MyGameMgr.MESSAGE_DURATION);
 				}
 			}
 		}
