@@ -95,7 +95,7 @@ public class AnimatorCreature : AnimatorGameModel {
       moveSpeed = actor.speedFactor;
     }
 
-    // tell the Mechanim state machine what the value of the various parameters are
+    // tell the Mecanim state machine what the value of the various parameters are
     animator.SetFloat( PARAM_SPEED, moveSpeed );
     animator.SetFloat( PARAM_MOVE_Y, actor.moveY );
     animator.SetBool( PARAM_DEAD, actor.isDead );

@@ -94,8 +94,8 @@ public class Attribute
 	public static Dictionary<AttributeId,AttInfo> attInfo;
 	
 	/// <summary>
-	/// Only some ids get display info; the regen bonuses, the bleed bonus, natural armor and the
-	/// reserved ids have no entry, and lookups for them throw.
+	/// Only some ids get display info; the bleed bonus, natural armor and the reserved ids have no
+	/// entry, and lookups for them throw.
 	/// </summary>
 	static Attribute()
 	{

@@ -42,7 +42,7 @@ public class CombatEvent
 
 	/// <summary>
 	/// Rolls the weapon's damage: power varied by its variance, e.g. power 10 with variance 0.25
-	/// gives 7 to 12. Without a weapon the attacker's strength gives a small unarmed hit.
+	/// gives 7 to 13. Without a weapon the attacker's strength gives a small unarmed hit.
 	/// </summary>
 	public int rollWeaponDamage()
 	{

@@ -20,7 +20,7 @@ public class CutSceneSimple : CutScene
     //--------- Methods ---------
     public static int CompareObjects(GameObject obj1, GameObject obj2)
     {
-        // Ordinal by name, so "Step10" sorts before "Step2"; pad numbers, e.g. "Step02".
+        // By name, so "Step10" sorts before "Step2"; pad numbers, e.g. "Step02".
         return obj1.name.CompareTo(obj2.name);
     }
 

@@ -43,7 +43,7 @@ public class CycleProfession : SimpleEventHandler {
 	}
 	
 	public void setProfession(int index) { 
-		// Reloads profession data before each lookup so the table is filled.
+		// Loads the profession data on the first lookup.
 		ProfessionInfo.loadProfessionInfo();
 		currentProfession = index;
 		

@@ -29,8 +29,8 @@ public class DetailPack : GameBehaviour, QuadTreeStreamHandler
 
 	private void Awake()
 	{
-		// Older device generations always get level 0, which skips registration and later destroys
-		// this object at init level THREE.
+		// Older device generations always get level 0, which skips registration, so the pack gets
+		// no game callbacks.
 		if (GameMgr.DEVICE_GEN < GameMgr.DEVICE_GEN2)
 		{
 			detailLevel = 0f;

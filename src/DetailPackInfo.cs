@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Pooled detail mesh holder. state is 1 while it is assigned to a node and active, and 0 when it
-/// is cleared and hidden.
+/// Pooled detail mesh holder. state is 1 while it is assigned to a node and fading in, 2 once fully
+/// faded in, and 0 when it is cleared and hidden.
 /// </summary>
 public class DetailPackInfo
 {

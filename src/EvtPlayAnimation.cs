@@ -51,7 +51,7 @@ public class EvtPlayAnimation : CutSceneEvent
 	}
 
 	/// <summary>
-	/// Completes at once, so onUpdate's wait on timeFinished never decides when this step ends.
+	/// Completes at once, so onUpdate's wait on timeFinish never decides when this step ends.
 	/// </summary>
 	public override void onActivate(CutScene cs)
 	{

@@ -194,7 +194,7 @@ public class GuiCraftRecipePanel : SimpleEventHandler, ContainerListener
 	}
 	
     /// <summary>
-    /// Ordinal-culture string compare on display names; used as the sort key for the recipe list.
+    /// Culture-sensitive string compare on display names; used as the sort key for the recipe list.
     /// </summary>
     public static int CompareItems(ItemInstance itemInstance1, ItemInstance itemInstance2)
     {

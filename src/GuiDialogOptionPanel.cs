@@ -103,14 +103,14 @@ public class GuiDialogOptionPanel : SimpleEventHandler, DialogOptionListener, Co
 	public void selectionChanged(SimpleGUIContainer container) {
 	}
 	
-	// called when the layout of the container changes.
+	// called before the container is hidden.
 	public void preHideContents(SimpleGUIContainer container) {	
 	}
 	
     // Called after container is shown
     public void postShowContents(SimpleGUIContainer container) { }
 	
-	// handles GUI SimpleEventHandler events through onEvent, delegates to GuiDialogOptionListener.onGUIEvent
+	// handles GUI SimpleEventHandler events through onEvent, delegates to DialogOptionListener.onGUIEvent
 	public override void onEvent(SimpleGUIElement elem) {
 		// isDone takes the listener's answer, so a listener returning true ends the panel for
 		// further selections.

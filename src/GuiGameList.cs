@@ -51,7 +51,7 @@ public class GuiGameList : SimpleEventHandler, ContainerListener {
         onSelect();
     }
                             
-    // called when GuiEffect is selected.
+    // called when a saved game is selected.
     protected virtual void onSelect() { 
         if(currentSelection != null) {			
             print ("onSelect: " + currentSelection.gameObject.name);

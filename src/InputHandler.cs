@@ -720,8 +720,7 @@ public class ControllerInputInControl : ControllerInputInfo
 	public override int getAxisDiscrete()
 	{
 		// getAxis already applies mapAxisRange, so its result is used as returned. With invert set,
-		// a raw 0.8 becomes -0.8. With the range remap set, a raw 0.6 becomes
-		// 0.8.
+		// a raw 0.8 becomes -0.8. With the range remap set, a raw 0.6 becomes 0.8.
 		lastValue = getAxis();
 		
 		if (Mathf.Abs(lastValue) < 0.5f)

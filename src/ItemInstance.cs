@@ -14,8 +14,8 @@ public class ItemInstance
 	
 	public int currentQuantity = 1;
 	/// <summary>
-	/// Starts far in the past so a new item is ready at once, as long as game time plus the
-	/// cooldown exceeds this.
+	/// Starts far in the past so a new item is ready at once, as long as game time exceeds this plus
+	/// the cooldown.
 	/// </summary>
 	public float gameTimeReset = -9999;
 	

@@ -286,7 +286,7 @@ public class PlayerInterface : MonoBehaviour, ActorListener {
   }
 
   protected void updateTarget() {
-    // A target stays after 7 s out of view only when locked; unlocked targets drop after 0.5 s.
+    // A locked target stays up to 7 s out of view; an unlocked one drops after 0.5 s.
     if (currentActor.actorTarget != null) {
       if (currentActor.actorTarget.isDead) {
         currentActor.actorTarget = null;

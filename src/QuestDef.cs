@@ -7,9 +7,9 @@ using System.Xml.Linq;
 // Read from the quest data files, one element per quest:
 //   <quest id="Q1" name="..." xp="20" gold="50" faction="5" chainQuestId="Q2" itemOnAccept="Torch"
 //          recipeId="..." autoComplete="true" listItems="Bread,Bread">
-//     <textStart lang="English">...</textStart>   (also textProgress, textEnd; lang is optional)
+//     <textStart lang="en">...</textStart>   (also textProgress, textEnd; lang is optional)
 //     <step stepName="Start" nextStepName="..." goalText="..." autoAdvance="true">
-//       <journalText lang="English">...</journalText>
+//       <journalText lang="en">...</journalText>
 //       <marker sceneName="..." objName="..."/>
 //       <condition type="KILL" sData="Rat" sData2="" nData="3" testValue="true"/>
 //     </step>

@@ -138,8 +138,8 @@ public class SimpleGUISelectContainer : SimpleGUIContainer {
                 elem.setGuiLayer(guiLayerSelected);
                 elem.calcScreenRect();
                 if (quadHilight != null) {
-                    // The highlight spans the container's full width at the selected child's
-                    // height, aligned to that child's top edge.
+                    // The highlight spans the widest child at the selected child's height,
+                    // aligned to that child's top edge.
                     Vector2 pos = guiToScreen(getInheritedPos());
                     pos += getBorderScreenOffset();
                     quadHilight.setSize(screenSizeToWorldSize(new Vector2(getMaxDims().x, elem.r.getSize().y)));

@@ -9,7 +9,7 @@ using System.Collections.Generic;
 [AddComponentMenu("SimpleGUI/SimpleGUISwipeContainer")]
 public class SimpleGUISwipeContainer : SimpleGUIContainer {
     /// <summary>
-    /// one dimensional bounding elem used for selection
+    /// moved to the selected child's screen position as its highlight
     /// </summary>
     public SimpleGUIElement elemSelectHilight;
     public bool instantScroll = false;

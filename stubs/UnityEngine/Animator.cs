@@ -194,7 +194,7 @@ namespace UnityEngine
 		public void SetIKPositionWeight(AvatarIKGoal goal, float value) { ikPositionWeights[(int)goal] = value; }
 		public void SetIKRotationWeight(AvatarIKGoal goal, float value) { ikRotationWeights[(int)goal] = value; }
 
-		// Evaluates the controller by deltaTime; there is no controller, so the state stays as set.
+		// Evaluates the controller by deltaTime; states end by Time.time when read, so this does nothing.
 		public void Update(float deltaTime)
 		{
 		}

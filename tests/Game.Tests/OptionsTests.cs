@@ -7,7 +7,7 @@ using Xunit;
 // the one text defs answer in.
 public class OptionsTests
 {
-	// a test that resets before it sets its data path reads this test's PlayerPrefs file
+	// leaves no stored options in this test's data folder
 	static void clearOptions()
 	{
 		PlayerPrefs.DeleteAll();
