@@ -19,9 +19,11 @@ public class SimpleMenu : SimpleGUIElement {
     /// <param name="txt">Text to display</param>
     /// <returns>SimpleGUIElement button</returns>
     public SimpleGUIElement createButton(string txt) {
-        // The txt argument is not applied, and the new button is not parented.
+        // The new button is not parented.
         GameObject obj = Instantiate(defaultButtonPrefab) as GameObject;
-        return (SimpleButton)obj.AddComponent(typeof(SimpleButton));
+        SimpleButton button = (SimpleButton)obj.AddComponent(typeof(SimpleButton));
+        button.setLabelText(txt);
+        return button;
     }
 
     /// <summary>

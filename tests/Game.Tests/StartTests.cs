@@ -61,6 +61,11 @@ public class StartTests
 		Assert.True(Scenes.press("Cancel"));
 		Assert.True(Scenes.isMainMenuShown());
 		Assert.False(Scenes.press("Load"));
+
+		// a menu's new button shows the text it is made with
+		SimpleMenu menu = new GameObject("Menu").AddComponent<SimpleMenu>();
+		menu.defaultButtonPrefab = new GameObject("Button");
+		Assert.Equal("Play", menu.createButton("Play").getTextElement().text);
 	}
 
 	[Fact]
